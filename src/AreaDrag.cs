@@ -1,0 +1,138 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using Random = UnityEngine.Random;
+using weldarel.domain;
+using weldarel.database;
+using ggbattle.dependence;
+
+/// <summary>
+/// Drag handler for the card drop area. It keeps at most one pooled unit clone at a time, and the
+/// clone follows the pointer while a card slot is selected.
+/// </summary>
+public class AreaDrag : MonoBehaviour, UnityEngine.EventSystems.IDragHandler, UnityEngine.EventSystems.IPointerUpHandler, UnityEngine.EventSystems.IPointerDownHandler
+{    
+    private GameObject clone;
+    private BattleGame gameController;
+
+    /// <summary>
+    /// Hides the dragged clone and clears the selection and range marker. The clone goes back to
+    /// the pool by being deactivated, not destroyed.
+    /// </summary>
+    public void reset()
+    {
+        if (clone != null)
+        {
+            clone.SetActive(false);
+        }
+        clone = null;
+        gameController.resetUnit();
+        gameController.hideRange();
+        
+    }
+
+    public void OnPointerUp(UnityEngine.EventSystems.PointerEventData eventData)
+    {
+        // Only acts if OnPointerDown produced a clone. A release without a selected card does
+        // nothing.
+        if (gameController.currentUnit != -1 && clone!=null)
+        {
+            if(gameController.canDropUnit())
+            {
+                Vector3 i = Input.mousePosition;
+                i = Camera.main.ScreenToWorldPoint(i);
+                i.z = 0;
+                int unitId = gameController.currentUnit;            
+                
+                // Deactivating the clone returns it to the pool, because getObjPool reuses any
+                // inactive object.
+                clone.SetActive(false);
+                clone = null;
+            } else
+            {
+                clone.SetActive(false);
+                // On a rejected drop the card selection is cleared too, so the next press needs a
+                // fresh slot selection.
+                gameController.resetUnit();
+            }
+            if (gameController.rangeObj.activeSelf)
+            {
+                gameController.hideRange();
+            }
+        }
+    }
+
+    public void OnPointerDown(UnityEngine.EventSystems.PointerEventData eventData)
+    {
+        // Runs only while a card slot is selected. currentUnit is -1 when none is.
+        if (gameController.currentUnit != -1 )
+        {
+            if (gameController.canDropUnit())
+            {
+                Vector3 i = Input.mousePosition;
+                // z is zeroed so the clone sits on the 2D battle plane, not at the camera's depth.
+                i = Camera.main.ScreenToWorldPoint(i);
+                i.z = 0;
+                int unitId = gameController.currentUnit;
+                clone = gameController.getCurrentUnit();
+                clone.transform.position = i;
+                // Spells are never reset or assigned to a team here; they only show their range.
+                if (clone.tag.Equals("Spell"))
+                {                    
+                    Unit unit = clone.GetComponent<Unit>();                    
+                    gameController.showRange(i, unit);
+                }
+                else
+                {
+                    Unit unit = clone.GetComponent<Unit>();
+                    unit.reset();
+                    if (clone.tag.Equals("Building"))
+                    {
+                        gameController.showRange(i, unit);
+                    }
+                    // The clone is marked team1 and kept still (run false) while it is being
+                    // dragged.
+                    unit.team1 = true;
+                    unit.run = false;
+                }
+
+            }
+        }
+    }
+
+    public void OnDrag(UnityEngine.EventSystems.PointerEventData eventData)
+    {
+        
+        if(gameController.currentUnit!=-1 && clone!=null)
+        {
+            Vector3 i = Input.mousePosition;
+            // TH END DROP
+            if(i.y<=100f)
+            {                
+                gameController.endDrop();
+            } else
+            {
+                i = Camera.main.ScreenToWorldPoint(i);
+                i.z = 0;
+
+                // The range marker is moved only for spells and buildings, since only those
+                // activated it.
+                if (gameController.rangeObj.activeSelf)
+                {
+                    gameController.rangeObj.transform.position = i;
+                }
+                clone.transform.position = i;
+            }            
+        }
+    }
+
+    // Use this for initialization
+    void Start()
+    {
+        gameController = GameObject.Find("Game").GetComponent<BattleGame>();
+    }
+
+    // Update is called once per frame
+    void Update()
+    { }
+}

@@ -1,0 +1,48 @@
+using UnityEngine;
+using weldarel.util;
+
+public class Lighting : MonoBehaviour {
+	public GameObject start, mid, end;
+
+	float timeHidden, tHidden;
+	// Use this for initialization
+	void Start () {
+	
+	}
+
+	/// <summary>
+	/// mid runs from the local origin to end. Its x scale is multiplied by that distance, so a
+	/// distance of 3 triples the current width.
+	/// </summary>
+	public void initTarget(Vector3 to, float time)
+	{
+		this.gameObject.SetActive (true);
+		start.SetActive (true);
+		mid.SetActive (true);
+		end.SetActive (true);
+
+		end.transform.position = to;
+		float preX = Vector3.Distance (Vector3.zero, end.transform.localPosition);
+		mid.transform.localRotation = Util.getRotation(mid.transform, Vector3.zero, end.transform.localPosition);
+		mid.transform.localScale = new Vector3(mid.transform.localScale.x*preX, 1);
+
+		timeHidden = time;
+		tHidden = 0;
+	}
+
+	public void endLight()
+	{
+		start.SetActive (false);
+		mid.SetActive (false);
+		end.SetActive (false);
+	}
+	// Update is called once per frame
+	void Update () {
+		// After time seconds the object deactivates and Update stops, so initTarget must reset
+		// tHidden.
+		tHidden += Time.deltaTime;
+		if (tHidden >= timeHidden) {
+			this.gameObject.SetActive(false);
+		}
+	}
+}

@@ -1,0 +1,19 @@
+namespace ggbattle.common.battleeffect
+{
+	/// <summary>
+	/// Special effect with effectId 3. It is active until endBlock, and type selects the special
+	/// behaviour.
+	/// </summary>
+	public class SpecialEffect : AEffect
+	{
+		public int type;
+
+		public SpecialEffect(int type, int hitPrefab, int endBlock)
+		{
+			this.effectId = 3;
+			this.type = type;
+			this.hitPrefab = hitPrefab;
+			this.endBlock = endBlock;
+		}
+	}
+}
