@@ -1,0 +1,8 @@
+// Builds the TestScene scene and registers the prefabs it loads.
+public static class TestSceneBuilder
+{
+    public static void Register()
+    {
+        throw new System.NotImplementedException();
+    }
+}
