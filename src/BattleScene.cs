@@ -44,6 +44,12 @@ public class BattleScene : ADownload
     {
         Resource.loadResource();
         Database.loadDB();
+        // Both sides play the same deck; the hand shows its first cards.
+        List<int?> deck = new List<int?> { 2, 3, 4, 5, 2 };
+        mode = new DefaultMode(deck, deck);
+        lstCard.AddRange(deck);
+        showCardBattle();
+        preLoadResources();
     }
 
     public void preLoadResources()
@@ -112,6 +118,16 @@ public class BattleScene : ADownload
         mode.requestGenUnit(true, lstCard[currentUnit].Value, x, y);
     }
 
+    /// <summary>
+    /// A release on areaDrag (shown only while a card is selected) plays the card there.
+    /// </summary>
+    public void dropUnit(UnityEngine.EventSystems.BaseEventData data)
+    {
+        Vector3 p = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        requestUnit(p.x, p.y);
+        resetUnit();
+    }
+
     
     /// <summary>
     /// One replay step per frame. The timer drops by a fixed 0.02 per call whatever the real frame
@@ -146,6 +162,7 @@ public class BattleScene : ADownload
                     // matching card id, so duplicates keep their slot order otherwise.
                     case 9:
                     {
+                        if(!tmpBool) break; // the other side's cards are not in this hand
                         DeployCardAction deployCardAction = (DeployCardAction)action;
                         lstCard.Remove(deployCardAction.unitId);
                         lstCard.Add(deployCardAction.nextUnitId);

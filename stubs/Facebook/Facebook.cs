@@ -1,0 +1,99 @@
+// Stand-in for the Facebook SDK for Unity (namespace Facebook.Unity): Init and login succeed with
+// a local user; the app request dialog is answered as if its user sent it to the ids in `to` or,
+// when `to` is null, to the stand-in's friend list (FB.Friends); no recipients answers Cancelled.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json;
+
+namespace Facebook.Unity
+{
+    public delegate void FacebookDelegate<T>(T result) where T : IResult;
+    public delegate void InitDelegate();
+    public delegate void HideUnityDelegate(bool isUnityShown);
+
+    public enum HttpMethod { GET, POST, DELETE }
+
+    public interface IResult
+    {
+        string Error { get; }
+        string RawResult { get; }
+        bool Cancelled { get; }
+    }
+    public interface ILoginResult : IResult { AccessToken AccessToken { get; } }
+    public interface IAppRequestResult : IResult { }
+    public interface IAppInviteResult : IResult { }
+    public interface IGraphResult : IResult { }
+
+    class Result : ILoginResult, IAppRequestResult, IAppInviteResult, IGraphResult
+    {
+        public string Error { get; set; }
+        public string RawResult { get; set; }
+        public bool Cancelled { get; set; }
+        public AccessToken AccessToken { get; set; }
+    }
+
+    public class AccessToken
+    {
+        public static AccessToken CurrentAccessToken { get; private set; }
+        public string UserId { get; private set; }
+        public IEnumerable<string> Permissions { get; private set; }
+        internal static void LogIn(string userId, IEnumerable<string> permissions)
+        {
+            CurrentAccessToken = new AccessToken { UserId = userId, Permissions = permissions.ToList() };
+        }
+    }
+
+    public static class FB
+    {
+        // The local user that logs in, and the friends the dialogs and graph answer with (empty
+        // unless the player or a test fills it).
+        public const string LocalUserId = "local-user";
+        public static readonly List<string> Friends = new List<string>();
+        static int requestCount;
+
+        public static bool IsInitialized { get; private set; }
+        public static bool IsLoggedIn { get { return AccessToken.CurrentAccessToken != null; } }
+
+        public static void Init(InitDelegate onInitComplete = null, HideUnityDelegate onHideUnity = null)
+        {
+            IsInitialized = true;
+            if (onInitComplete != null) onInitComplete();
+        }
+
+        public static void ActivateApp() { }
+
+        public static void LogInWithReadPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null)
+        {
+            AccessToken.LogIn(LocalUserId, permissions ?? new string[0]);
+            if (callback != null) callback(new Result { RawResult = JsonSerializer.Serialize(new { user_id = LocalUserId }), AccessToken = AccessToken.CurrentAccessToken });
+        }
+
+        public static void AppRequest(string message, IEnumerable<string> to = null, IEnumerable<object> filters = null, IEnumerable<string> excludeIds = null, int? maxRecipients = null, string data = "", string title = "", FacebookDelegate<IAppRequestResult> callback = null)
+        {
+            List<string> sent = (to ?? Friends).Where(id => excludeIds == null || !excludeIds.Contains(id)).Take(maxRecipients ?? int.MaxValue).ToList();
+            Result r = sent.Count == 0
+                ? new Result { Cancelled = true, RawResult = JsonSerializer.Serialize(new { cancelled = true }) }
+                : new Result { RawResult = JsonSerializer.Serialize(new { request = (++requestCount).ToString(), to = string.Join(",", sent) }) };
+            if (callback != null) callback(r);
+        }
+
+        // The graph API: only the friend list of the logged-in user is served.
+        public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback = null, IDictionary<string, string> formData = null)
+        {
+            if (method != HttpMethod.GET || !query.StartsWith("/me/friends")) throw new NotImplementedException("graph query " + method + " " + query);
+            Result r = IsLoggedIn
+                ? new Result { RawResult = JsonSerializer.Serialize(new { data = Friends.Select(id => new { id }) }) }
+                : new Result { Error = "not logged in", RawResult = "{}" };
+            if (callback != null) callback(r);
+        }
+
+        public static class Mobile
+        {
+            public static void AppInvite(Uri appLinkUrl, Uri previewImageUrl = null, FacebookDelegate<IAppInviteResult> callback = null)
+            {
+                throw new NotImplementedException("FB.Mobile.AppInvite");
+            }
+        }
+    }
+}

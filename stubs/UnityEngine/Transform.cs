@@ -1,0 +1,217 @@
+// Stand-in for UnityEngine.Transform and RectTransform: the object tree, local and world position,
+// rotation and scale through parents, child lookups, and the RectTransform's anchored layout.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Transform : Component, IEnumerable
+    {
+        [NonSerialized] internal Transform parentRef;
+        [NonSerialized] internal List<Transform> children = new List<Transform>();
+        public Vector3 localPosition { get; set; } = Vector3.zero;
+        public Quaternion localRotation { get; set; } = Quaternion.identity;
+        public Vector3 localScale { get; set; } = Vector3.one;
+
+        internal void MoveTo(Transform t)
+        {
+            t.localPosition = localPosition; t.localRotation = localRotation; t.localScale = localScale;
+            t.parentRef = parentRef; t.children = children;
+            if (parentRef != null) parentRef.children[parentRef.children.IndexOf(this)] = t;
+            foreach (Transform c in children) c.parentRef = t;
+        }
+
+        public Transform parent { get { return parentRef; } set { SetParent(value, true); } }
+        public Transform root { get { Transform t = this; while (t.parentRef != null) t = t.parentRef; return t; } }
+        public int childCount { get { return children.Count; } }
+        public Transform GetChild(int index) { return children[index]; }
+        public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
+        public int GetSiblingIndex() { return parentRef == null ? 0 : parentRef.children.IndexOf(this); }
+        public void SetSiblingIndex(int i) { if (parentRef == null) return; parentRef.children.Remove(this); parentRef.children.Insert(Math.Min(Math.Max(i, 0), parentRef.children.Count), this); }
+        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
+        public void SetAsFirstSibling() { SetSiblingIndex(0); }
+        public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentRef) if (t == p) return true; return false; }
+
+        public void SetParent(Transform p) { SetParent(p, true); }
+        public void SetParent(Transform p, bool worldPositionStays)
+        {
+            if (p == parentRef) return;
+            bool wasActive = gameObject.activeInHierarchy;
+            Vector3 pos = position; Quaternion rot = rotation; Vector3 scale = lossyScale;
+            if (parentRef != null) parentRef.children.Remove(this);
+            parentRef = p;
+            if (p != null) p.children.Add(this);
+            if (worldPositionStays)
+            {
+                position = pos; rotation = rot;
+                Vector3 ps = p == null ? Vector3.one : p.lossyScale;
+                localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
+            }
+            bool nowActive = gameObject.activeInHierarchy;
+            if (!wasActive && nowActive) World.Activated(gameObject);
+            else if (wasActive && !nowActive) World.Deactivated(gameObject);
+        }
+        static float Div(float a, float b) { return b == 0 ? a : a / b; }
+
+        /// <summary>The direct child with that name; "a/b" follows a path.</summary>
+        public Transform Find(string n)
+        {
+            Transform t = this;
+            foreach (string part in n.Split('/'))
+            {
+                Transform next = null;
+                foreach (Transform c in t.children) if (c.name == part) { next = c; break; }
+                if (next == null) return null;
+                t = next;
+            }
+            return t;
+        }
+        public Transform FindChild(string n) { return Find(n); }
+
+        public Vector3 position
+        {
+            get { return parentRef == null ? localPosition : parentRef.TransformPoint(localPosition); }
+            set { localPosition = parentRef == null ? value : parentRef.InverseTransformPoint(value); }
+        }
+        public Quaternion rotation
+        {
+            get { return parentRef == null ? localRotation : Mul(parentRef.rotation, localRotation); }
+            set { localRotation = parentRef == null ? value : Mul(Inverse(parentRef.rotation), value); }
+        }
+        public Vector3 lossyScale
+        {
+            get
+            {
+                if (parentRef == null) return localScale;
+                Vector3 p = parentRef.lossyScale;
+                return new Vector3(p.x * localScale.x, p.y * localScale.y, p.z * localScale.z);
+            }
+        }
+        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+        public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
+        public Vector3 right { get { return Rotate(rotation, new Vector3(1, 0, 0)); } }
+        public Vector3 up { get { return Rotate(rotation, new Vector3(0, 1, 0)); } }
+        public Vector3 forward { get { return Rotate(rotation, new Vector3(0, 0, 1)); } }
+
+        public Vector3 TransformPoint(Vector3 p)
+        {
+            Vector3 v = Rotate(localRotation, new Vector3(p.x * localScale.x, p.y * localScale.y, p.z * localScale.z)) + localPosition;
+            return parentRef == null ? v : parentRef.TransformPoint(v);
+        }
+        public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
+        public Vector3 InverseTransformPoint(Vector3 p)
+        {
+            if (parentRef != null) p = parentRef.InverseTransformPoint(p);
+            Vector3 v = Rotate(Inverse(localRotation), p - localPosition);
+            return new Vector3(Div(v.x, localScale.x), Div(v.y, localScale.y), Div(v.z, localScale.z));
+        }
+        public void Translate(Vector3 d) { position = position + Rotate(rotation, d); }
+        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
+        public void Rotate(float x, float y, float z) { localRotation = Mul(localRotation, Quaternion.Euler(x, y, z)); }
+        public void Rotate(Vector3 euler) { Rotate(euler.x, euler.y, euler.z); }
+
+        static Quaternion Mul(Quaternion a, Quaternion b)
+        {
+            return new Quaternion(
+                a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
+                a.w * b.y + a.y * b.w + a.z * b.x - a.x * b.z,
+                a.w * b.z + a.z * b.w + a.x * b.y - a.y * b.x,
+                a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
+        }
+        static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
+        static Vector3 Rotate(Quaternion q, Vector3 v)
+        {
+            if (q.x == 0 && q.y == 0 && q.z == 0) return v;
+            Quaternion r = Mul(Mul(q, new Quaternion(v.x, v.y, v.z, 0)), Inverse(q));
+            return new Vector3(r.x, r.y, r.z);
+        }
+    }
+
+    /// <summary>The UI layout rect: stored as localPosition like Transform, with anchors, pivot and sizeDelta
+    /// giving anchoredPosition, offsets and rect relative to the parent's rect.</summary>
+    public sealed class RectTransform : Transform
+    {
+        private Vector2 aMin = new Vector2(0.5f, 0.5f), aMax = new Vector2(0.5f, 0.5f), piv = new Vector2(0.5f, 0.5f);
+        // Unity keeps anchoredPosition when anchors or pivot change.
+        public Vector2 anchorMin { get { return aMin; } set { Vector2 a = anchoredPosition; aMin = value; anchoredPosition = a; } }
+        public Vector2 anchorMax { get { return aMax; } set { Vector2 a = anchoredPosition; aMax = value; anchoredPosition = a; } }
+        public Vector2 pivot { get { return piv; } set { Vector2 a = anchoredPosition; piv = value; anchoredPosition = a; } }
+        public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
+
+        /// <summary>The parent's rect in its local space, or the screen (canvas) size for a root.</summary>
+        Rect ParentRect()
+        {
+            if (parentRef is RectTransform p) return p.rect;
+            Vector2 s = World.CanvasSize(this);
+            return new Rect(-s.x / 2, -s.y / 2, s.x, s.y);
+        }
+        Vector2 AnchorRef()
+        {
+            Rect pr = ParentRect();
+            return new Vector2(pr.x + (anchorMin.x + (anchorMax.x - anchorMin.x) * pivot.x) * pr.width,
+                               pr.y + (anchorMin.y + (anchorMax.y - anchorMin.y) * pivot.y) * pr.height);
+        }
+        public Vector2 anchoredPosition
+        {
+            get { Vector2 a = AnchorRef(); return new Vector2(localPosition.x - a.x, localPosition.y - a.y); }
+            set { Vector2 a = AnchorRef(); localPosition = new Vector3(value.x + a.x, value.y + a.y, localPosition.z); }
+        }
+        public Vector3 anchoredPosition3D
+        {
+            get { Vector2 a = anchoredPosition; return new Vector3(a.x, a.y, localPosition.z); }
+            set { anchoredPosition = new Vector2(value.x, value.y); localPosition = new Vector3(localPosition.x, localPosition.y, value.z); }
+        }
+        public Rect rect
+        {
+            get
+            {
+                if (!(parentRef is RectTransform) && gameObject.GetComponent<Canvas>() != null)
+                {
+                    Vector2 cs = World.CanvasSize(this);
+                    return new Rect(-cs.x / 2, -cs.y / 2, cs.x, cs.y);
+                }
+                Rect pr = ParentRect();
+                float w = pr.width * (anchorMax.x - anchorMin.x) + sizeDelta.x;
+                float h = pr.height * (anchorMax.y - anchorMin.y) + sizeDelta.y;
+                return new Rect(-pivot.x * w, -pivot.y * h, w, h);
+            }
+        }
+        public Vector2 offsetMin
+        {
+            get { Vector2 a = anchoredPosition; return new Vector2(a.x - sizeDelta.x * pivot.x, a.y - sizeDelta.y * pivot.y); }
+            set
+            {
+                Vector2 d = value - offsetMin;
+                sizeDelta = sizeDelta - d;
+                anchoredPosition = anchoredPosition + new Vector2(d.x * (1 - pivot.x), d.y * (1 - pivot.y));
+            }
+        }
+        public Vector2 offsetMax
+        {
+            get { Vector2 a = anchoredPosition; return new Vector2(a.x + sizeDelta.x * (1 - pivot.x), a.y + sizeDelta.y * (1 - pivot.y)); }
+            set
+            {
+                Vector2 d = value - offsetMax;
+                sizeDelta = sizeDelta + d;
+                anchoredPosition = anchoredPosition + new Vector2(d.x * pivot.x, d.y * pivot.y);
+            }
+        }
+        public void SetSizeWithCurrentAnchors(RectTransform.Axis axis, float size)
+        {
+            Rect pr = ParentRect();
+            if (axis == Axis.Horizontal) sizeDelta = new Vector2(size - pr.width * (anchorMax.x - anchorMin.x), sizeDelta.y);
+            else sizeDelta = new Vector2(sizeDelta.x, size - pr.height * (anchorMax.y - anchorMin.y));
+        }
+        public enum Axis { Horizontal, Vertical }
+
+        public void GetWorldCorners(Vector3[] corners)
+        {
+            Rect r = rect;
+            corners[0] = TransformPoint(new Vector3(r.xMin, r.yMin, 0));
+            corners[1] = TransformPoint(new Vector3(r.xMin, r.yMax, 0));
+            corners[2] = TransformPoint(new Vector3(r.xMax, r.yMax, 0));
+            corners[3] = TransformPoint(new Vector3(r.xMax, r.yMin, 0));
+        }
+    }
+}

@@ -1,0 +1,392 @@
+// The engine stand-in's own loop (no Unity counterpart): the scene's objects, the lifecycle calls
+// (Awake, Start, Update, LateUpdate, OnLevelWasLoaded), coroutines, Invoke, end-of-frame Destroy,
+// scene loading, and EngineLoop, the hooks the player and tests drive frames and input with.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace UnityEngine
+{
+    internal static class World
+    {
+        static readonly List<GameObject> objects = new List<GameObject>();
+        static readonly Stack<bool> builds = new Stack<bool>();
+        static readonly List<MonoBehaviour> pendingAwake = new List<MonoBehaviour>();
+        static readonly List<MonoBehaviour> pendingStart = new List<MonoBehaviour>();
+        static readonly List<Coroutine> routines = new List<Coroutine>();
+        class Invocation { public MonoBehaviour target; public string method; public float at, repeat; }
+        static readonly List<Invocation> invokes = new List<Invocation>();
+        static readonly List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
+        static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
+        static readonly List<string> sceneOrder = new List<string>();
+        static readonly List<KeyValuePair<AsyncOperation, string>> asyncLoads = new List<KeyValuePair<AsyncOperation, string>>();
+        static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+        static string pendingLoad;
+        static bool anySceneLoaded;
+        internal static bool inFrame;
+        internal static readonly List<Exception> errors = new List<Exception>();
+
+        public static IEnumerable<GameObject> SceneObjects()
+        {
+            for (int i = 0; i < objects.Count; i++) yield return objects[i];
+        }
+
+        public static void Register(GameObject go)
+        {
+            go.inScene = builds.Count == 0 || !builds.Peek();
+            if (go.inScene) objects.Add(go);
+        }
+
+        public static void BeginBuild(bool template) { builds.Push(template || (builds.Count > 0 && builds.Peek())); }
+        public static void EndBuild()
+        {
+            builds.Pop();
+            if (builds.Count > 0) return;
+            List<MonoBehaviour> list = new List<MonoBehaviour>(pendingAwake);
+            pendingAwake.Clear();
+            foreach (MonoBehaviour mb in list)
+                if (!mb.destroyed && !mb.awoken && mb.gameObject.inScene && mb.gameObject.activeInHierarchy) Awake(mb);
+        }
+
+        public static void ComponentAdded(Component c)
+        {
+            if (!(c is MonoBehaviour mb) || !c.gameObject.inScene) return;
+            if (builds.Count > 0) pendingAwake.Add(mb);
+            else if (c.gameObject.activeInHierarchy) Awake(mb);
+        }
+
+        public static void Activated(GameObject go)
+        {
+            if (!go.inScene) return;
+            foreach (MonoBehaviour mb in go.GetComponentsInChildren<MonoBehaviour>())
+            {
+                if (mb.awoken) continue;
+                if (builds.Count > 0) pendingAwake.Add(mb); else Awake(mb);
+            }
+        }
+        public static void Deactivated(GameObject go)
+        {
+            foreach (Coroutine r in routines) if (r.owner.transform.IsChildOf(go.transform)) r.done = true;
+        }
+
+        static void Awake(MonoBehaviour mb)
+        {
+            mb.awoken = true;
+            Call(mb, "Awake");
+            pendingStart.Add(mb);
+        }
+
+        static MethodInfo Method(Type type, string name)
+        {
+            int maxArgs = name == "OnLevelWasLoaded" ? 1 : 0;
+            string key = type.FullName + ":" + name;
+            if (methods.TryGetValue(key, out MethodInfo found)) return found;
+            for (Type t = type; found == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+                foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (m.Name == name && m.GetParameters().Length <= maxArgs && !m.IsGenericMethod) { found = m; break; }
+            methods[key] = found;
+            return found;
+        }
+
+        /// <summary>Calls a script's method by name; an exception is printed as Unity's console would and
+        /// the frame goes on.</summary>
+        public static object Call(MonoBehaviour mb, string name, object arg = null)
+        {
+            MethodInfo m = Method(mb.GetType(), name);
+            if (m == null) return null;
+            object[] args = m.GetParameters().Length == 0 ? null : new object[] { arg };
+            try { return m.Invoke(mb, BindingFlags.DoNotWrapExceptions, null, args, null); }
+            catch (Exception ex) { Report(ex); return null; }
+        }
+
+        public static void Report(Exception ex)
+        {
+            errors.Add(ex);
+            Console.WriteLine(ex.GetType().Name + ": " + ex.Message);
+            int shown = 0;
+            foreach (string line in (ex.StackTrace ?? "").Split('\n'))
+            {
+                string l = line.Trim();
+                if (l.StartsWith("at System.") || l.StartsWith("at InvokeStub_") || l.StartsWith("at UnityEngine.")) continue;
+                if (shown++ < 4) Console.WriteLine("  " + l);
+            }
+        }
+
+        // Coroutines
+        public static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator e)
+        {
+            Coroutine r = new Coroutine { owner = owner };
+            r.stack.Push(e);
+            routines.Add(r);
+            Advance(r);
+            return r;
+        }
+        public static void StopRoutines(MonoBehaviour owner) { foreach (Coroutine r in routines) if (r.owner == (object)owner) r.done = true; }
+
+        static void Advance(Coroutine r)
+        {
+            r.lastFrame = Time.frameCount;
+            r.wait = null;
+            while (r.stack.Count > 0)
+            {
+                IEnumerator top = r.stack.Peek();
+                bool more;
+                try { more = top.MoveNext(); }
+                catch (Exception ex) { Report(ex); r.done = true; return; }
+                if (!more) { r.stack.Pop(); continue; }
+                object y = top.Current;
+                if (y is IEnumerator nested) { r.stack.Push(nested); continue; }
+                r.wait = y;
+                if (y is WaitForSeconds w) r.resumeAt = Time.time + w.seconds;
+                return;
+            }
+            r.done = true;
+        }
+
+        static bool Ready(Coroutine r)
+        {
+            if (r.wait is WaitForSeconds) return Time.time >= r.resumeAt - 1e-5f;
+            if (r.wait is AsyncOperation op) return op.isDone;
+            if (r.wait is Coroutine c) return c.done;
+            return true;
+        }
+
+        // Invoke
+        public static void AddInvoke(MonoBehaviour mb, string name, float delay, float repeat)
+        {
+            invokes.Add(new Invocation { target = mb, method = name, at = Time.time + delay, repeat = repeat });
+        }
+        public static void CancelInvoke(MonoBehaviour mb, string name) { invokes.RemoveAll(i => i.target == (object)mb && (name == null || i.method == name)); }
+        public static bool IsInvoking(MonoBehaviour mb, string name) { return invokes.Exists(i => i.target == (object)mb && i.method == name); }
+
+        // Destroy
+        public static void ScheduleDestroy(Object obj, float t) { destroys.Add(new KeyValuePair<Object, float>(obj, t <= 0 ? float.NegativeInfinity : Time.time + t)); }
+
+        public static void DestroyNow(Object obj)
+        {
+            if (obj.destroyed) return;
+            if (obj is GameObject go)
+            {
+                Transform p = go.transform.parentRef;
+                if (p != null) p.children.Remove(go.transform);
+                go.transform.parentRef = null;
+                DestroyTree(go);
+            }
+            else if (obj is Component c)
+            {
+                c.destroyed = true;
+                c.gameObject.components.Remove(c);
+            }
+            else obj.destroyed = true;
+        }
+        static void DestroyTree(GameObject go)
+        {
+            foreach (Transform ch in go.transform.children.ToArray()) DestroyTree(ch.gameObject);
+            foreach (Component c in go.components)
+            {
+                if (c is MonoBehaviour mb && mb.awoken) Call(mb, "OnDestroy");
+                c.destroyed = true;
+            }
+            go.destroyed = true;
+            if (go.inScene) objects.Remove(go);
+        }
+
+        // Scenes
+        public static void RegisterScene(string name, Action build)
+        {
+            if (!scenes.ContainsKey(name)) sceneOrder.Add(name);
+            scenes[name] = build;
+        }
+        public static void RequestLoad(string name)
+        {
+            if (inFrame) pendingLoad = name; else LoadNow(name);
+        }
+        public static AsyncOperation RequestLoadAsync(string name)
+        {
+            AsyncOperation op = new AsyncOperation();
+            asyncLoads.Add(new KeyValuePair<AsyncOperation, string>(op, name));
+            return op;
+        }
+        static void LoadNow(string name)
+        {
+            if (!scenes.TryGetValue(name, out Action build))
+            {
+                Debug.LogError("Level '" + name + "' (-1) couldn't be loaded because it has not been added to the build settings.");
+                return;
+            }
+            foreach (GameObject go in objects.ToArray())
+                if (!go.destroyed && go.transform.parentRef == null && !go.keepOnLoad) DestroyNow(go);
+            int level = sceneOrder.IndexOf(name);
+            Application.loadedLevelName = name;
+            Application.loadedLevel = level;
+            Time.timeSinceLevelLoad = 0;
+            BeginBuild(false);
+            try { build(); }
+            catch (Exception ex) { Report(ex); }
+            finally { EndBuild(); }
+            if (anySceneLoaded)
+                foreach (MonoBehaviour mb in Behaviours())
+                    if (mb.awoken && mb.gameObject.activeInHierarchy) Call(mb, "OnLevelWasLoaded", level);
+            anySceneLoaded = true;
+        }
+
+        static List<MonoBehaviour> Behaviours()
+        {
+            List<MonoBehaviour> l = new List<MonoBehaviour>();
+            for (int i = 0; i < objects.Count; i++)
+                foreach (Component c in objects[i].components) if (c is MonoBehaviour mb) l.Add(mb);
+            return l;
+        }
+        static bool Live(MonoBehaviour mb) { return !mb.destroyed && mb.started && mb.enabled && mb.gameObject.activeInHierarchy; }
+
+        public static void Step()
+        {
+            inFrame = true;
+            try
+            {
+                Time.Advance(EngineLoop.FixedStep);
+                foreach (MonoBehaviour mb in pendingStart.ToArray())
+                {
+                    if (mb.destroyed) { pendingStart.Remove(mb); continue; }
+                    if (!mb.enabled || !mb.gameObject.activeInHierarchy) continue;
+                    pendingStart.Remove(mb);
+                    mb.started = true;
+                    if (Call(mb, "Start") is IEnumerator e) StartRoutine(mb, e);
+                }
+                foreach (MonoBehaviour mb in Behaviours()) if (Live(mb)) Call(mb, "Update");
+
+                List<Invocation> due = invokes.FindAll(i => i.at <= Time.time + 1e-5f);
+                due.Sort((a, b) => a.at.CompareTo(b.at));
+                foreach (Invocation inv in due)
+                {
+                    if (inv.repeat >= 0) inv.at += Math.Max(inv.repeat, 1e-4f); else invokes.Remove(inv);
+                    if (inv.target.destroyed) { invokes.Remove(inv); continue; }
+                    if (Method(inv.target.GetType(), inv.method) == null)
+                        Debug.LogError("Trying to Invoke method: " + inv.target.GetType().Name + "." + inv.method + " couldn't be called.");
+                    else Call(inv.target, inv.method);
+                }
+
+                foreach (Coroutine r in routines.ToArray())
+                {
+                    if (r.done || r.owner.destroyed || !r.owner.gameObject.activeInHierarchy) { r.done = true; routines.Remove(r); continue; }
+                    if (r.lastFrame == Time.frameCount || !Ready(r)) continue;
+                    Advance(r);
+                    if (r.done) routines.Remove(r);
+                }
+
+                foreach (MonoBehaviour mb in Behaviours()) if (Live(mb)) Call(mb, "LateUpdate");
+
+                foreach (KeyValuePair<Object, float> d in destroys.ToArray())
+                    if (d.Value <= Time.time + 1e-5f) { destroys.Remove(d); DestroyNow(d.Key); }
+                pendingStart.RemoveAll(mb => mb.destroyed);
+                invokes.RemoveAll(i => i.target.destroyed);
+
+                if (pendingLoad != null) { string n = pendingLoad; pendingLoad = null; LoadNow(n); }
+                foreach (KeyValuePair<AsyncOperation, string> a in asyncLoads.ToArray())
+                {
+                    if (!a.Key.allowSceneActivation) { a.Key.progress = 0.9f; continue; }
+                    asyncLoads.Remove(a);
+                    LoadNow(a.Value);
+                    a.Key.progress = 1f;
+                    a.Key.isDone = true;
+                }
+            }
+            finally
+            {
+                Input.EndFrame();
+                inFrame = false;
+            }
+        }
+
+        public static void Reset()
+        {
+            foreach (GameObject go in objects.ToArray()) if (!go.destroyed && go.transform.parentRef == null) DestroyNow(go);
+            objects.Clear(); builds.Clear(); pendingAwake.Clear(); pendingStart.Clear(); routines.Clear();
+            invokes.Clear(); destroys.Clear(); asyncLoads.Clear(); errors.Clear();
+            pendingLoad = null; anySceneLoaded = false; inFrame = false;
+            EngineLoop.FixedStep = 1f / 30f;
+            Time.Reset(); Input.Reset(); Resources.ClearTemplates(); Pointers.Reset();
+            Application.loadedLevelName = ""; Application.loadedLevel = -1; Application.quitRequested = false;
+        }
+
+        /// <summary>The size of a root canvas in its own units: the screen divided by the canvas scale.</summary>
+        public static Vector2 CanvasSize(RectTransform rt)
+        {
+            Canvas canvas = rt.gameObject.GetComponent<Canvas>();
+            if (canvas == null) return Vector2.zero;
+            float s = ScaleFactor(canvas);
+            return new Vector2(Screen.width / s, Screen.height / s);
+        }
+        public static float ScaleFactor(Canvas canvas)
+        {
+            CanvasScaler cs = canvas.GetComponent<CanvasScaler>();
+            if (cs == null) return canvas.scaleFactor;
+            if (cs.uiScaleMode != CanvasScaler.ScaleMode.ScaleWithScreenSize) return cs.scaleFactor;
+            float lw = (float)Math.Log(Screen.width / cs.referenceResolution.x, 2), lh = (float)Math.Log(Screen.height / cs.referenceResolution.y, 2);
+            return (float)Math.Pow(2, lw + (lh - lw) * cs.matchWidthOrHeight);
+        }
+    }
+
+    /// <summary>Stand-in-only hooks: the player and tests run frames, send pointer input and read the screen.</summary>
+    public static class EngineLoop
+    {
+        public static float FixedStep = 1f / 30f;
+        /// <summary>Exceptions that escaped scripts' methods (they are printed and the frame goes on).</summary>
+        public static List<Exception> Errors { get { return World.errors; } }
+
+        public static void Step() { World.Step(); }
+        public static void Run(float seconds)
+        {
+            int n = (int)Math.Round(seconds / FixedStep);
+            for (int i = 0; i < n; i++) World.Step();
+        }
+        public static void Reset() { World.Reset(); }
+
+        /// <summary>kind is press, move, release or tap, at screen pixels (origin bottom-left, 1136x640).</summary>
+        public static void Pointer(string kind, float x, float y)
+        {
+            switch (kind)
+            {
+                case "press": Dispatch(() => Pointers.Press(x, y)); break;
+                case "move": Dispatch(() => Pointers.Move(x, y)); break;
+                case "release": Dispatch(() => Pointers.Release(x, y)); break;
+                case "tap": Dispatch(() => Pointers.Press(x, y)); Step(); Dispatch(() => Pointers.Release(x, y)); break;
+                default: throw new ArgumentException("unknown pointer kind " + kind);
+            }
+        }
+
+        /// <summary>Input is handled as inside a frame: a scene load it asks for happens at the end of the next Step.</summary>
+        static void Dispatch(Action send)
+        {
+            bool was = World.inFrame;
+            World.inFrame = true;
+            try { send(); }
+            finally { World.inFrame = was; }
+        }
+
+        /// <summary>Presses the Button on the active object of that name (or sends a click to its EventTrigger).</summary>
+        public static void Click(string objectName)
+        {
+            GameObject go = GameObject.Find(objectName);
+            if (go == null) throw new InvalidOperationException("no active object named " + objectName);
+            Dispatch(() => Pointers.Click(go));
+        }
+
+        /// <summary>Each active object that shows text, as "name: text".</summary>
+        public static List<string> ScreenText()
+        {
+            List<string> lines = new List<string>();
+            foreach (GameObject go in World.SceneObjects())
+            {
+                if (!go.activeInHierarchy) continue;
+                Text t = go.GetComponent<Text>();
+                if (t != null && t.enabled && !string.IsNullOrEmpty(t.text))
+                    lines.Add(go.name + ": " + t.text.Replace("\n", "\\n"));
+            }
+            return lines;
+        }
+    }
+}
