@@ -106,11 +106,7 @@ namespace UnityEngine
             World.BeginBuild(false);
             try
             {
-                if (original.builder != null)
-                {
-                    copy = original.builder();
-                    copy.builder = original.builder;
-                }
+                if (original.builder != null && !original.inScene) copy = original.builder();
                 else
                 {
                     Dictionary<Object, Object> map = new Dictionary<Object, Object>();
@@ -152,9 +148,9 @@ namespace UnityEngine
 
         static void CopyFields(Component src, Component dst, Dictionary<Object, Object> map)
         {
-            bool engineType = src.GetType().Assembly == typeof(Object).Assembly;
             for (Type t = src.GetType(); t != null && t != typeof(Component); t = t.BaseType)
             {
+                bool engineType = t.Assembly == typeof(Object).Assembly;
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (f.IsNotSerialized || f.IsInitOnly) continue;

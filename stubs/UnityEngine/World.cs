@@ -23,7 +23,7 @@ namespace UnityEngine
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         static readonly List<string> sceneOrder = new List<string>();
         static readonly List<KeyValuePair<AsyncOperation, string>> asyncLoads = new List<KeyValuePair<AsyncOperation, string>>();
-        static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+        static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static string pendingLoad;
         static bool anySceneLoaded;
         internal static bool inFrame;
@@ -45,6 +45,7 @@ namespace UnityEngine
         {
             builds.Pop();
             if (builds.Count > 0) return;
+            PlaceCanvases();
             List<MonoBehaviour> list = new List<MonoBehaviour>(pendingAwake);
             pendingAwake.Clear();
             foreach (MonoBehaviour mb in list)
@@ -82,7 +83,7 @@ namespace UnityEngine
         static MethodInfo Method(Type type, string name)
         {
             int maxArgs = name == "OnLevelWasLoaded" ? 1 : 0;
-            string key = type.FullName + ":" + name;
+            (Type, string) key = (type, name);
             if (methods.TryGetValue(key, out MethodInfo found)) return found;
             for (Type t = type; found == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
                 foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -185,7 +186,7 @@ namespace UnityEngine
         static void DestroyTree(GameObject go)
         {
             foreach (Transform ch in go.transform.children.ToArray()) DestroyTree(ch.gameObject);
-            foreach (Component c in go.components)
+            foreach (Component c in go.components.ToArray())
             {
                 if (c is MonoBehaviour mb && mb.awoken) Call(mb, "OnDestroy");
                 c.destroyed = true;
@@ -248,6 +249,7 @@ namespace UnityEngine
             try
             {
                 Time.Advance(EngineLoop.FixedStep);
+                PlaceCanvases();
                 foreach (MonoBehaviour mb in pendingStart.ToArray())
                 {
                     if (mb.destroyed) { pendingStart.Remove(mb); continue; }
@@ -262,6 +264,7 @@ namespace UnityEngine
                 due.Sort((a, b) => a.at.CompareTo(b.at));
                 foreach (Invocation inv in due)
                 {
+                    if (!invokes.Contains(inv)) continue;
                     if (inv.repeat >= 0) inv.at += Math.Max(inv.repeat, 1e-4f); else invokes.Remove(inv);
                     if (inv.target.destroyed) { invokes.Remove(inv); continue; }
                     if (Method(inv.target.GetType(), inv.method) == null)
@@ -278,6 +281,7 @@ namespace UnityEngine
                 }
 
                 foreach (MonoBehaviour mb in Behaviours()) if (Live(mb)) Call(mb, "LateUpdate");
+                PlaceCanvases();
 
                 foreach (KeyValuePair<Object, float> d in destroys.ToArray())
                     if (d.Value <= Time.time + 1e-5f) { destroys.Remove(d); DestroyNow(d.Key); }
@@ -310,6 +314,29 @@ namespace UnityEngine
             EngineLoop.FixedStep = 1f / 30f;
             Time.Reset(); Input.Reset(); Resources.ClearTemplates(); Pointers.Reset();
             Application.loadedLevelName = ""; Application.loadedLevel = -1; Application.quitRequested = false;
+        }
+
+        /// <summary>Places each root canvas as Unity does: an overlay canvas maps its units onto screen pixels,
+        /// a screen-space-camera canvas sits in front of its camera scaled to the camera's view.</summary>
+        static void PlaceCanvases()
+        {
+            for (int i = 0; i < objects.Count; i++)
+            {
+                Canvas canvas = objects[i].GetComponent<Canvas>();
+                if (canvas == null || !objects[i].activeInHierarchy || canvas.renderMode == RenderMode.WorldSpace) continue;
+                Transform t = objects[i].transform;
+                if (t.parentRef != null && t.parentRef.gameObject.GetComponentInParent<Canvas>() != null) continue;
+                float s = ScaleFactor(canvas);
+                Camera cam = canvas.renderMode == RenderMode.ScreenSpaceCamera ? canvas.worldCamera : null;
+                if (cam != null && cam.destroyed) cam = null;
+                Vector3 pos = cam == null ? new Vector3(Screen.width / 2f, Screen.height / 2f, 0)
+                    : cam.transform.position + new Vector3(0, 0, canvas.planeDistance);
+                if (cam != null) s *= 2f * cam.orthographicSize / Screen.height;
+                t.position = pos;
+                t.rotation = Quaternion.identity;
+                Vector3 ps = t.parentRef == null ? Vector3.one : t.parentRef.lossyScale;
+                t.localScale = new Vector3(s / ps.x, s / ps.y, s / ps.z);
+            }
         }
 
         /// <summary>The size of a root canvas in its own units: the screen divided by the canvas scale.</summary>
@@ -367,10 +394,13 @@ namespace UnityEngine
             finally { World.inFrame = was; }
         }
 
-        /// <summary>Presses the Button on the active object of that name (or sends a click to its EventTrigger).</summary>
+        /// <summary>Presses the Button on the active object of that name (or sends a click to its EventTrigger);
+        /// of several such objects, the one made last (the topmost popup's).</summary>
         public static void Click(string objectName)
         {
-            GameObject go = GameObject.Find(objectName);
+            GameObject go = null;
+            foreach (GameObject o in World.SceneObjects())
+                if (o.name == objectName && o.activeInHierarchy && (go == null || o.GetComponent<IPointerClickHandler>() != null)) go = o;
             if (go == null) throw new InvalidOperationException("no active object named " + objectName);
             Dispatch(() => Pointers.Click(go));
         }
