@@ -35,6 +35,7 @@ public static class Program
                 Console.WriteLine("error: " + ex.Message);
             }
         }
+        PlayerPrefs.Save(); // Unity saves the prefs when the player quits
         return 0;
     }
 

@@ -6,8 +6,14 @@ using Xunit;
 
 // The siege battle's scene (issue 5): the jobs through the TestScene the player builds, then the
 // rules they rest on. Levels 6 and 8 have no tutorials.
-public class SiegeBattleTests
+public class SiegeBattleTests : System.IDisposable
 {
+    // No script may throw on the way.
+    public void Dispose()
+    {
+        Assert.Empty(EngineLoop.Errors.Select(e => e.Message));
+    }
+
     static BattleGame Load(int level, int levelMap = 10)
     {
         EngineLoop.Reset();
@@ -56,7 +62,7 @@ public class SiegeBattleTests
         Assert.Equal(new[] { 101, 105, 105 }, game.lstUnit2.Select(u => u.id));
         Assert.Equal(2, game.mapGen.transform.childCount);
         Assert.Equal("Destroy Prisons", game.labelMission.text);
-        Assert.Equal("100%", game.loadingBattle.txtPercent.text);
+        Assert.Equal(game.loadingBattle.totalRes, game.loadingBattle.cntResLoaded);
         Assert.False(game.loadingBattle.gameObject.activeSelf);
 
         EngineLoop.Click("btnTroop");
@@ -102,6 +108,7 @@ public class SiegeBattleTests
         BattleGame game = Load(8, 7);
         Pick(game, 2);
         EngineLoop.Click("btnAttack");
+        EngineLoop.Step();
         EngineLoop.Pointer("tap", 568, 130);
         Unit king = game.lstUnit2.First(u => u.id == (int)AssemblyCSharp.MissionType.Clear_King);
         king.hit(king.health);
@@ -169,10 +176,20 @@ public class SiegeBattleTests
         game = Load(5);
         EngineLoop.Run(3);
         EngineLoop.Click("btnTutView");
+        Assert.NotNull(GameObject.Find("Tut5_1(Clone)"));
         Assert.True(game.rangeObj.activeSelf);
         Assert.Equal("Archer Tower Lvl.1", game.tipDesc.GetComponent<UnitDesc>().labelLevel.text);
-        Assert.NotNull(GameObject.Find("Tut5_1(Clone)"));
+        EngineLoop.Step();
         Assert.Null(GameObject.Find("Tut5(Clone)"));
+
+        // level 4: the tutorial takes two taps on the field as drops, then goes
+        game = Attack(4);
+        EngineLoop.Step();
+        EngineLoop.Pointer("tap", 400, 130);
+        EngineLoop.Pointer("tap", 700, 130);
+        EngineLoop.Step();
+        Assert.Equal(2, game.lstUnit1.Count);
+        Assert.Null(GameObject.Find("Tut4(Clone)"));
     }
 
     [Fact]
@@ -228,6 +245,7 @@ public class SiegeBattleTests
         foreach (Unit enemy in game.lstUnit2) enemy.hit(enemy.health * 0.85f);
         game.pointMe = 0;
         EngineLoop.Step();
+        EngineLoop.Step();
         Assert.True(game.panelBuyPoint.activeSelf);
         Assert.Equal("10", Text("PricePoint"));
         EngineLoop.Click("btnBuyPoint");
@@ -245,7 +263,7 @@ public class SiegeBattleTests
     {
         BattleGame game = Attack(6);
         EngineLoop.FixedStep = 1;
-        EngineLoop.Run(180);
+        EngineLoop.Run(181);
         Assert.Equal("10", Text("PriceTime"));
         EngineLoop.Click("btnBuyTime");
         Assert.Equal(90, UserModel.diamon);

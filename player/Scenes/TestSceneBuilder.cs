@@ -63,6 +63,7 @@ public static class TestSceneBuilder
         Trigger(game.eventObj, EventTriggerType.PointerDown, game.OnPointerDown, move.OnPointerDown);
         Trigger(game.eventObj, EventTriggerType.PointerUp, game.OnPointerUp, move.OnPointerUp);
         Trigger(game.eventObj, EventTriggerType.Drag, move.OnDrag);
+        // Over the field while a card is selected: a press there takes the card's unit, a release drops it.
         game.areaDrag = Ui("areaDrag", canvas, 0, 0, 0, 0, true);
         Raycast(game.areaDrag);
         game.areaDrag.AddComponent<AreaDrag>();
@@ -233,7 +234,7 @@ public static class TestSceneBuilder
         {
             bool first = true;
             return () => { if (first) { first = false; t.requestTroopLv4_1(); } else t.requestTroopLv4_2(); };
-        });
+        }, true);
         Tutorial("Tut5", "Tap an enemy building to see its range and strength.", "btnTutView", "View", t => t.viewEnemy);
         Tutorial("Tut5_1", "Keep your troops out of the towers' range.", null, null, null);
         foreach (string hand in new[] { "TutorialHand", "TutorialHand1", "TutorialHand2" })
@@ -250,8 +251,9 @@ public static class TestSceneBuilder
     }
 
     /// <summary>A tutorial step: its text, and either a button calling the step's method or, without
-    /// one, a hint any touch dismisses (the button stands in for the step's animated target).</summary>
-    static void Tutorial(string name, string text, string button, string caption, Func<TutorialScript, UnityAction> action)
+    /// one, a hint any touch dismisses (the button stands in for the step's animated target; a
+    /// whole-screen one takes a tap anywhere on the field).</summary>
+    static void Tutorial(string name, string text, string button, string caption, Func<TutorialScript, UnityAction> action, bool wholeScreen = false)
     {
         Resources.RegisterPrefab("Prefabs/Tutorial/" + name, () =>
         {
@@ -263,7 +265,15 @@ public static class TestSceneBuilder
             else
             {
                 Raycast(go);
-                Button(button, go.transform, caption, 0, 60, 200, 60, action(script));
+                GameObject target = Button(button, go.transform, caption, 0, 60, 200, 60, action(script));
+                if (wholeScreen)
+                {
+                    RectTransform rt = (RectTransform)target.transform;
+                    rt.anchorMin = Vector2.zero;
+                    rt.anchorMax = Vector2.one;
+                    rt.sizeDelta = Vector2.zero;
+                    rt.anchoredPosition = Vector2.zero;
+                }
             }
             return go;
         });
