@@ -1,6 +1,7 @@
 // The start (what the Unity player and editor do here): registers the scenes and prefabs, loads the
 // scene named on the command line (default LevelScene), runs frames at the engine's fixed step and
-// reads commands from standard input: click NAME, press/move/release/tap X Y, wait SECONDS, screen, quit.
+// reads commands from standard input: click NAME, press/move/release/tap X Y, wheel DELTA, key NAME,
+// wait SECONDS, screen, quit.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -50,6 +51,14 @@ public static class Program
             case "press": case "move": case "release": case "tap":
                 string[] xy = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
                 EngineLoop.Pointer(command, float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
+                Frames(1);
+                return true;
+            case "wheel":
+                EngineLoop.Wheel(float.Parse(arg, CultureInfo.InvariantCulture));
+                Frames(1);
+                return true;
+            case "key":
+                EngineLoop.Key(arg);
                 Frames(1);
                 return true;
             case "wait":

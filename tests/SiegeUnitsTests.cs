@@ -36,13 +36,15 @@ public class SiegeUnitsTests
     [Fact]
     public void Scratch()
     {
-        BattleGame game = Load(10, 2, 11, 10, 33, 13);
-        game.pointMe = 200;
+        BattleGame game = Load(1, 2);
         EngineLoop.Step();
-        o.WriteLine(string.Join(",", UserModel.lstUnit));
-        Dump(game);
-        for (int k = 0; k < UserModel.lstUnit.Count; k++) { EngineLoop.Click("Slot" + k); EngineLoop.Step(); EngineLoop.Pointer("tap", 300 + 100 * k, 130); EngineLoop.Pointer("tap", 350 + 100 * k, 130); }
-        for (int i = 0; i < 20; i++) { EngineLoop.Run(3f); o.WriteLine("t=" + (i * 3 + 3)); Dump(game); }
-        foreach (var e in EngineLoop.Errors.Take(3)) o.WriteLine(e.ToString());
+        GameObject wall = (GameObject)Object.Instantiate(Resources.Load("Prefabs/Object/Object3"));
+        wall.transform.position = new Vector3(-2.5f, -0.6f);
+        wall.transform.localScale = new Vector3(4, 1, 1);
+        wall.GetComponent<ObjectBlock>().createColider();
+        Unit u = game.initPlayer(true, 2, new Vector3(-2.5f, -2f), 1);
+        int bad = 0;
+        for (int i = 0; i < 300; i++) { EngineLoop.Step(); if (!game.gridMap.NodeFromWorldPoint(u.transform.position).walkable) bad++; if (i % 15 == 0) o.WriteLine(u.transform.position + " " + game.lstUnit2[0].health); }
+        o.WriteLine("bad " + bad);
     }
 }

@@ -54,6 +54,7 @@ public static class LevelSceneBuilder
 		upgrade.gameObject.AddComponent<Image>();
 		scene.contentUpgrade = upgrade.gameObject;
 		scene.contentUnit = Ui("contentUnit", upgrade, -280, 0, 500, 500);
+		scene.contentUnit.gameObject.AddComponent<GridLayoutGroup>().cellSize = new Vector2(100, 120);
 		UnitPopup(upgrade);
 		upgrade.gameObject.SetActive(false);
 
@@ -224,6 +225,7 @@ public static class LevelSceneBuilder
 			ScrollRect scrollRect = scroll.gameObject.AddComponent<ScrollRect>();
 			scrollRect.viewport = Ui("Viewport", scroll, 0, 0, 760, 400);
 			scrollRect.content = Ui("lGoup", scrollRect.viewport, 0, 0, 760, 400);
+			scrollRect.content.gameObject.AddComponent<GridLayoutGroup>().cellSize = new Vector2(700, 100);
 			gift.lGoup = scrollRect.content.gameObject;
 			EventTrigger.Entry beginDrag = new EventTrigger.Entry();
 			beginDrag.eventID = EventTriggerType.BeginDrag;

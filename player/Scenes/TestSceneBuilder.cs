@@ -88,6 +88,7 @@ public static class TestSceneBuilder
         Raycast(game.panelTroop);
         game.contentUnit = Ui("contentUnit", game.panelTroop.transform, -250, 0, 600, 440);
         game.contentUnit.AddComponent<ScrollRect>().content = (RectTransform)game.contentUnit.transform;
+        game.contentUnit.AddComponent<GridLayoutGroup>().cellSize = new Vector2(100, 120);
         PopupUpLevelHero(game.panelTroop.transform);
         game.panelTroop.SetActive(false);
 

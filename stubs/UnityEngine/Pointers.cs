@@ -79,8 +79,8 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>A press and release on the object itself (the player's "click NAME").</summary>
-        public static void Click(GameObject go)
+        /// <summary>The press on the object itself (the player's "click NAME"); ClickUp releases it a frame later.</summary>
+        public static PointerEventData ClickDown(GameObject go)
         {
             Vector2 at = ScreenCenter(go);
             PointerEventData e = new PointerEventData(EventSystem.current) { position = at, pressPosition = at, eligibleForClick = true };
@@ -89,9 +89,13 @@ namespace UnityEngine
                 throw new InvalidOperationException("object " + go.name + " has no Button");
             Input.Press(at.x, at.y);
             Execute<IPointerDownHandler>(go, e, (h, d) => h.OnPointerDown(d), false);
+            return e;
+        }
+        public static void ClickUp(GameObject go, PointerEventData e)
+        {
             Execute<IPointerUpHandler>(go, e, (h, d) => h.OnPointerUp(d), false);
             Execute<IPointerClickHandler>(go, e, (h, d) => h.OnPointerClick(d), false);
-            Input.Release(at.x, at.y);
+            Input.Release(e.position.x, e.position.y);
         }
 
         /// <summary>The nearest object, from go up its parents, with an enabled handler of that kind.</summary>

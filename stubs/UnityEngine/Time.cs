@@ -42,14 +42,15 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) { return button == 0 && held; }
         public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
         public static bool GetKey(KeyCode key) { return keysDown.Contains(key); }
-        /// <summary>No axes are fed by the player (no scroll wheel or joystick): always 0.</summary>
-        public static float GetAxis(string axisName) { return 0f; }
+        internal static float wheel;
+        /// <summary>Only the scroll wheel is fed by the player (no joystick).</summary>
+        public static float GetAxis(string axisName) { return axisName == "Mouse ScrollWheel" ? wheel : 0f; }
 
         internal static void Press(float x, float y) { mousePosition = new Vector3(x, y, 0); held = true; down = true; }
         internal static void Move(float x, float y) { mousePosition = new Vector3(x, y, 0); }
         internal static void Release(float x, float y) { mousePosition = new Vector3(x, y, 0); held = false; up = true; }
         internal static void KeyDown(KeyCode key) { keysDown.Add(key); }
-        internal static void EndFrame() { down = up = false; keysDown.Clear(); }
+        internal static void EndFrame() { down = up = false; wheel = 0; keysDown.Clear(); }
         internal static void Reset() { EndFrame(); held = false; mousePosition = Vector3.zero; }
     }
 

@@ -402,8 +402,16 @@ namespace UnityEngine
             foreach (GameObject o in World.SceneObjects())
                 if (o.name == objectName && o.activeInHierarchy && (go == null || o.GetComponent<IPointerClickHandler>() != null)) go = o;
             if (go == null) throw new InvalidOperationException("no active object named " + objectName);
-            Dispatch(() => Pointers.Click(go));
+            PointerEventData e = null;
+            Dispatch(() => e = Pointers.ClickDown(go));
+            Step();
+            Dispatch(() => Pointers.ClickUp(go, e));
         }
+
+        /// <summary>Turns the scroll wheel by delta for the next frame (Input.GetAxis("Mouse ScrollWheel")).</summary>
+        public static void Wheel(float delta) { Input.wheel = delta; }
+        /// <summary>Presses a key (a KeyCode name) for the next frame.</summary>
+        public static void Key(string keyName) { Input.KeyDown((KeyCode)Enum.Parse(typeof(KeyCode), keyName)); }
 
         /// <summary>Each active object that shows text, as "name: text".</summary>
         public static List<string> ScreenText()

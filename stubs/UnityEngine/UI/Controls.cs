@@ -49,6 +49,31 @@ namespace UnityEngine.UI
         public float minWidth = -1, minHeight = -1, preferredWidth = -1, preferredHeight = -1, flexibleWidth = -1, flexibleHeight = -1;
     }
 
+    /// <summary>Places the active children in cells of cellSize + spacing, row by row from the top-left
+    /// corner, as many to a row as the rect's width holds, as Unity's grid layout does.</summary>
+    public class GridLayoutGroup : UIBehaviour
+    {
+        public Vector2 cellSize = new Vector2(100, 100);
+        public Vector2 spacing;
+
+        void LateUpdate()
+        {
+            RectTransform rt = (RectTransform)transform;
+            int columns = Math.Max(1, (int)((rt.rect.width + spacing.x) / (cellSize.x + spacing.x)));
+            int i = 0;
+            foreach (Transform child in transform)
+            {
+                if (!child.gameObject.activeSelf || !(child is RectTransform cell)) continue;
+                cell.anchorMin = cell.anchorMax = new Vector2(0, 1);
+                cell.pivot = new Vector2(0.5f, 0.5f);
+                cell.sizeDelta = cellSize;
+                cell.anchoredPosition = new Vector2((i % columns) * (cellSize.x + spacing.x) + cellSize.x / 2,
+                    -((i / columns) * (cellSize.y + spacing.y) + cellSize.y / 2));
+                i++;
+            }
+        }
+    }
+
     public class ScrollRect : UIBehaviour
     {
         public RectTransform content;
