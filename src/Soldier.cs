@@ -6,8 +6,8 @@ using UnityEngine.Events;
 using weldarel.util;
 
 /// <summary>
-/// A troop: walks on the grid that fits it (BattleGame.gridMap, gridMapGround2 for larger units,
-/// fliers straight over gridMapFly) to the nearest target it may attack, and attacks it every time
+/// A troop: walks on the grid that fits it (BattleGame.gridMap, gridMapGround2 for larger units;
+/// fliers fly straight) to the nearest target it may attack, and attacks it every time
 /// seconds once the target's body is within rangeFocus. A healer heals its own side instead. A
 /// barracks soldier (defensePos) holds posDefense and only chases enemies within rangeDefense of it.
 /// </summary>
@@ -76,14 +76,10 @@ public class Soldier : Unit
     }
 
     /// <summary>
-    /// The grid a unit of this kind walks on, as BattleGame.getNodeFromPosition picks it.
+    /// The ground grid that fits the unit's size, as BattleGame.getNodeFromPosition picks it.
     /// </summary>
-    public Grid getGrid()
+    private Grid getGrid()
     {
-        if (unitType == TypeUnit.Air)
-        {
-            return gameControll.gridMapFly;
-        }
         if (sizeUnit == 1)
         {
             return gameControll.gridMap;
@@ -185,8 +181,9 @@ public class Soldier : Unit
     }
 
     /// <summary>
-    /// Fliers go straight; ground troops follow a path found on their grid, found again each
-    /// second or when the destination moves. Without a path they go straight.
+    /// Fliers go straight over everything (gridMapFly has no blocked nodes); ground troops follow a
+    /// path found on their grid, found again each second or when the destination moves. Without a
+    /// path they go straight.
     /// </summary>
     private void moveTo(Vector3 dest)
     {
@@ -197,9 +194,12 @@ public class Soldier : Unit
             tPath += Time.deltaTime;
             if (tPath > 1f || Vector3.Distance(pathDest, dest) > 0.3f)
             {
-                Grid grid = getGrid();
-                grid.clear();
-                path = gameControll.GetComponent<GGPathfinding>().FindPath(grid, transform.position, dest);
+                // GGPathfinding gives up on long detours; the coarser grid then finds the way round.
+                path = findPath(getGrid(), dest);
+                if (path.Count == 0 && sizeUnit == 1)
+                {
+                    path = findPath(gameControll.gridMapGround2, dest);
+                }
                 pathDest = dest;
                 tPath = 0;
             }
@@ -215,6 +215,12 @@ public class Soldier : Unit
         next.z = 0;
         face(next);
         transform.position = Vector3.MoveTowards(transform.position, next, speed * Time.deltaTime);
+    }
+
+    private List<Node> findPath(Grid grid, Vector3 dest)
+    {
+        grid.clear();
+        return gameControll.GetComponent<GGPathfinding>().FindPath(grid, transform.position, dest);
     }
 
     private void face(Vector3 pos)

@@ -1,18 +1,26 @@
 using System.Linq;
+using Spine.Unity;
 using UnityEngine;
+using weldarel.model;
 using Xunit;
-using Xunit.Abstractions;
 
-public class SiegeUnitsTests
+// The siege battle's units (issue 6): the jobs through the TestScene the player builds, then the
+// rules they rest on. Levels 6 to 10 have no tutorials in the way.
+public class SiegeUnitsTests : System.IDisposable
 {
-    readonly ITestOutputHelper o;
-    public SiegeUnitsTests(ITestOutputHelper o) { this.o = o; }
+    // No script may throw on the way.
+    public void Dispose()
+    {
+        Assert.Empty(EngineLoop.Errors.Select(e => e.Message));
+    }
 
+    /// <summary>Loads the level, picks these units (diamond ones unlocked) and starts the battle.</summary>
     static BattleGame Load(int level, params int[] ids)
     {
         EngineLoop.Reset();
         PlayerPrefs.DeleteAll();
         PlayerPrefs.SetInt("LevelMap", 30);
+        foreach (int id in ids) UserModel.unlockUnit(id);
         UserModel.currentLevel = level;
         UserModel.lstUnit.Clear();
         SceneBuilders.RegisterAll();
@@ -23,28 +31,293 @@ public class SiegeUnitsTests
         foreach (UnitSelect item in game.contentUnit.GetComponentsInChildren<UnitSelect>())
             if (ids.Contains(item.unit.id)) item.unitSelect();
         EngineLoop.Click("btnAttack");
+        EngineLoop.Step();
         return game;
     }
 
-    void Dump(BattleGame game)
+    static Vector3 Screen(float x, float y)
     {
-        foreach (Unit u in game.lstUnit1.Concat(game.lstUnit2))
-            o.WriteLine($"{u.id} {u.UnitName} t1={u.team1} hp={u.health}/{u.maxHp} pos={u.transform.position} fr={u.freeze} inv={u.invisible}");
-        o.WriteLine($"points {game.pointMe} actions {game.lstAction.Count} errs {EngineLoop.Errors.Count}");
+        return Camera.main.WorldToScreenPoint(new Vector3(x, y));
+    }
+
+    static void Pointer(string kind, float x, float y)
+    {
+        Vector3 s = Screen(x, y);
+        EngineLoop.Pointer(kind, s.x, s.y);
+    }
+
+    /// <summary>Selects the card of that unit and taps the field at the world point.</summary>
+    static void Drop(int id, float x, float y)
+    {
+        EngineLoop.Click("Slot" + UserModel.lstUnit.IndexOf(id));
+        EngineLoop.Step();
+        Pointer("tap", x, y);
+    }
+
+    static T Find<T>(int id) where T : Unit
+    {
+        return Object.FindObjectsOfType<T>().First(u => u.id == id);
+    }
+
+    static bool Near(Vector3 a, float x, float y)
+    {
+        return Vector3.Distance(a, new Vector3(x, y)) < 0.02f;
     }
 
     [Fact]
-    public void Scratch()
+    public void TapDragAndSpellAimDropTheCards()
     {
-        BattleGame game = Load(1, 2);
+        BattleGame game = Load(6, 2, 6);
+        Drop(2, -3, -2.3f);
+        Assert.True(Near(Assert.Single(game.lstUnit1).transform.position, -3, -2.3f));
+        Assert.Equal(68, game.pointMe);
+        Pointer("tap", 0, 0);
+        Assert.Single(game.lstUnit1);
+
+        Pointer("press", -1, -2.3f);
+        Pointer("move", 1, -2.2f);
+        Pointer("release", 1, -2.2f);
+        Assert.Equal(2, game.lstUnit1.Count);
+        Assert.True(Near(game.lstUnit1[1].transform.position, 1, -2.2f));
+
+        EngineLoop.Click("Slot1");
         EngineLoop.Step();
+        Pointer("press", 0, -1);
+        Assert.True(game.rangeObj.activeSelf);
+        Pointer("move", 3, 0.8f);
+        Assert.True(Near(game.rangeObj.transform.position, 3, 0.8f));
+        Pointer("release", 3, 0.8f);
+        Assert.False(game.rangeObj.activeSelf);
+        Assert.Equal(61, game.pointMe);
+        Assert.Equal(7, UserModel.getUnit(6).pointUnit);
+        EngineLoop.Run(1f);
+        Assert.Equal(500, game.lstUnit2.First(u => u.transform.position == new Vector3(3, 0.5f)).health);
+
+        game.pointMe = 1;
+        Drop(2, 0, -2.3f);
+        Assert.Equal(2, game.lstUnit1.Count);
+        Assert.Equal(1, game.pointMe);
+    }
+
+    [Fact]
+    public void TroopsAndBuildingsFightOnLevel9()
+    {
+        BattleGame game = Load(9, 2, 11, 33);
+        for (int k = 0; k < 3; k++) Drop(11, -0.3f + k * 0.3f, -2.3f);
+        for (int k = 0; k < 2; k++) Drop(33, -0.2f + k * 0.4f, -2.4f);
+        for (int k = 0; k < 10; k++) Drop(2, 2.5f + k * 0.1f, -2.3f);
+        for (int k = 0; k < 5; k++) Drop(2, -3.2f + k * 0.1f, -2.3f);
+        TowerFire fire = Object.FindObjectOfType<TowerFire>();
+        TowerLaser laser = Object.FindObjectOfType<TowerLaser>();
+        TowerLighting lighting = Object.FindObjectOfType<TowerLighting>();
+        bool arrow = false, flame = false, ramp = false, chain = false, barracks = false, poison = false, heal = false, gold = false;
+        System.Collections.Generic.Dictionary<Unit, float> last = new System.Collections.Generic.Dictionary<Unit, float>();
+        int points = game.pointMe;
+        for (int i = 0; i < 900; i++)
+        {
+            EngineLoop.Step();
+            arrow |= GameObject.Find("Range_Arrow(Clone)") != null;
+            flame |= fire.fire.activeSelf;
+            ramp |= laser.damage == laser.damages[2];
+            chain |= lighting.laser[1].gameObject.activeSelf;
+            barracks |= game.lstUnit2.Any(u => u is Soldier && ((Soldier)u).defensePos);
+            gold |= GameObject.Find("TipGold(Clone)") != null;
+            foreach (Unit u in game.lstUnit1)
+            {
+                poison |= u.GetComponentInChildren<SkeletonAnimation>().skeleton.R == 0.6f;
+                heal |= last.TryGetValue(u, out float health) && u.health > health;
+                last[u] = u.health;
+            }
+        }
+        Assert.True(arrow && flame && ramp && chain && barracks && poison && heal && gold);
+        Assert.True(lighting.health == 0 && lighting.transform.FindChild("Building_destroyed").gameObject.activeSelf);
+        Assert.False(lighting.ani.gameObject.activeSelf);
+        Assert.True(game.pointMe > points);
+    }
+
+    [Fact]
+    public void SpellsHitHealAndChangeTheUnitsInTheirRadius()
+    {
+        BattleGame game = Load(6, 2, 6, 20, 21, 30);
+        Unit tower = game.lstUnit2.First(u => u.transform.position == new Vector3(3, 0.5f));
+        Drop(6, 3, 0.8f);
+        EngineLoop.Run(1f);
+        Assert.Equal(500, tower.health);
+        for (int k = 0; k < 3; k++) Drop(2, 2.8f + k * 0.2f, -2.3f);
+        EngineLoop.Run(2.5f);
+        Drop(20, 3, 0.8f);
+        EngineLoop.Run(0.2f);
+        Assert.True(tower.freeze);
+        Unit soldier = game.lstUnit1[0];
+        Vector3 at = soldier.transform.position;
+        Drop(21, at.x, at.y);
+        EngineLoop.Run(0.2f);
+        Assert.Equal(14 * 1.3f, soldier.damage, 3);
+        Drop(30, at.x, at.y);
+        EngineLoop.Run(0.2f);
+        Assert.True(soldier.immortal);
+
+        game = Load(6, 2, 12, 22, 32, 36);
+        for (int k = 0; k < 3; k++) Drop(2, 2.8f + k * 0.2f, -2.3f);
+        soldier = game.lstUnit1[0];
+        at = soldier.transform.position;
+        Drop(22, at.x, at.y);
+        EngineLoop.Run(0.2f);
+        Assert.Equal(1.5f, soldier.speed, 3);
+        at = soldier.transform.position;
+        Drop(36, at.x, at.y);
+        EngineLoop.Run(0.2f);
+        Assert.True(soldier.invisible);
+        Assert.False(game.canAtk(soldier));
+        Drop(32, -2, -2.3f);
+        EngineLoop.Run(0.2f);
+        Assert.Equal(5, game.lstUnit1.Count(u => u.id == 31 && u.team1));
+        // Attacking gives the troops away, and the tower hurts them.
+        for (int i = 0; i < 450 && soldier.health == soldier.maxHp; i++) EngineLoop.Step();
+        Assert.False(soldier.invisible);
+        float hurt = soldier.health;
+        at = soldier.transform.position;
+        Drop(12, at.x, at.y);
+        EngineLoop.Run(0.5f);
+        Assert.True(soldier.health > hurt);
+    }
+
+    [Fact]
+    public void TheBattleEndsByItself()
+    {
+        BattleGame game = Load(7, 2, 11, 9);
+        for (int k = 0; k < 6; k++) Drop(2, -4 + k * 0.2f, -2.3f);
+        for (int k = 0; k < 5; k++) Drop(11, -3 + k * 0.2f, -2.3f);
+        for (int k = 0; k < 5; k++) Drop(9, 3 + k * 0.2f, -2.3f);
+        EngineLoop.Run(60f);
+        Assert.NotNull(GameObject.Find("WinText"));
+        Assert.DoesNotContain(game.lstUnit2, u => u.unitType == Unit.TypeUnit.Resource && u.health > 0);
+
+        game = Load(8, 14);
+        while (game.pointMe >= 3) Drop(14, -4.5f, -2.3f);
+        EngineLoop.Run(20f);
+        Assert.NotNull(GameObject.Find("LoseText"));
+        Assert.Empty(game.lstUnit1);
+    }
+
+    [Fact]
+    public void TroopsWalkRoundSceneryAndFliersFlyOver()
+    {
+        BattleGame game = Load(6, 2);
         GameObject wall = (GameObject)Object.Instantiate(Resources.Load("Prefabs/Object/Object3"));
-        wall.transform.position = new Vector3(-2.5f, -0.6f);
+        wall.transform.position = new Vector3(-3, -0.6f);
         wall.transform.localScale = new Vector3(4, 1, 1);
         wall.GetComponent<ObjectBlock>().createColider();
-        Unit u = game.initPlayer(true, 2, new Vector3(-2.5f, -2f), 1);
-        int bad = 0;
-        for (int i = 0; i < 300; i++) { EngineLoop.Step(); if (!game.gridMap.NodeFromWorldPoint(u.transform.position).walkable) bad++; if (i % 15 == 0) o.WriteLine(u.transform.position + " " + game.lstUnit2[0].health); }
-        o.WriteLine("bad " + bad);
+        Bounds box = wall.GetComponent<BoxCollider2D>().bounds;
+        Unit soldier = game.initPlayer(true, 2, new Vector3(-3, -2), 1);
+        Unit dragon = game.initPlayer(true, 10, new Vector3(-2.8f, -2), 1);
+        Unit tower = game.lstUnit2.First(u => u.transform.position == new Vector3(-3, 0.5f));
+        bool soldierIn = false, dragonIn = false;
+        for (int i = 0; i < 150; i++)
+        {
+            EngineLoop.Step();
+            soldierIn |= box.Contains(soldier.transform.position);
+            dragonIn |= box.Contains(dragon.transform.position);
+        }
+        Assert.False(soldierIn);
+        Assert.True(dragonIn);
+        Assert.True(soldier.transform.position.y > box.max.y);
+        Assert.True(tower.health < tower.maxHp);
+    }
+
+    [Fact]
+    public void EachUnitPicksOnlyTheTargetsItMayAttack()
+    {
+        BattleGame game = Load(9, 2);
+        TowerFire fire = Object.FindObjectOfType<TowerFire>();
+        // The fire tower (Ground) leaves a dragon in its range alone.
+        game.initPlayer(true, 10, new Vector3(-3, -0.3f), 1);
+        Assert.Null(game.getUnitCanAtk(true, fire));
+        Unit soldier = game.initPlayer(true, 2, new Vector3(-3, -0.5f), 1);
+        Assert.Same(soldier, game.getUnitCanAtk(true, fire));
+        soldier.setInvisible();
+        Assert.Null(game.getUnitCanAtk(true, fire));
+
+        // A catapult (Building) goes past a nearer enemy soldier; a knight (Ground) does not.
+        Unit guard = game.initPlayer(false, 2, new Vector3(0, -1.5f), 1);
+        Unit catapult = game.initPlayer(true, 9, new Vector3(0, -2.2f), 1);
+        Assert.Equal(Unit.TypeUnit.Building, game.getUnitNearest(false, catapult).unitType);
+        Assert.Same(guard, game.getUnitNearest(false, game.initPlayer(true, 11, new Vector3(0, -2.2f), 1)));
+    }
+
+    [Fact]
+    public void LevelsScaleFromTheBaseValues()
+    {
+        BattleGame game = Load(6, 2);
+        Unit knight = game.initPlayer(true, 11, new Vector3(0, -2.2f), 3);
+        Assert.Equal(720, knight.maxHp, 3);
+        Assert.Equal(720, knight.health, 3);
+        Assert.Equal(33.6f, knight.damage, 3);
+        knight.hit(1000);
+        EngineLoop.Run(1.5f);
+        Assert.False(knight.gameObject.activeSelf);
+        Assert.Same(knight, game.initPlayer(true, 11, new Vector3(0, -2.2f), 1));
+        Assert.Equal(600, knight.health);
+        Assert.Equal(28, knight.damage);
+
+        TowerLaser laser = Find<TowerLaser>(103);
+        Assert.Equal(new[] { 2f, 4f, 8f }, laser.damages);
+        laser.setLevel(3);
+        Assert.Equal(8 * 1.2f, laser.damages[2], 3);
+        laser.hit(laser.maxHp);
+        Assert.Equal(new[] { 2f, 4f, 8f }, laser.damages);
+    }
+
+    [Fact]
+    public void EffectsWearOffAndRestoreTheUnit()
+    {
+        BattleGame game = Load(6, 2);
+        Tower tower = Find<Tower>(101);
+        tower.addEffect(new EffectFreeze { timeFreeze = 1 });
+        Assert.True(tower.freeze);
+        Assert.Equal(0, tower.ani.timeScale);
+        EngineLoop.Run(1.1f);
+        Assert.False(tower.freeze);
+        Assert.Equal(1, tower.ani.timeScale);
+
+        Unit soldier = game.initPlayer(true, 2, new Vector3(-5, -2.2f), 1);
+        soldier.run = false;
+        EffectRage rage = new EffectRage { timeRage = 1, percentDamage = 50, percentSpeedAtk = 100, percentSpeedMove = 25 };
+        soldier.addEffect(rage);
+        soldier.addEffect(rage);
+        Assert.Equal(21, soldier.damage, 3);
+        Assert.Equal(0.5f, soldier.time, 3);
+        Assert.Equal(1.5f, soldier.speed, 3);
+        EngineLoop.Run(1.1f);
+        Assert.Equal(14, soldier.damage, 3);
+        Assert.Equal(1, soldier.time, 3);
+        Assert.Equal(1.2f, soldier.speed, 3);
+
+        soldier.addEffect(new EffectImmortal { timeImmortal = 1 });
+        soldier.hit(50);
+        Assert.Equal(80, soldier.health);
+        EngineLoop.Run(1.1f);
+        soldier.hit(50);
+        Assert.Equal(30, soldier.health);
+
+        soldier.addEffect(new EffectPoison { damage = 5, timePer = 0.5f });
+        EngineLoop.Run(1.05f);
+        Assert.Equal(20, soldier.health);
+        soldier.addEffect(new Effect { effectId = Effect.EffectType.RemovePoison });
+        EngineLoop.Run(1f);
+        Assert.Equal(20, soldier.health);
+    }
+
+    [Fact]
+    public void EllipsesOverlapOnlyWhenTheyMeet()
+    {
+        EllipseCollision test = new EllipseCollision(10);
+        Assert.True(test.collide(0, 0, 1, 0.5f, 1.9f, 0, 1, 0.5f));
+        Assert.False(test.collide(0, 0, 1, 0.5f, 2.1f, 0, 1, 0.5f));
+        Assert.True(test.collide(0, 0, 1, 0.5f, 0, 0.9f, 1, 0.5f));
+        Assert.False(test.collide(0, 0, 1, 0.5f, 0, 1.1f, 1, 0.5f));
+        Assert.True(test.collide(0, 0, 2, 1, 0.1f, 0.1f, 0.2f, 0.1f));
+        Assert.True(test.collide(0, 0, 2, 0.5f, 1.5f, 0.7f, 0.5f, 0.5f));
+        Assert.False(test.collide(0, 0, 2, 0.5f, 1.5f, 1, 0.5f, 0.5f));
     }
 }

@@ -109,8 +109,8 @@ public static class UnitPrefabs
             progress.SetActive(false);
             t.progessSummon = progress.GetComponent<HealthBar>();
         });
-        building<Trap>(107, "Spike Trap", 100, 40, 0.5f, 2f, 5, t => trap(t, Effect.EffectType.None, 3));
-        building<Trap>(108, "Poison Trap", 100, 8, 0.5f, 2f, 5, t => trap(t, Effect.EffectType.Poison, 5));
+        building<Trap>(107, "Spike Trap", 100, 40, 0, 2f, 5, t => trap(t, Effect.EffectType.None, 3));
+        building<Trap>(108, "Poison Trap", 100, 8, 0, 2f, 5, t => trap(t, Effect.EffectType.Poison, 5));
 
         scenery(-1, -1, Vector2.zero);
         scenery(1, 1, new Vector2(0.6f, 0.4f));
@@ -159,7 +159,7 @@ public static class UnitPrefabs
         return go.GetComponent<T>();
     }
 
-    /// <summary>The root with its unit script, stats and HitPos (at offsetBody).</summary>
+    /// <summary>The root with its unit script and stats.</summary>
     static T unit<T>(int id, string name, float hp, float damage, Unit.TypeUnit type, Unit.TargetUnit target, float rangeFocus, float rangeBody, Vector3 offsetBody) where T : Unit
     {
         GameObject go = new GameObject("Unit" + id);
@@ -174,7 +174,6 @@ public static class UnitPrefabs
         u.rangeFocus = rangeFocus;
         u.rangeBody = rangeBody;
         u.offsetBody = offsetBody;
-        part(go.transform, "HitPos", offsetBody);
         return u;
     }
 
@@ -192,6 +191,7 @@ public static class UnitPrefabs
             {
                 more(s);
             }
+            part(s.transform, "HitPos", s.offsetBody);
             return s.gameObject;
         });
     }
@@ -216,6 +216,7 @@ public static class UnitPrefabs
             {
                 more(s);
             }
+            part(s.transform, "HitPos", s.offsetBody);
             return s.gameObject;
         });
     }
@@ -235,7 +236,6 @@ public static class UnitPrefabs
             u.point = point;
             BoxCollider2D box = u.gameObject.AddComponent<BoxCollider2D>();
             box.size = Vector2.one;
-            box.offset = u.offsetBody;
             SkeletonAnimation ani = skeleton(u.transform, "Skeleton");
             part(u.transform, "Building_destroyed", Vector3.zero).SetActive(false);
             if (u is Tower)
@@ -251,17 +251,23 @@ public static class UnitPrefabs
                 (u as Trap).ani = ani;
             }
             more(u);
+            box.offset = u.offsetBody;
+            part(u.transform, "HitPos", u.offsetBody);
             return u.gameObject;
         });
     }
 
+    /// <summary>A trap lies flat with a small body, so troops step into its reach before they stop to hit it.</summary>
     static void trap(Trap t, Effect.EffectType effectId, int repeat)
     {
+        t.offsetBody = Vector3.zero;
+        t.rangeBody = 0.1f;
+        t.rangeFocus = 0.8f;
         t.unitType = Unit.TypeUnit.Trap;
         t.unitTarget = Unit.TargetUnit.Ground;
         t.effectId = effectId;
         t.repeat = repeat;
-        t.damageRadius = 0.7f;
+        t.damageRadius = 0.8f;
         t.waitAttack = 1;
     }
 
