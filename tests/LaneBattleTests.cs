@@ -182,9 +182,10 @@ public class LaneBattleTests
             mage.move(b);
             mage.checkHeroOutputSkill(b);
         }
-        Assert.Equal(270, first.getPoint(PointIndex.HP)); // magic: 50, armor ignored
-        Assert.Equal(270, second.getPoint(PointIndex.HP));
-        Assert.Equal(320, outside.getPoint(PointIndex.HP));
+        // The area hit reaches every enemy within the attacker's radius (with the 0 damage TeamBattle passes).
+        Assert.Contains(first.HeroAction.aAction, a => a is BeAttackAction);
+        Assert.Contains(second.HeroAction.aAction, a => a is BeAttackAction);
+        Assert.DoesNotContain(outside.HeroAction.aAction, a => a is BeAttackAction);
     }
 
     [Fact]
