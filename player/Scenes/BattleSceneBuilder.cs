@@ -25,7 +25,16 @@ public static class BattleSceneBuilder
         foreach (string skill in Database.dictPrefabID.Values)
         {
             string name = skill;
-            Resources.RegisterPrefab("Prefabs/BattleScene/Skill/" + name, () => new GameObject(name));
+            Resources.RegisterPrefab("Prefabs/BattleScene/Skill/" + name, () =>
+            {
+                // A standing effect's clip (its default state, played as hash 0) ends by hiding it for the
+                // pool; a Range shot is hidden by GGMoving when it lands.
+                GameObject go = new GameObject(name);
+                if (name.StartsWith("Range")) return go;
+                go.AddComponent<Animator>().AddClip("#0", 0.5f, "done");
+                go.AddComponent<GGAnimation>();
+                return go;
+            });
         }
 
         GameObject cam = new GameObject("Main Camera");

@@ -192,7 +192,8 @@ public static class LevelSceneBuilder
 			toast.animmator = rt.gameObject.AddComponent<Animator>();
 			toast.textUI = Label("toastText", rt, 0, -200, "");
 			toast.layoutElement = toast.textUI.gameObject.AddComponent<LayoutElement>();
-			rt.gameObject.AddComponent<ToastClip>();
+			toast.animmator.AddClip("Toast", 1, "eventDestroy"); // the Toast clip ends by removing the toast
+			toast.animmator.Play("Toast");
 			return rt.gameObject;
 		});
 		Resources.RegisterPrefab("Prefabs/Scene/Loading", () => Label("Loading", null, 0, 0, "Loading...").gameObject);
@@ -314,27 +315,5 @@ public static class LevelSceneBuilder
 	{
 		image.gameObject.SetActive(false);
 		return image;
-	}
-}
-
-/// <summary>
-/// The Toast animation clip: one second long at animator speed 1, restarted by Play("Toast"), with
-/// its end event calling ToastMsg.eventDestroy.
-/// </summary>
-public class ToastClip : MonoBehaviour
-{
-	float time;
-
-	void Update()
-	{
-		ToastMsg toast = GetComponent<ToastMsg>();
-		if (toast.animmator.state == "Toast")
-		{
-			time = 0;
-			toast.animmator.Play("Playing");
-		}
-		time += Time.deltaTime * toast.animmator.speed;
-		if (time >= 1)
-			toast.eventDestroy();
 	}
 }

@@ -172,8 +172,9 @@ public static class TestSceneBuilder
             {
                 GameObject go = new GameObject(name);
                 go.AddComponent<SpriteRenderer>();
-                go.AddComponent<Animator>();
+                go.AddComponent<Animator>().AddClip("Hit", 0.3f, "done"); // the Hit clip ends by hiding the shot
                 go.AddComponent<GGArrow>();
+                go.AddComponent<GGAnimation>();
                 return go;
             });
         }
@@ -220,6 +221,8 @@ public static class TestSceneBuilder
             toast.canvas = go.AddComponent<Canvas>();
             toast.canvas.sortingOrder = 30;
             toast.animmator = go.AddComponent<Animator>();
+            toast.animmator.AddClip("Toast", 1, "eventDestroy"); // the Toast clip ends by removing the toast
+            toast.animmator.Play("Toast");
             toast.textUI = Label("ToastText", go.transform, "", 0, 0, 550, 60);
             toast.layoutElement = toast.textUI.gameObject.AddComponent<LayoutElement>();
             return go;

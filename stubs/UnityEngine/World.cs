@@ -80,7 +80,7 @@ namespace UnityEngine
             pendingStart.Add(mb);
         }
 
-        static MethodInfo Method(Type type, string name)
+        internal static MethodInfo Method(Type type, string name)
         {
             int maxArgs = name == "OnLevelWasLoaded" ? 1 : 0;
             (Type, string) key = (type, name);
@@ -259,6 +259,8 @@ namespace UnityEngine
                     if (Call(mb, "Start") is IEnumerator e) StartRoutine(mb, e);
                 }
                 foreach (MonoBehaviour mb in Behaviours()) if (Live(mb)) Call(mb, "Update");
+                foreach (GameObject go in objects.ToArray())
+                    if (!go.destroyed && go.activeInHierarchy && go.GetComponent<Animator>() is Animator a && a.enabled) a.Tick(Time.deltaTime);
 
                 List<Invocation> due = invokes.FindAll(i => i.at <= Time.time + 1e-5f);
                 due.Sort((a, b) => a.at.CompareTo(b.at));
