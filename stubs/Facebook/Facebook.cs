@@ -81,8 +81,9 @@ namespace Facebook.Unity
         // The graph API: only the friend list of the logged-in user is served.
         public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback = null, IDictionary<string, string> formData = null)
         {
-            if (method != HttpMethod.GET || !query.StartsWith("/me/friends")) throw new NotImplementedException("graph query " + method + " " + query);
-            Result r = IsLoggedIn
+            Result r = method != HttpMethod.GET || !query.StartsWith("/me/friends")
+                ? new Result { Error = "unknown graph query " + method + " " + query, RawResult = "{}" }
+                : IsLoggedIn
                 ? new Result { RawResult = JsonSerializer.Serialize(new { data = Friends.Select(id => new { id }) }) }
                 : new Result { Error = "not logged in", RawResult = "{}" };
             if (callback != null) callback(r);
@@ -92,7 +93,11 @@ namespace Facebook.Unity
         {
             public static void AppInvite(Uri appLinkUrl, Uri previewImageUrl = null, FacebookDelegate<IAppInviteResult> callback = null)
             {
-                throw new NotImplementedException("FB.Mobile.AppInvite");
+                // The invite dialog: its user sends the app link to the friend list; none answers Cancelled.
+                Result r = Friends.Count == 0
+                    ? new Result { Cancelled = true, RawResult = JsonSerializer.Serialize(new { cancelled = true }) }
+                    : new Result { RawResult = JsonSerializer.Serialize(new { didComplete = true }) };
+                if (callback != null) callback(r);
             }
         }
     }

@@ -69,11 +69,7 @@ namespace UnityEngine.Purchasing
         class GooglePlayConfiguration : IGooglePlayConfiguration { public void SetPublicKey(string key) { } }
 
         public static ConfigurationBuilder Instance(StandardPurchasingModule module) { return new ConfigurationBuilder(); }
-        public T Configure<T>() where T : IStoreConfiguration
-        {
-            if (typeof(T) == typeof(IGooglePlayConfiguration)) return (T)(object)new GooglePlayConfiguration();
-            throw new System.NotImplementedException("store configuration " + typeof(T).Name);
-        }
+        public T Configure<T>() where T : IStoreConfiguration { return (T)(object)new GooglePlayConfiguration(); }
         public ConfigurationBuilder AddProduct(string id, ProductType type)
         {
             products.Add(new ProductDefinition(id, type));
