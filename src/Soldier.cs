@@ -67,6 +67,12 @@ public class Soldier : Unit
         base.die();
         gameControll.removeUnit(this);
         playAnimation("Die");
+        // A troop that breaks apart (the Golem) leaves its summons where it fell.
+        EventSummon summon = GetComponent<EventSummon>();
+        if (summon != null)
+        {
+            summon.run();
+        }
     }
 
     public void setTargetCommand(Unit unit)

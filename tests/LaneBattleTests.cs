@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using ggbattle.common;
 using ggbattle.common.objects;
+using ggbattle.common.skills;
 using ggbattle.common.units;
 using UnityEngine;
 using UnityEngine.UI;
@@ -186,6 +187,40 @@ public class LaneBattleTests
         Assert.Contains(first.HeroAction.aAction, a => a is BeAttackAction);
         Assert.Contains(second.HeroAction.aAction, a => a is BeAttackAction);
         Assert.DoesNotContain(outside.HeroAction.aAction, a => a is BeAttackAction);
+    }
+
+    [Fact]
+    public void APriestRevivesAnAllyThatFellNearItOnce()
+    {
+        DefaultMode m = Mode();
+        Put(m, 5, true, 0, 0.69f);
+        Put(m, 5, true, 0.5f, 0.69f); // both priests cast at the same corpse
+        HeroUnit warrior = Put(m, 2, true, 1, 0.69f);
+        warrior.beAttack(warrior, 0, 10000, HeroUnit.DAMAGE_MAGIC, new float[] { 0 }, 0, 1);
+        List<HeroSummonAction> back = new List<HeroSummonAction>();
+        for (int b = 0; b < 50; b++) back.AddRange(Team1Actions(m).OfType<HeroSummonAction>().Where(s => s.add && s.addType == HeroSummonAction.SUMMON));
+        HeroSummonAction r = Assert.Single(back);
+        Assert.Equal(new[] { 2, 650, 1 }, new[] { r.heroId, r.hp, (int)r.pos.x });
+        HeroUnit revived = m.getTeam(true).getaUnit().Single(u => u.Id == r.id);
+        Assert.Equal(650, revived.getPoint(PointIndex.HP));
+        Assert.DoesNotContain(warrior, m.getTeam(true).getaUnit());
+    }
+
+    [Fact]
+    public void ASummonPutsTheHeroOfItsPointOnTheCastersSideAtTheTargetPoint()
+    {
+        DefaultMode m = Mode();
+        HeroUnit mage = Put(m, 4, true, 0, 0.69f);
+        HeroUnit enemy = Put(m, 2, false, 3, 0.69f);
+        SkillEffect summon = new SkillEffect { EffectId = SkillEffect.EFFECT_SPECIAL, Type = SkillEffect.SPECIAL_SUMMON, Point = new float[] { 3 } };
+        enemy.beSpecialEffect(new SkillOutput(mage, enemy, new Position(0.5f, -1.19f), summon, 1), summon, 1, null);
+        List<HeroAction> now = new List<HeroAction>();
+        m.getTeam(true).getListHeroAction(now);
+        HeroSummonAction s = now[0].aAction.OfType<HeroSummonAction>().Single(a => a.addType == HeroSummonAction.SUMMON);
+        Assert.Equal(new[] { 3, 320 }, new[] { s.heroId, s.hp });
+        m.nextBattleState();
+        HeroUnit archer = m.getTeam(true).getaUnit().Single(u => u.Id == s.id);
+        Assert.True(archer.pos.x > 0.5f && archer.pos.y == -1.19f); // on its way along the bottom lane
     }
 
     [Fact]

@@ -201,6 +201,22 @@ public class SiegeUnitsTests : System.IDisposable
     }
 
     [Fact]
+    public void ADestroyedGolemLeavesTwoTinyGolemsThatFightOn()
+    {
+        BattleGame game = Load(6, 37);
+        Drop(37, -3, -2.3f);
+        Unit golem = Assert.Single(game.lstUnit1);
+        Unit tower = game.lstUnit2.First(u => u.transform.position == new Vector3(-3, 0.5f));
+        for (int i = 0; i < 900 && tower.health == tower.maxHp; i++) EngineLoop.Step();
+        golem.hit(golem.maxHp);
+        golem.hit(golem.maxHp);
+        Assert.Equal(2, game.lstUnit1.Count(u => u.id == 38 && u.team1 && u.maxHp == 400));
+        float health = tower.health;
+        EngineLoop.Run(5f);
+        Assert.True(tower.health < health);
+    }
+
+    [Fact]
     public void TroopsWalkRoundSceneryAndFliersFlyOver()
     {
         BattleGame game = Load(6, 2);

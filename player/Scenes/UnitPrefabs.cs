@@ -4,7 +4,7 @@
 // the player's units take PopupUpLevelHero's numbers (move speed label x 0.2 and range label / 10
 // in world units). Building ids: 100 King (Clear_King), 101 Tower, 102 TowerFire, 103 TowerLaser,
 // 104 TowerLighting, 105 TowerPrison, 106 TowerSoldier, 107 Trap, 108 poison Trap; 31 is the
-// zombie the Zombie spell summons. Scenery ids: -1 ground, 1 tree, 2 rock, 3 fence (scaled).
+// zombie the Zombie spell summons, 38 the tiny golem a destroyed Golem leaves. Scenery ids: -1 ground, 1 tree, 2 rock, 3 fence (scaled).
 using System;
 using Spine.Unity;
 using UnityEngine;
@@ -25,7 +25,15 @@ public static class UnitPrefabs
         troop(14, "Destroyer", 15, 100, Unit.TargetUnit.Building, 0.3f, 1.6f, s => s.time = 1.5f);
         troop(24, "Balloon", 100, 40, Unit.TargetUnit.Building, 1.8f, 0.2f, s => { shooter(s, 1002, 0.5f); s.unitType = Unit.TypeUnit.Air; s.damageRadius = 0.4f; s.time = 2; });
         troop(33, "Healer", 28, 14, Unit.TargetUnit.Troop, 0.6f, 1.2f, s => { s.healer = true; s.time = 0.2f; });
-        troop(37, "Golem", 800, 40, Unit.TargetUnit.Building, 0.3f, 0.4f, s => { s.sizeUnit = 2; s.time = 2; });
+        troop(37, "Golem", 800, 40, Unit.TargetUnit.Building, 0.3f, 0.4f, s =>
+        {
+            s.sizeUnit = 2;
+            s.time = 2;
+            EventSummon summon = s.gameObject.AddComponent<EventSummon>();
+            summon.unitId = 38;
+            summon.posSummon = new Transform[] { part(s.transform, "Summon0", new Vector3(-0.2f, 0)).transform, part(s.transform, "Summon1", new Vector3(0.2f, 0)).transform };
+        });
+        troop(38, "Tiny Golem", 400, 20, Unit.TargetUnit.Building, 0.3f, 0.4f, s => s.time = 2);
         troop(39, "Shadow", 80, 20, Unit.TargetUnit.Ground, 0.2f, 1.2f, s =>
         {
             EventEffect effect = s.gameObject.AddComponent<EventEffect>();

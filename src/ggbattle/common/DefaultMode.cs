@@ -50,9 +50,9 @@ namespace ggbattle.common
 		}
 
 		/// <summary>
-		/// Runs the next block: mana, deploys, targets, landing skills, skills and moves, effects
-		/// running out; the dead are removed after the actions are collected, so their last hits
-		/// are still replayed.
+		/// Runs the next block: mana, deploys, targets, landing skills (the heroes they bring join
+		/// their side), skills and moves, effects running out; the dead are removed (and kept as
+		/// the fallen) after the actions are collected, so their last hits are still replayed.
 		/// </summary>
 		virtual public IList<HeroAction> nextBattleState()
 		{
@@ -69,11 +69,14 @@ namespace ggbattle.common
 			foreach (TeamBattle t in teams) t.updateBattleInfor(blockTime);
 			foreach (TeamBattle t in teams) t.updateTarget(blockTime);
 			foreach (TeamBattle t in teams) t.checkHeroOutputSkill(blockTime);
+			foreach (HeroUnit u in aSummon) getTeam(u.Team1).getaUnit().Add(u);
+			aSummon.Clear();
 			foreach (TeamBattle t in teams) t.doYourTurn(blockTime);
 			foreach (TeamBattle t in teams) t.checkBattleEffect(blockTime);
 			List<HeroAction> actions = new List<HeroAction>();
 			team1.getListHeroAction(actions);
 			team2.getListHeroAction(actions);
+			foreach (TeamBattle t in teams) aDead.AddRange(t.getaUnit().FindAll(u => u.getPoint(PointIndex.HP) <= 0));
 			foreach (TeamBattle t in teams) t.removeDeadHero(blockTime);
 			if (validate() != 0)
 			{

@@ -1,9 +1,13 @@
+using System.Collections.Generic;
+
 namespace ggbattle.common
 {
+	using HeroUnit = ggbattle.common.units.HeroUnit;
 	using RanUtil = ggbattle.dependence.RanUtil;
 
 	/// <summary>
-	/// The two teams of a battle, its id source and its block clock.
+	/// The two teams of a battle, its id source, its block clock, the fallen heroes (until revived)
+	/// and the heroes that skills brought in the block, waiting to join their side.
 	/// </summary>
 	public class Simulate
 	{
@@ -11,6 +15,8 @@ namespace ggbattle.common
 		protected internal TeamBattle team1;
 		protected internal TeamBattle team2;
 		public int blockTime;
+		internal List<HeroUnit> aDead = new List<HeroUnit>();
+		internal List<HeroUnit> aSummon = new List<HeroUnit>();
 
 		virtual public TeamBattle getTeam(bool isTeam1)
 		{

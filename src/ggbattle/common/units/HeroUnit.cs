@@ -11,6 +11,7 @@ namespace ggbattle.common.units
 	using ggbattle.common.skills;
 	using BattleMath = ggbattle.dependence.BattleMath;
 	using HeroEntity = weldarel.domain.HeroEntity;
+	using Resource = weldarel.database.Resource;
 
 	/// <summary>
 	/// A hero: a deck card (template) or, once cloned by shadowClone, a unit on the field. point
@@ -39,6 +40,7 @@ namespace ggbattle.common.units
 		internal List<AEffect> aEffect = new List<AEffect>();
 		internal List<Position> path;
 		internal long timeEndAnimation;
+		internal Simulate simulate;
 
 		public HeroUnit(HeroEntity entity, int level)
 		{
@@ -58,9 +60,14 @@ namespace ggbattle.common.units
 		/// <summary>
 		/// Puts a copy of this card on the field at (posX, posY) with the given instance id; it
 		/// follows the lane of its side that holds that point. The summon is recorded in the team's
-		/// action.
+		/// action, as a deploy or (addType SUMMON) as brought by a skill.
 		/// </summary>
 		virtual public HeroUnit shadowClone(int id, int position, float posX, float posY, bool team1, Simulate simulate)
+		{
+			return shadowClone(id, posX, posY, team1, simulate, HeroSummonAction.DEPLOY);
+		}
+
+		private HeroUnit shadowClone(int id, float posX, float posY, bool team1, Simulate simulate, int addType)
 		{
 			HeroUnit u = new HeroUnit(entity, level);
 			u.id = id;
@@ -69,7 +76,8 @@ namespace ggbattle.common.units
 			u.pos = new Position(posX, posY);
 			u.oppTeam = simulate.getTeam(!team1);
 			u.path = new SideBattle(team1).getPath(u.pos);
-			simulate.getTeam(team1).teamAction.addAction(new HeroSummonAction(id, HeroId, point[PointIndex.HP], point[PointIndex.HP], point[PointIndex.MOVE_SPEED], u.pos.clone(), team1, HeroSummonAction.DEPLOY));
+			u.simulate = simulate;
+			simulate.getTeam(team1).teamAction.addAction(new HeroSummonAction(id, HeroId, u.point[PointIndex.HP], u.point[PointIndex.HP], u.point[PointIndex.MOVE_SPEED], u.pos.clone(), team1, addType));
 			return u;
 		}
 
@@ -226,7 +234,8 @@ namespace ggbattle.common.units
 		}
 
 		/// <summary>
-		/// The skill's target among the living units of its side within its range, by its rule.
+		/// The skill's target among the units of its side within its range, by its rule: the living,
+		/// or for a revive the fallen.
 		/// </summary>
 		private HeroUnit findTarget(HeroSkillBattle s)
 		{
@@ -235,15 +244,16 @@ namespace ggbattle.common.units
 			{
 				return this;
 			}
+			bool revive = s.getaEffect().Exists(e => e.EffectId == SkillEffect.EFFECT_SPECIAL && e.Type == SkillEffect.SPECIAL_REVIVE);
 			List<HeroUnit> units = new List<HeroUnit>();
-			if (s.Target.Type != SkillTarget.ALLY) units.AddRange(oppTeam.getaUnit());
-			if (s.Target.Type != SkillTarget.ENEMY) units.AddRange(oppTeam.oppTeam.getaUnit());
+			if (s.Target.Type != SkillTarget.ALLY) units.AddRange(revive ? simulate.aDead.FindAll(u => u.team1 != team1) : oppTeam.getaUnit());
+			if (s.Target.Type != SkillTarget.ENEMY) units.AddRange(revive ? simulate.aDead.FindAll(u => u.team1 == team1) : oppTeam.oppTeam.getaUnit());
 			HeroUnit best = null;
 			float bestScore = 0;
 			foreach (HeroUnit u in units)
 			{
 				float d = BattleMath.distance(pos, u.pos);
-				if (u.point[PointIndex.HP] <= 0 || d > s.Range)
+				if ((u.point[PointIndex.HP] <= 0) != revive || d > s.Range)
 				{
 					continue;
 				}
@@ -415,10 +425,22 @@ namespace ggbattle.common.units
 
 		/// <summary>
 		/// Stun, silence and effect block last the effect's duration; remove-effect ends every
-		/// running effect. A hero under effect block ignores the specials of the other side.
+		/// running effect. A hero under effect block ignores the specials of the other side. Revive
+		/// brings a fallen hero back once, as a fresh copy where it fell; summon puts the hero whose
+		/// id is the effect's point for the level on the caster's side at the skill's target point.
+		/// Both join the field once the block's skill outputs have run.
 		/// </summary>
 		virtual public void beSpecialEffect(SkillOutput output, SkillEffect effect, int blockTime, float[] @params)
 		{
+			Simulate sim = output.FromHero.simulate;
+			if (effect.Type == SkillEffect.SPECIAL_REVIVE)
+			{
+				if (sim.aDead.Remove(this))
+				{
+					sim.aSummon.Add(shadowClone(sim.ranUtil.nextHeroId(), pos.x, pos.y, team1, sim, HeroSummonAction.SUMMON));
+				}
+				return;
+			}
 			if (point[PointIndex.HP] <= 0 || (output.FromHero.team1 != team1 && hasSpecial(SkillEffect.SPECIAL_BLOCK_EFFECT)))
 			{
 				return;
@@ -432,6 +454,9 @@ namespace ggbattle.common.units
 				break;
 			case SkillEffect.SPECIAL_REMOVE_EFFECT:
 				checkBattleEffect(true, blockTime);
+				break;
+			case SkillEffect.SPECIAL_SUMMON:
+				sim.aSummon.Add(new HeroUnit(Resource.getHeroEntity((int)effect.Point[output.Level]), output.FromHero.level).shadowClone(sim.ranUtil.nextHeroId(), output.TargetPos.x, output.TargetPos.y, output.FromHero.team1, sim, HeroSummonAction.SUMMON));
 				break;
 			default:
 				throw new NotImplementedException("special effect " + effect.Type);
