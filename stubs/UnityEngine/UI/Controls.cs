@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.UI's controls and layout: Button (onClick fired by a click through the
-// pointer dispatch or the player's "click NAME"), CanvasScaler, LayoutElement and ScrollRect.
+// pointer dispatch or the player's "click NAME"), CanvasScaler, LayoutElement, GridLayoutGroup and ScrollRect.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
