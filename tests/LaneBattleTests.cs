@@ -85,7 +85,7 @@ public class LaneBattleTests
 
     static HeroUnit Put(DefaultMode m, int heroId, bool team1, float x, float y)
     {
-        HeroUnit u = new HeroUnit(Resource.getHeroEntity(heroId), 1).shadowClone(m.ranUtil.nextHeroId(), 0, x, y, team1, m);
+        HeroUnit u = m.getTeam(team1).mUnit[heroId].shadowClone(m.ranUtil.nextHeroId(), 0, x, y, team1, m); // as a deploy of its card
         m.getTeam(team1).getaUnit().Add(u);
         u.updateBattleInfor();
         return u;
@@ -221,6 +221,41 @@ public class LaneBattleTests
         m.nextBattleState();
         HeroUnit archer = m.getTeam(true).getaUnit().Single(u => u.Id == s.id);
         Assert.True(archer.pos.x > 0.5f && archer.pos.y == -1.19f); // on its way along the bottom lane
+    }
+
+    static void On(int heroId, int skill, int type, int value1)
+    {
+        ActiveRequire a = Resource.getHeroEntity(heroId).skills[skill].ActiveRequire;
+        a.Type = type;
+        a.Value1 = value1;
+    }
+
+    static int Casts(IEnumerable<AAction> actions)
+    {
+        return actions.OfType<SkillAction>().Count(c => c.animationIndex == 1);
+    }
+
+    [Fact]
+    public void EventSkillsFireWhenTheirEventHappens()
+    {
+        DefaultMode m = Mode();
+        On(3, 1, ActiveRequire.TYPE_BE_ATTACK, HeroUnit.DAMAGE_MAGIC); // poison arrow back at a magic hit
+        On(5, 2, ActiveRequire.TYPE_ALLY_DEATH, 0); // heal when an ally falls
+        On(4, 1, ActiveRequire.TYPE_DEATH, 0); // frost nova as the mage falls
+        On(2, 1, ActiveRequire.TYPE_SUMMON, 0); // battle cry on being put on the field
+        HeroUnit archer = Put(m, 3, true, 0, 0.69f);
+        HeroUnit priest = Put(m, 5, true, -0.5f, 0.69f);
+        HeroUnit mage = Put(m, 4, true, 0.5f, 0.69f);
+        HeroUnit warrior = Put(m, 2, false, 1.5f, 0.69f);
+        archer.beAttack(warrior, 0, 10, HeroUnit.DAMAGE_PHYSIC, new float[] { 0 }, 0, 1);
+        Assert.Equal(0, Casts(archer.HeroAction.aAction));
+        archer.beAttack(warrior, 0, 10, HeroUnit.DAMAGE_MAGIC, new float[] { 0 }, 0, 1);
+        mage.beAttack(warrior, 0, 10000, HeroUnit.DAMAGE_MAGIC, new float[] { 0 }, 0, 1);
+        Assert.Equal(new[] { 1, 1, 1 }, new[] { archer, priest, mage }.Select(u => Casts(u.HeroAction.aAction)));
+        Assert.Equal(1, Casts(m.nextBattleState().First(h => h.id == warrior.Id).aAction)); // its card was played
+        List<AAction> hits = new List<AAction>();
+        for (int b = 0; b < 20; b++) hits.AddRange(m.nextBattleState().First(h => h.id == warrior.Id).aAction);
+        Assert.Contains(hits, a => a is BeSpecialEffect && ((BeSpecialEffect)a).effectType == SkillEffect.SPECIAL_STUN); // the fallen mage's nova lands
     }
 
     [Fact]

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 
 namespace ggbattle.common
 {
+	using ActiveRequire = ggbattle.common.skills.ActiveRequire;
 	using HeroAction = ggbattle.common.objects.HeroAction;
 	using HeroUnit = ggbattle.common.units.HeroUnit;
 	using TowerUnit = ggbattle.common.units.TowerUnit;
@@ -50,9 +51,11 @@ namespace ggbattle.common
 		}
 
 		/// <summary>
-		/// Runs the next block: mana, deploys, targets, landing skills (the heroes they bring join
-		/// their side), skills and moves, effects running out; the dead are removed (and kept as
-		/// the fallen) after the actions are collected, so their last hits are still replayed.
+		/// Runs the next block: mana, deploys, targets, the summon skills of the heroes put on the
+		/// field, landing skills (the fallen's death skills too; the heroes they bring join their
+		/// side), stack and passive skills, countdown skills and moves, effects running out; the
+		/// dead are removed (and kept as the fallen) after the actions are collected, so their last
+		/// hits are still replayed.
 		/// </summary>
 		virtual public IList<HeroAction> nextBattleState()
 		{
@@ -68,9 +71,17 @@ namespace ggbattle.common
 			foreach (TeamBattle t in teams) t.checkGenerateReq(blockTime);
 			foreach (TeamBattle t in teams) t.updateBattleInfor(blockTime);
 			foreach (TeamBattle t in teams) t.updateTarget(blockTime);
+			foreach (TeamBattle t in teams) t.doSummonSkill(blockTime);
 			foreach (TeamBattle t in teams) t.checkHeroOutputSkill(blockTime);
-			foreach (HeroUnit u in aSummon) getTeam(u.Team1).getaUnit().Add(u);
+			foreach (HeroUnit u in aDead.ToArray()) u.checkHeroOutputSkill(blockTime);
+			foreach (HeroUnit u in aSummon)
+			{
+				getTeam(u.Team1).getaUnit().Add(u);
+				u.doSkill(ActiveRequire.TYPE_SUMMON, blockTime);
+			}
 			aSummon.Clear();
+			foreach (TeamBattle t in teams) t.doSkill(ActiveRequire.TYPE_STACK_SKILL, blockTime);
+			foreach (TeamBattle t in teams) t.doSkill(ActiveRequire.TYPE_PASSIVE, blockTime);
 			foreach (TeamBattle t in teams) t.doYourTurn(blockTime);
 			foreach (TeamBattle t in teams) t.checkBattleEffect(blockTime);
 			List<HeroAction> actions = new List<HeroAction>();

@@ -41,6 +41,7 @@ namespace ggbattle.common.units
 		internal List<Position> path;
 		internal long timeEndAnimation;
 		internal Simulate simulate;
+		internal HeroUnit shadow;
 
 		public HeroUnit(HeroEntity entity, int level)
 		{
@@ -54,17 +55,24 @@ namespace ggbattle.common.units
 				s.SkillIndex = i;
 				s.NormalSkill = i == 0;
 				skills.Add(s);
+				// A stack skill counts the casts of the (earlier) skill value1 picks; a passive one
+				// watches the point value1 picks against its point for the level.
+				ActiveRequire a = s.ActiveRequire;
+				if (a.Type == ActiveRequire.TYPE_STACK_SKILL) s.stackSkill = skills[(int)a.Value1];
+				if (s.passiveSkill()) s.passivePoint = new PointRequire((int)a.Value1, (int)a.getPoint(s.Level));
 			}
 		}
 
 		/// <summary>
 		/// Puts a copy of this card on the field at (posX, posY) with the given instance id; it
 		/// follows the lane of its side that holds that point. The summon is recorded in the team's
-		/// action, as a deploy or (addType SUMMON) as brought by a skill.
+		/// action, as a deploy or (addType SUMMON) as brought by a skill. A card queues its id for
+		/// the team's summon skills and stands for its copy when they are cast.
 		/// </summary>
 		virtual public HeroUnit shadowClone(int id, int position, float posX, float posY, bool team1, Simulate simulate)
 		{
-			return shadowClone(id, posX, posY, team1, simulate, HeroSummonAction.DEPLOY);
+			simulate.getTeam(team1).aHeroSummon.Add(HeroId);
+			return shadow = shadowClone(id, posX, posY, team1, simulate, HeroSummonAction.DEPLOY);
 		}
 
 		private HeroUnit shadowClone(int id, float posX, float posY, bool team1, Simulate simulate, int addType)
@@ -210,18 +218,24 @@ namespace ggbattle.common.units
 		}
 
 		/// <summary>
-		/// Casts every skill of the given trigger kind (other than the normal attack) that is ready
-		/// and has a target. A stunned or silenced hero casts nothing.
+		/// Casts every skill of the given trigger kind (ActiveRequire.RealType, other than the normal
+		/// attack) that is ready and has a target: a death skill as the hero falls, the others while
+		/// it lives. A stunned or silenced hero casts nothing; a card casts through its copy.
 		/// </summary>
 		virtual public void doSkill(int skillType, int blockTime, params float[] @params)
 		{
-			if (point[PointIndex.HP] <= 0 || hasSpecial(SkillEffect.SPECIAL_STUN) || hasSpecial(SkillEffect.SPECIAL_SILENT))
+			if (shadow != null)
+			{
+				shadow.doSkill(skillType, blockTime, @params);
+				return;
+			}
+			if ((point[PointIndex.HP] <= 0) != (skillType == ActiveRequire.TYPE_DEATH) || hasSpecial(SkillEffect.SPECIAL_STUN) || hasSpecial(SkillEffect.SPECIAL_SILENT))
 			{
 				return;
 			}
 			foreach (HeroSkillBattle s in skills)
 			{
-				if (s.NormalSkill || s.ActiveRequire.Type != skillType)
+				if (s.NormalSkill || s.ActiveRequire.RealType != skillType)
 				{
 					continue;
 				}
@@ -376,7 +390,11 @@ namespace ggbattle.common.units
 
 		/// <summary>
 		/// Takes a hit: physical damage is cut by armor (point 5) as 100 / (100 + armor); hp stops
-		/// at 0. The attacker heals by its skill's blood steal percent of the damage.
+		/// at 0. The attacker heals by its skill's blood steal percent of the damage. The hit fires
+		/// the attacker's attack skills and this hero's be-attack skills of its kinds: by the normal
+		/// attack (skill 0) or another skill, by damage type, on a stunned target. A hero that falls
+		/// drops its unfinished skills, casts its death skills, and its allies' and enemies' death
+		/// skills fire.
 		/// </summary>
 		virtual public void beAttack(HeroUnit from, int skillIndex, float damage, int typeDamage, float[] bloodSteal, int hitPrefab, int blockTime)
 		{
@@ -396,6 +414,18 @@ namespace ggbattle.common.units
 			if (steal > 0)
 			{
 				from.beBuff(PointIndex.HP, damage * steal / 100, blockTime, true, 0);
+			}
+			from.doSkill(skillIndex == 0 ? ActiveRequire.TYPE_ATTACK_NORMAL : ActiveRequire.TYPE_ATTACK_BY_ACTIVE, blockTime);
+			from.doSkill(ActiveRequire.TYPE_ATTACK_NORMAL + 100 * typeDamage, blockTime);
+			if (hasSpecial(SkillEffect.SPECIAL_STUN)) from.doSkill(ActiveRequire.TYPE_ATTACK_OPP_STUN, blockTime);
+			if (skillIndex == 0) doSkill(ActiveRequire.TYPE_BE_ATTACK_NORMAL, blockTime);
+			doSkill(ActiveRequire.TYPE_BE_ATTACK_NORMAL + typeDamage, blockTime);
+			if (point[PointIndex.HP] <= 0)
+			{
+				aOutput.Clear();
+				doSkill(ActiveRequire.TYPE_DEATH, blockTime);
+				oppTeam.oppTeam.doSkill(ActiveRequire.TYPE_ALLY_DEATH, blockTime);
+				oppTeam.doSkill(ActiveRequire.TYPE_ENEMY_DEATH, blockTime);
 			}
 		}
 
