@@ -281,7 +281,7 @@ namespace ggbattle.common.units
 				case SkillTarget.PRIOR_MIN_HP: score = -u.point[PointIndex.HP]; break;
 				case SkillTarget.PRIOR_HERO_ATTACK: score = u == atkUnit ? 1 : 0; break;
 				case SkillTarget.PRIOR_HERO_BE_ATTACK: score = u == lastAttacker ? 1 : 0; break;
-				default: throw new NotImplementedException("target rule " + prior);
+				default: throw new ArgumentOutOfRangeException("prior", "no target rule " + prior);
 				}
 				if (best == null || score > bestScore)
 				{
@@ -489,7 +489,7 @@ namespace ggbattle.common.units
 				sim.aSummon.Add(new HeroUnit(Resource.getHeroEntity((int)effect.Point[output.Level]), output.FromHero.level).shadowClone(sim.ranUtil.nextHeroId(), output.TargetPos.x, output.TargetPos.y, output.FromHero.team1, sim, HeroSummonAction.SUMMON));
 				break;
 			default:
-				throw new NotImplementedException("special effect " + effect.Type);
+				throw new ArgumentOutOfRangeException("effect", "no special effect " + effect.Type);
 			}
 			heroAction.addAction(new BeSpecialEffect(effect.Type, effect.HitPrefab, true));
 		}
