@@ -31,7 +31,7 @@ public static class Program
                 if (w[0] == "quit") break;
                 if (!Run(w[0], w.Length > 1 ? w[1].Trim() : "")) Console.WriteLine("unknown command: " + line.Trim());
             }
-            catch (Exception ex) when (ex is InvalidOperationException || ex is FormatException || ex is IndexOutOfRangeException)
+            catch (Exception ex) when (ex is InvalidOperationException || ex is FormatException || ex is IndexOutOfRangeException || ex is ArgumentException)
             {
                 Console.WriteLine("error: " + ex.Message);
             }

@@ -17,7 +17,6 @@ public class EffectPoison : Effect
 
     public override void process(Unit unit)
     {
-        base.process(unit);
         tmpPoison += Time.deltaTime;
         if (tmpPoison >= timePer)
         {

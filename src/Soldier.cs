@@ -16,15 +16,13 @@ public class Soldier : Unit
     /// <summary>Pool key of its projectile (BattleGame.getPrefabName); 0 hits directly.</summary>
     public int rangeId;
 
-    public bool rotate;
-
     public bool healer;
 
     public bool defensePos;
 
     public Vector3 posDefense;
 
-    public float rangeDefense = 2f;
+    private const float rangeDefense = 2f;
 
     /// <summary>Run each time the soldier is placed (e.g. EventEffect making it invisible).</summary>
     public UnityEvent[] eventInit;
@@ -79,18 +77,6 @@ public class Soldier : Unit
     {
         targetCommand = unit;
         target = null;
-    }
-
-    /// <summary>
-    /// The ground grid that fits the unit's size, as BattleGame.getNodeFromPosition picks it.
-    /// </summary>
-    private Grid getGrid()
-    {
-        if (sizeUnit == 1)
-        {
-            return gameControll.gridMap;
-        }
-        return gameControll.gridMapGround2;
     }
 
     private bool inRange(Unit unit)
@@ -200,9 +186,13 @@ public class Soldier : Unit
             tPath += Time.deltaTime;
             if (tPath > 1f || Vector3.Distance(pathDest, dest) > 0.3f)
             {
+                // The grid that fits the unit's size, as BattleGame.getNodeFromPosition picks it.
                 // GGPathfinding gives up on long detours; the coarser grid then finds the way round.
-                path = findPath(getGrid(), dest);
-                if (path.Count == 0 && sizeUnit == 1)
+                if (sizeUnit == 1)
+                {
+                    path = findPath(gameControll.gridMap, dest);
+                }
+                if (sizeUnit != 1 || path.Count == 0)
                 {
                     path = findPath(gameControll.gridMapGround2, dest);
                 }
@@ -276,11 +266,7 @@ public class Soldier : Unit
             go.transform.localScale = Vector3.one;
             go.transform.position = getHitPos().transform.position;
             GGArrow arrow = go.GetComponent<GGArrow>();
-            if (arrow == null)
-            {
-                arrow = go.AddComponent<GGArrow>();
-            }
-            arrow.fly(target.getHitPos(), rotate, height, followTarget);
+            arrow.fly(target.getHitPos(), false, height, followTarget);
             go.SetActive(true);
             timeFly = arrow.time;
         }

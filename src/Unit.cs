@@ -102,10 +102,7 @@ public class Unit : MonoBehaviour
     /// </summary>
     public virtual void reset()
     {
-        while (lstEffect.Count > 0)
-        {
-            removeEffect(lstEffect[0].effectId);
-        }
+        clearEffects();
         freeze = false;
         invisible = false;
         immortal = false;
@@ -150,10 +147,7 @@ public class Unit : MonoBehaviour
     public virtual void die()
     {
         health = 0;
-        while (lstEffect.Count > 0)
-        {
-            removeEffect(lstEffect[0].effectId);
-        }
+        clearEffects();
         invisible = false;
         if (healthBar != null)
         {
@@ -328,6 +322,14 @@ public class Unit : MonoBehaviour
             lstEffect.Remove(effect);
         }
         effectColor();
+    }
+
+    private void clearEffects()
+    {
+        while (lstEffect.Count > 0)
+        {
+            removeEffect(lstEffect[0].effectId);
+        }
     }
 
     private Effect getEffect(Effect.EffectType effectId)

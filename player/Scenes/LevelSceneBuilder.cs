@@ -1,5 +1,6 @@
 // Builds the LevelScene scene and registers the prefabs it loads: the objects, components and field
-// values the level map's scripts look up or bind, with the buttons wired as the scene wires them.
+// values the level map's scripts look up or bind, with the buttons wired as the scene wires them;
+// Shared makes what the battle scene uses too.
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -25,7 +26,6 @@ public static class LevelSceneBuilder
 		// The map: 2272x1280 from the canvas's lower left; levels snake up it ten to a row.
 		scene.content = Ui("content", canvas, 0, 0, 2272, 1280, Vector2.zero);
 		scene.content.pivot = Vector2.zero;
-		scene.content.anchoredPosition = Vector2.zero;
 		for (int n = 1; n <= 61; n++)
 			LevelButton(scene.content, n);
 
@@ -42,11 +42,11 @@ public static class LevelSceneBuilder
 
 		Btn("btnSetting", canvas, 510, 280, "Setting", scene.showSetting);
 		scene.btnUpgrade = Btn("btnUpgrade", canvas, 510, -270, "Upgrade", scene.showUpgrade).gameObject;
-		scene.btnFreeGift = Btn("btnFreeGift", canvas, 510, -180, "Free gift", () =>
+		Btn("btnFreeGift", canvas, 510, -180, "Free gift", () =>
 		{
 			scene.showFreeGift();
 			scene.addPrefabToCanvasPopup("Prefabs/Panel/PanelFreeGift").GetComponent<PanelFreeGift>().init();
-		}).gameObject;
+		});
 		scene.btnMoregame = Btn("btnMoregame", canvas, 510, -90, "More games", scene.moreGame).gameObject;
 
 		// The upgrade panel: the unit list beside the unit popup.
@@ -70,7 +70,47 @@ public static class LevelSceneBuilder
 
 		Stretch("Panel", NewCanvas("CanvasPopup", 5));
 
-		// Kept across scenes: made once, as the first scene would.
+		Shared("background");
+	}
+
+	/// <summary>
+	/// What the level map and the battle both use: the prefabs of the troop picker item, the toast,
+	/// the loading label and the sound pool, and the objects kept across scenes, made once by the
+	/// first scene (its music playing).
+	/// </summary>
+	internal static void Shared(string musicClip)
+	{
+		Resources.RegisterPrefab("Prefabs/LevelScene/UnitItem", () =>
+		{
+			RectTransform rt = Ui("UnitItem", null, 0, 0, 100, 120);
+			UnitSelect unit = rt.gameObject.AddComponent<UnitSelect>();
+			rt.gameObject.AddComponent<Button>().onClick.AddListener(unit.unitSelect);
+			unit.icon = rt.gameObject.AddComponent<Image>();
+			unit.focus = Hidden(Ui("focus", rt, 0, 0, 100, 120).gameObject.AddComponent<Image>());
+			unit.imgLock = Hidden(Ui("imgLock", rt, 0, 0, 50, 50).gameObject.AddComponent<Image>());
+			unit.point = Label("point", rt, 30, 40, "");
+			unit.labelLv = Label("labelLv", rt, 0, -50, "");
+			return rt.gameObject;
+		});
+		Resources.RegisterPrefab("Prefabs/Scene/ToastMsg", () =>
+		{
+			RectTransform rt = NewCanvas("ToastMsg", 20);
+			ToastMsg toast = rt.gameObject.AddComponent<ToastMsg>();
+			toast.canvas = rt.GetComponent<Canvas>();
+			toast.animmator = rt.gameObject.AddComponent<Animator>();
+			toast.textUI = Label("toastText", rt, 0, -200, "");
+			toast.layoutElement = toast.textUI.gameObject.AddComponent<LayoutElement>();
+			toast.animmator.AddClip("Toast", 1, "eventDestroy"); // the Toast clip ends by removing the toast
+			toast.animmator.Play("Toast");
+			return rt.gameObject;
+		});
+		Resources.RegisterPrefab("Prefabs/Scene/Loading", () => Label("Loading", null, 0, 0, "Loading...").gameObject);
+		Resources.RegisterPrefab("Prefabs/Sound/SFXPool", () =>
+		{
+			GameObject go = new GameObject("SFXPool");
+			go.AddComponent<SFXPool>().sourceClip = go.AddComponent<AudioSource>();
+			return go;
+		});
 		if (GameObject.Find("CanvasLoading") == null)
 		{
 			RectTransform loading = NewCanvas("CanvasLoading", 10);
@@ -82,7 +122,7 @@ public static class LevelSceneBuilder
 		{
 			GameObject sound = new GameObject("GGSoundManager");
 			AudioSource music = sound.AddComponent<AudioSource>();
-			music.clip = Resources.Load<AudioClip>("Sounds/background");
+			music.clip = Resources.Load<AudioClip>("Sounds/" + musicClip);
 			music.loop = true;
 			music.Play();
 			GGSoundManagerEditor editor = sound.AddComponent<GGSoundManagerEditor>();
@@ -139,18 +179,6 @@ public static class LevelSceneBuilder
 
 	static void RegisterPrefabs()
 	{
-		Resources.RegisterPrefab("Prefabs/LevelScene/UnitItem", () =>
-		{
-			RectTransform rt = Ui("UnitItem", null, 0, 0, 100, 120);
-			UnitSelect unit = rt.gameObject.AddComponent<UnitSelect>();
-			rt.gameObject.AddComponent<Button>().onClick.AddListener(unit.unitSelect);
-			unit.icon = rt.gameObject.AddComponent<Image>();
-			unit.focus = Hidden(Ui("focus", rt, 0, 0, 100, 120).gameObject.AddComponent<Image>());
-			unit.imgLock = Hidden(Ui("imgLock", rt, 0, 0, 50, 50).gameObject.AddComponent<Image>());
-			unit.point = Label("point", rt, 30, 40, "");
-			unit.labelLv = Label("labelLv", rt, 0, -50, "");
-			return rt.gameObject;
-		});
 		Resources.RegisterPrefab("Prefabs/Panel/PanelRate", () =>
 		{
 			RectTransform rt = Stretch("PanelRate", null);
@@ -184,19 +212,6 @@ public static class LevelSceneBuilder
 			Btn("btnCloseFood", rt, 250, 150, "X", board.close);
 			return rt.gameObject;
 		});
-		Resources.RegisterPrefab("Prefabs/Scene/ToastMsg", () =>
-		{
-			RectTransform rt = NewCanvas("ToastMsg", 20);
-			ToastMsg toast = rt.gameObject.AddComponent<ToastMsg>();
-			toast.canvas = rt.GetComponent<Canvas>();
-			toast.animmator = rt.gameObject.AddComponent<Animator>();
-			toast.textUI = Label("toastText", rt, 0, -200, "");
-			toast.layoutElement = toast.textUI.gameObject.AddComponent<LayoutElement>();
-			toast.animmator.AddClip("Toast", 1, "eventDestroy"); // the Toast clip ends by removing the toast
-			toast.animmator.Play("Toast");
-			return rt.gameObject;
-		});
-		Resources.RegisterPrefab("Prefabs/Scene/Loading", () => Label("Loading", null, 0, 0, "Loading...").gameObject);
 		Resources.RegisterPrefab("Prefabs/Tutorial/TutUpgrade", () =>
 		{
 			RectTransform rt = Stretch("TutUpgrade", null);
@@ -254,15 +269,9 @@ public static class LevelSceneBuilder
 			Btn("btnCloseShop", rt, 500, 270, "X", shop.close);
 			return rt.gameObject;
 		});
-		Resources.RegisterPrefab("Prefabs/Sound/SFXPool", () =>
-		{
-			GameObject go = new GameObject("SFXPool");
-			go.AddComponent<SFXPool>().sourceClip = go.AddComponent<AudioSource>();
-			return go;
-		});
 	}
 
-	static RectTransform NewCanvas(string name, int order)
+	internal static RectTransform NewCanvas(string name, int order)
 	{
 		GameObject go = new GameObject(name);
 		RectTransform rt = go.AddComponent<RectTransform>();
@@ -288,7 +297,6 @@ public static class LevelSceneBuilder
 	{
 		RectTransform rt = Ui(name, parent, 0, 0, 0, 0, Vector2.zero);
 		rt.anchorMax = Vector2.one;
-		rt.anchoredPosition = Vector2.zero;
 		return rt;
 	}
 

@@ -1,5 +1,6 @@
 // Builds the TestScene scene (the siege battle: object "Game" with BattleGame) and registers the
-// prefabs it loads, with just the objects, components and field values the scripts look up or bind.
+// prefabs it loads, with just the objects, components and field values the scripts look up or bind
+// (the prefabs and kept objects the level map also uses come from LevelSceneBuilder.Shared).
 // World units: the background is 18 x 12 around the origin, the enemy area (11 x 7) spans x -5.5..5.5
 // and y -2..5, as BattleGame's edge pushes assume. Canvas units are screen pixels (1136 x 640).
 using System;
@@ -46,7 +47,7 @@ public static class TestSceneBuilder
         game.areaEnemy = new GameObject("areaEnemy");
         game.areaEnemy.transform.position = new Vector3(0, 1.5f);
         Box(game.areaEnemy, new Vector2(11, 7));
-        Child("Ground", game.areaEnemy.transform).AddComponent<SpriteRenderer>();
+        UnitPrefabs.part(game.areaEnemy.transform, "Ground", Vector3.zero).AddComponent<SpriteRenderer>();
         game.areaEnemy.SetActive(false);
         game.tempEnemy = new GameObject("tempEnemy");
         game.mapGen = new GameObject("mapGen");
@@ -57,7 +58,7 @@ public static class TestSceneBuilder
         game.rangeObj.SetActive(false);
         game.aniTarget = new GameObject("Target").AddComponent<Animator>();
 
-        Transform canvas = Canvas("CanvasBattle", 0);
+        Transform canvas = LevelSceneBuilder.NewCanvas("CanvasBattle", 0);
         game.eventObj = Ui("eventObj", canvas, 0, 0, 0, 0, true);
         Raycast(game.eventObj);
         Trigger(game.eventObj, EventTriggerType.PointerDown, game.OnPointerDown, move.OnPointerDown);
@@ -110,18 +111,18 @@ public static class TestSceneBuilder
             item.imgLock.SetActive(i == game.btnUnit.Length - 1);
             item.init(0, null);
             game.btnUnit[i] = slot;
+            slot.SetActive(false);
         }
         game.contentUnitItem.SetActive(false);
         game.lstObjView = new GameObject[] { Button("btnAttack", canvas, "Attack", 480, -270, 140, 60, game.btnAttack),
             Button("btnView", canvas, "View", 480, -190, 140, 60, game.showView) };
         foreach (GameObject go in game.lstObjView) go.SetActive(false);
-        foreach (GameObject go in game.btnUnit) go.SetActive(false);
 
         GameObject tip = Ui("TipDesc", canvas, 0, 0, 0, 0, true);
         game.tipDesc = Tip(tip.transform, "Tip");
         tip.SetActive(false);
 
-        Transform popup = Canvas("CanvasPopup", 10);
+        Transform popup = LevelSceneBuilder.NewCanvas("CanvasPopup", 10);
         Ui("Panel", popup, 0, 0, 0, 0, true);
         game.panelBuyPoint = Popup("PopupBuyPoint", popup, "The enemy is nearly down! Buy 15 points?");
         PopupBuyPoint buyPoint = game.panelBuyPoint.AddComponent<PopupBuyPoint>();
@@ -140,26 +141,8 @@ public static class TestSceneBuilder
         Raycast(loading);
         game.loadingBattle = loading.AddComponent<LoadingBattle>();
         game.loadingBattle.txtPercent = Label("txtPercent", loading.transform, "", 0, 0, 200, 40);
-        game.loadingBattle.imgPercent = Ui("imgPercent", loading.transform, 0, -40, 400, 20).AddComponent<Image>();
 
-        if (GameObject.Find("CanvasLoading") == null)
-        {
-            Transform canvasLoading = Canvas("CanvasLoading", 20);
-            LoadingScene loadingScene = canvasLoading.gameObject.AddComponent<LoadingScene>();
-            loadingScene.loadingObj = Ui("Loading", canvasLoading, 0, 0, 0, 0, true);
-            Label("LoadingText", loadingScene.loadingObj.transform, "Loading...", 0, 0, 300, 40);
-            loadingScene.loadingObj.SetActive(false);
-        }
-        if (GameObject.Find("GGSoundManager") == null)
-        {
-            GameObject sound = new GameObject("GGSoundManager");
-            GGSoundManagerEditor editor = sound.AddComponent<GGSoundManagerEditor>();
-            editor.sourceAudio = sound.AddComponent<AudioSource>();
-            editor.sourceAudio.clip = Resources.Load<AudioClip>("Sounds/bgbattle");
-            editor.poolSFX = new GameObject("SFX");
-            editor.poolSFX.AddComponent<SFXPool>().sourceClip = editor.poolSFX.AddComponent<AudioSource>();
-            editor.poolSFX.transform.SetParent(sound.transform);
-        }
+        LevelSceneBuilder.Shared("bgbattle");
     }
 
     static void RegisterPrefabs()
@@ -178,7 +161,6 @@ public static class TestSceneBuilder
                 return go;
             });
         }
-        Resources.RegisterPrefab("Prefabs/LevelScene/UnitItem", UnitSelectItem);
         Resources.RegisterPrefab("Prefabs/BattleScene/PanelEndGame", PanelEndGame);
         Resources.RegisterPrefab("Prefabs/BattleScene/PanelTimeUp", () =>
         {
@@ -212,19 +194,6 @@ public static class TestSceneBuilder
             Button("btnResetRestart", go.transform, "Restart", -160, -80, 140, 50, reset.resetGame);
             Button("btnResetQuit", go.transform, "Quit", 0, -80, 140, 50, reset.quitGame);
             Button("btnResetClose", go.transform, "Close", 160, -80, 140, 50, reset.close);
-            return go;
-        });
-        Resources.RegisterPrefab("Prefabs/Scene/ToastMsg", () =>
-        {
-            GameObject go = new GameObject("ToastMsg", typeof(RectTransform));
-            ToastMsg toast = go.AddComponent<ToastMsg>();
-            toast.canvas = go.AddComponent<Canvas>();
-            toast.canvas.sortingOrder = 30;
-            toast.animmator = go.AddComponent<Animator>();
-            toast.animmator.AddClip("Toast", 1, "eventDestroy"); // the Toast clip ends by removing the toast
-            toast.animmator.Play("Toast");
-            toast.textUI = Label("ToastText", go.transform, "", 0, 0, 550, 60);
-            toast.layoutElement = toast.textUI.gameObject.AddComponent<LayoutElement>();
             return go;
         });
 
@@ -297,31 +266,13 @@ public static class TestSceneBuilder
             end.star[i] = Ui("EndStar" + i, end.objWin.transform, -80 + 80 * i, 130, 70, 70).AddComponent<Image>();
             end.star[i].color = new Color(0.3f, 0.3f, 0.3f);
         }
-        end.goBonus = Ui("Bonus", end.objWin.transform, 0, 50, 300, 40);
-        end.bgBonus = end.goBonus.AddComponent<Image>();
+        GameObject bonus = Ui("Bonus", end.objWin.transform, 0, 50, 300, 40);
+        end.bgBonus = bonus.AddComponent<Image>();
         end.bgBonus.type = Image.Type.Filled;
-        end.labelBonus = Label("labelBonus", end.goBonus.transform, "", 0, 0, 300, 40);
-        end.aniGold = end.goBonus.AddComponent<Animator>();
+        end.labelBonus = Label("labelBonus", bonus.transform, "", 0, 0, 300, 40);
         end.contentUse = Ui("contentUse", go.transform, 0, -30, 600, 70);
-        end.goBtnAccept = Button("btnEndReplay", go.transform, "Replay", -90, -150, 140, 50, end.reset);
+        Button("btnEndReplay", go.transform, "Replay", -90, -150, 140, 50, end.reset);
         Button("btnEndHome", go.transform, "Map", 90, -150, 140, 50, end.quit);
-        return go;
-    }
-
-    /// <summary>The picker item (Prefabs/LevelScene/UnitItem) the troop panel lists.</summary>
-    static GameObject UnitSelectItem()
-    {
-        GameObject go = Ui("UnitItem", null, 0, 0, 100, 120);
-        UnitSelect select = go.AddComponent<UnitSelect>();
-        select.icon = go.AddComponent<Image>();
-        go.AddComponent<Button>().onClick.AddListener(select.unitSelect);
-        select.focus = Ui("Focus", go.transform, 0, 0, 100, 120).AddComponent<Image>();
-        select.focus.raycastTarget = false;
-        select.imgLock = Ui("Lock", go.transform, 0, 0, 60, 60).AddComponent<Image>();
-        select.imgLock.raycastTarget = false;
-        select.imgLock.gameObject.SetActive(false);
-        select.point = Label("UnitPoint", go.transform, "", 0, -45, 100, 30);
-        select.labelLv = Label("UnitLevel", go.transform, "", 0, 45, 100, 30);
         return go;
     }
 
@@ -339,7 +290,6 @@ public static class TestSceneBuilder
         popup.labelTarget = Row("HeroTarget", 30);
         popup.labelHealth = Row("HeroHealth", 0);
         popup.labelDamage = Row("HeroDamage", -30);
-        popup.labelArea = Row("HeroArea", -60);
         popup.labelMoveSpeed = Row("HeroSpeed", -90);
         popup.labelRange = Row("HeroRange", -120);
         popup.labelDesc = Row("HeroDesc", -150);
@@ -348,13 +298,6 @@ public static class TestSceneBuilder
     }
 
     // ----- helpers -----
-
-    static GameObject Child(string name, Transform parent)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.SetParent(parent, false);
-        return go;
-    }
 
     static BoxCollider2D Box(GameObject go, Vector2 size)
     {
@@ -369,16 +312,6 @@ public static class TestSceneBuilder
         grid.gridWorldSize = new Vector2(18, 12);
         grid.nodeRadius = node;
         return grid;
-    }
-
-    static Transform Canvas(string name, int order)
-    {
-        GameObject go = new GameObject(name, typeof(RectTransform));
-        go.AddComponent<Canvas>().sortingOrder = order;
-        CanvasScaler scaler = go.AddComponent<CanvasScaler>();
-        scaler.uiScaleMode = CanvasScaler.ScaleMode.ScaleWithScreenSize;
-        scaler.referenceResolution = new Vector2(1136, 640);
-        return go.transform;
     }
 
     /// <summary>A UI object at (x, y) from its parent's centre, or stretched over the parent.</summary>

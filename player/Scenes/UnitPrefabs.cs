@@ -126,7 +126,7 @@ public static class UnitPrefabs
         scenery(3, 0, new Vector2(1f, 0.4f));
     }
 
-    static GameObject part(Transform parent, string name, Vector3 pos)
+    internal static GameObject part(Transform parent, string name, Vector3 pos)
     {
         GameObject go = new GameObject(name);
         go.transform.SetParent(parent, false);
@@ -224,7 +224,6 @@ public static class UnitPrefabs
             {
                 more(s);
             }
-            part(s.transform, "HitPos", s.offsetBody);
             return s.gameObject;
         });
     }
@@ -251,7 +250,6 @@ public static class UnitPrefabs
                 Tower tower = u as Tower;
                 tower.ani = ani;
                 tower.shot = part(u.transform, "Shot", new Vector3(0, 0.8f));
-                tower.eventHit = new UnityEvent[0];
                 tower.eventDie = new UnityEvent[0];
             }
             else if (u is Trap)

@@ -12,7 +12,7 @@ namespace Facebook.Unity
     public delegate void InitDelegate();
     public delegate void HideUnityDelegate(bool isUnityShown);
 
-    public enum HttpMethod { GET, POST, DELETE }
+    public enum HttpMethod { GET }
 
     public interface IResult
     {
@@ -20,7 +20,7 @@ namespace Facebook.Unity
         string RawResult { get; }
         bool Cancelled { get; }
     }
-    public interface ILoginResult : IResult { AccessToken AccessToken { get; } }
+    public interface ILoginResult : IResult { }
     public interface IAppRequestResult : IResult { }
     public interface IAppInviteResult : IResult { }
     public interface IGraphResult : IResult { }
@@ -30,27 +30,20 @@ namespace Facebook.Unity
         public string Error { get; set; }
         public string RawResult { get; set; }
         public bool Cancelled { get; set; }
-        public AccessToken AccessToken { get; set; }
     }
 
     public class AccessToken
     {
-        public static AccessToken CurrentAccessToken { get; private set; }
-        public string UserId { get; private set; }
-        public IEnumerable<string> Permissions { get; private set; }
-        internal static void LogIn(string userId, IEnumerable<string> permissions)
-        {
-            CurrentAccessToken = new AccessToken { UserId = userId, Permissions = permissions.ToList() };
-        }
+        public static AccessToken CurrentAccessToken { get; internal set; }
+        public string UserId { get; internal set; }
     }
 
     public static class FB
     {
         // The local user that logs in, and the friends the dialogs and graph answer with (empty
         // unless the player or a test fills it).
-        public const string LocalUserId = "local-user";
+        const string LocalUserId = "local-user";
         public static readonly List<string> Friends = new List<string>();
-        static int requestCount;
 
         public static bool IsInitialized { get; private set; }
         public static bool IsLoggedIn { get { return AccessToken.CurrentAccessToken != null; } }
@@ -65,24 +58,24 @@ namespace Facebook.Unity
 
         public static void LogInWithReadPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null)
         {
-            AccessToken.LogIn(LocalUserId, permissions ?? new string[0]);
-            if (callback != null) callback(new Result { RawResult = JsonSerializer.Serialize(new { user_id = LocalUserId }), AccessToken = AccessToken.CurrentAccessToken });
+            AccessToken.CurrentAccessToken = new AccessToken { UserId = LocalUserId };
+            if (callback != null) callback(new Result());
         }
 
         public static void AppRequest(string message, IEnumerable<string> to = null, IEnumerable<object> filters = null, IEnumerable<string> excludeIds = null, int? maxRecipients = null, string data = "", string title = "", FacebookDelegate<IAppRequestResult> callback = null)
         {
-            List<string> sent = (to ?? Friends).Where(id => excludeIds == null || !excludeIds.Contains(id)).Take(maxRecipients ?? int.MaxValue).ToList();
+            List<string> sent = (to ?? Friends).Take(maxRecipients ?? int.MaxValue).ToList();
             Result r = sent.Count == 0
                 ? new Result { Cancelled = true, RawResult = JsonSerializer.Serialize(new { cancelled = true }) }
-                : new Result { RawResult = JsonSerializer.Serialize(new { request = (++requestCount).ToString(), to = string.Join(",", sent) }) };
+                : new Result { RawResult = JsonSerializer.Serialize(new { to = string.Join(",", sent) }) };
             if (callback != null) callback(r);
         }
 
         // The graph API: only the friend list of the logged-in user is served.
         public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback = null, IDictionary<string, string> formData = null)
         {
-            Result r = method != HttpMethod.GET || !query.StartsWith("/me/friends")
-                ? new Result { Error = "unknown graph query " + method + " " + query, RawResult = "{}" }
+            Result r = !query.StartsWith("/me/friends")
+                ? new Result { Error = "unknown graph query " + query, RawResult = "{}" }
                 : IsLoggedIn
                 ? new Result { RawResult = JsonSerializer.Serialize(new { data = Friends.Select(id => new { id }) }) }
                 : new Result { Error = "not logged in", RawResult = "{}" };

@@ -1,16 +1,16 @@
 // Stand-in for Unity IAP (namespaces UnityEngine.Purchasing and UnityEngine.Purchasing.Security),
 // a billing stand-in: Initialize answers OnInitialized with the products the builder added (title
 // made from the product id, no price from a store), and every purchase answers unpaid
-// (OnPurchaseFailed) unless a test has called UnityPurchasing.PayNextPurchaseForTest().
+// (OnPurchaseFailed).
 using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine.Purchasing
 {
-    public enum ProductType { Consumable, NonConsumable, Subscription }
+    public enum ProductType { Consumable }
     public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
-    public enum PurchaseProcessingResult { Complete, Pending }
-    public enum PurchaseFailureReason { PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid, UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown }
+    public enum PurchaseProcessingResult { Complete }
+    public enum PurchaseFailureReason { PaymentDeclined }
 
     public interface IStoreListener
     {
@@ -30,9 +30,7 @@ namespace UnityEngine.Purchasing
 
     public class ProductDefinition
     {
-        public string id { get; private set; }
-        public ProductType type { get; private set; }
-        public ProductDefinition(string id, ProductType type) { this.id = id; this.type = type; }
+        public string id { get; internal set; }
     }
     public class ProductMetadata
     {
@@ -46,16 +44,16 @@ namespace UnityEngine.Purchasing
     {
         public ProductDefinition definition { get; internal set; }
         public ProductMetadata metadata { get; internal set; }
-        public string receipt { get; internal set; }
+        public string receipt { get; }
     }
     public class ProductCollection
     {
         public Product[] all { get; internal set; }
     }
+    // Only a paid purchase brings these; the stand-in never pays.
     public class PurchaseEventArgs
     {
-        public Product purchasedProduct { get; private set; }
-        internal PurchaseEventArgs(Product p) { purchasedProduct = p; }
+        public Product purchasedProduct { get; }
     }
 
     public class StandardPurchasingModule
@@ -72,22 +70,15 @@ namespace UnityEngine.Purchasing
         public T Configure<T>() where T : IStoreConfiguration { return (T)(object)new GooglePlayConfiguration(); }
         public ConfigurationBuilder AddProduct(string id, ProductType type)
         {
-            products.Add(new ProductDefinition(id, type));
+            products.Add(new ProductDefinition { id = id });
             return this;
         }
     }
 
     public static class UnityPurchasing
     {
-        static bool payNext;
-        static int transactions;
-
-        // For tests only: the next purchase is paid (answered through ProcessPurchase).
-        public static void PayNextPurchaseForTest() { payNext = true; }
-
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
-            if (builder.products.Count == 0) { listener.OnInitializeFailed(InitializationFailureReason.NoProductsAvailable); return; }
             Product[] all = builder.products.Select(d => new Product
             {
                 definition = d,
@@ -106,10 +97,7 @@ namespace UnityEngine.Purchasing
 
             public void InitiatePurchase(Product product)
             {
-                if (!payNext) { listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined); return; }
-                payNext = false;
-                product.receipt = "{\"Store\":\"test\",\"TransactionID\":\"test-" + (++transactions) + "\",\"Payload\":\"\"}";
-                listener.ProcessPurchase(new PurchaseEventArgs(product));
+                listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
             }
         }
     }

@@ -1,39 +1,27 @@
-// Stand-in for the Spine runtime (namespace Spine): the skeleton keeps skin, colour and bones;
-// AnimationState keeps the animation of each track and raises Complete once a non-looping one
-// has played (no animation data: one update of positive time plays it through).
+// Stand-in for the Spine runtime (namespace Spine): the skeleton keeps its colour; AnimationState
+// keeps the animation of each track and raises Complete once a non-looping one has played (no
+// animation data: one update of positive time plays it through).
 using System.Collections.Generic;
 
 namespace Spine
 {
     public class Event
     {
-        public string Name;
-        public Event(string name) { Name = name; }
     }
 
     public class Bone
     {
-        public string Name;
-        public Bone(string name) { Name = name; }
-    }
-
-    public class Skin
-    {
-        public string Name;
-        public Skin(string name) { Name = name; }
     }
 
     public class Skeleton
     {
         public float R = 1f, G = 1f, B = 1f, A = 1f;
-        public Skin Skin;
-        // The bones of the skeleton's data (none unless a scene builder adds them).
-        public readonly List<Bone> Bones = new List<Bone>();
 
-        public void SetSkin(string skinName) { Skin = new Skin(skinName); }
+        // The stand-in draws nothing, so a skin changes nothing.
+        public void SetSkin(string skinName) { }
         public void SetColor(UnityEngine.Color c) { R = c.r; G = c.g; B = c.b; A = c.a; }
-        // Returns null when the skeleton has no bone of that name, as Spine does.
-        public Bone FindBone(string boneName) { return Bones.Find(b => b.Name == boneName); }
+        // The stand-in skeleton has no bones; Spine answers null for a bone it lacks.
+        public Bone FindBone(string boneName) { return null; }
         // Bones and slots go back to their setup pose; the stand-in has no pose data to restore.
         public void SetToSetupPose() { }
     }
@@ -48,7 +36,7 @@ namespace Spine
 #pragma warning restore 67
         public event CompleteDelegate Complete;
 
-        class Track { public string name; public bool loop, played; public Queue<Track> next = new Queue<Track>(); }
+        class Track { public string name; public bool loop, played; }
         readonly List<Track> tracks = new List<Track>();
 
         Track Get(int i) { return i < tracks.Count ? tracks[i] : null; }
@@ -62,19 +50,10 @@ namespace Spine
             tracks[trackIndex] = new Track { name = animationName, loop = loop };
         }
 
-        // Queues the animation to start once the track's current one has played.
-        public void AddAnimation(int trackIndex, string animationName, bool loop, float delay)
-        {
-            Track t = Get(trackIndex);
-            if (t == null) SetAnimation(trackIndex, animationName, loop);
-            else t.next.Enqueue(new Track { name = animationName, loop = loop });
-        }
-
         public void ClearTrack(int trackIndex) { if (trackIndex < tracks.Count) tracks[trackIndex] = null; }
-        public void ClearTracks() { tracks.Clear(); }
 
         // Advances the tracks by delta seconds: a non-looping animation completes on its first
-        // update with time passing, then the next queued animation starts.
+        // update with time passing.
         public void Update(float delta)
         {
             if (delta <= 0f) return;
@@ -84,12 +63,6 @@ namespace Spine
                 if (t == null || t.loop || t.played) continue;
                 t.played = true;
                 if (Complete != null) Complete(this, i, 1);
-                if (tracks.Count > i && tracks[i] == t && t.next.Count > 0)
-                {
-                    Track n = t.next.Dequeue();
-                    n.next = t.next;
-                    tracks[i] = n;
-                }
             }
         }
 

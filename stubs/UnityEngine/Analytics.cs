@@ -5,15 +5,12 @@ using System.Linq;
 
 namespace UnityEngine.Analytics
 {
-    public enum AnalyticsResult { Ok = 0 }
-
     public static class Analytics
     {
-        public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData)
+        public static void CustomEvent(string customEventName, IDictionary<string, object> eventData)
         {
             string data = eventData == null ? "" : string.Join(", ", eventData.Select(kv => kv.Key + "=" + kv.Value));
             Console.WriteLine("Analytics.CustomEvent(" + customEventName + ": " + data + ")");
-            return AnalyticsResult.Ok;
         }
     }
 }

@@ -15,12 +15,9 @@ namespace UnityEngine
 
         public void AddClip(string stateName, float length, string endEvent) { clips[stateName] = new KeyValuePair<float, string>(length, endEvent); }
 
-        public void Play(string stateName) { Play(stateName, -1, float.NegativeInfinity); }
-        public void Play(string stateName, int layer) { Play(stateName, layer, float.NegativeInfinity); }
-        public void Play(string stateName, int layer, float normalizedTime) { state = stateName; played = 0; }
-        public void Play(int stateNameHash) { Play(stateNameHash, -1, float.NegativeInfinity); }
-        public void Play(int stateNameHash, int layer) { Play(stateNameHash, layer, float.NegativeInfinity); }
-        public void Play(int stateNameHash, int layer, float normalizedTime) { state = "#" + stateNameHash; played = 0; }
+        public void Play(string stateName) { state = stateName; played = 0; }
+        public void Play(string stateName, int layer, float normalizedTime) { Play(stateName); }
+        public void Play(int stateNameHash) { Play("#" + stateNameHash); }
 
         /// <summary>Plays the current state's clip on by deltaTime; at its end the clip's event is sent once.</summary>
         internal void Tick(float deltaTime)
@@ -29,8 +26,7 @@ namespace UnityEngine
             if (!clips.TryGetValue(state, out clip) || played > clip.Key) return;
             played += deltaTime * speed;
             if (played <= clip.Key) return;
-            foreach (MonoBehaviour mb in gameObject.GetComponents<MonoBehaviour>())
-                if (World.Method(mb.GetType(), clip.Value) != null) World.Call(mb, clip.Value);
+            foreach (MonoBehaviour mb in gameObject.GetComponents<MonoBehaviour>()) World.Call(mb, clip.Value);
         }
     }
 }

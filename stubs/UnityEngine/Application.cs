@@ -4,16 +4,9 @@ using System;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { Android = 11, IPhonePlayer = 8, WindowsEditor = 7, LinuxPlayer = 13 }
-
     public static class Application
     {
         public static string loadedLevelName { get; internal set; } = "";
-        public static int loadedLevel { get; internal set; } = -1;
-        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-        public static bool isMobilePlatform { get { return true; } }
-        public static bool isEditor { get { return false; } }
-        public static string persistentDataPath { get { return AppContext.BaseDirectory; } }
         /// <summary>Set once Quit was called; the player ends then.</summary>
         public static bool quitRequested { get; internal set; }
 
@@ -26,20 +19,15 @@ namespace UnityEngine
         public static void OpenURL(string url) { Console.WriteLine("Application.OpenURL(" + url + ")"); }
     }
 
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
         public bool isDone { get; internal set; }
-        public float progress { get; internal set; }
         public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
     }
 }
 
 namespace UnityEngine.SceneManagement
 {
-    public static class SceneManager
-    {
-        public static void LoadScene(string sceneName) { Application.LoadLevel(sceneName); }
-        public static AsyncOperation LoadSceneAsync(string sceneName) { return Application.LoadLevelAsync(sceneName); }
-    }
+    /// <summary>The scripts only name this namespace in using lines.</summary>
+    public static class SceneManager { }
 }

@@ -4,12 +4,7 @@ namespace UnityEngine
 {
     public sealed class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5f;
-        public float fieldOfView = 60f;
-        public float depth;
-        public Color backgroundColor;
-        public int cullingMask = -1;
 
         private static Camera cached;
         public static Camera main
@@ -27,9 +22,6 @@ namespace UnityEngine
             }
         }
 
-        public float aspect { get { return (float)Screen.width / Screen.height; } }
-        public int pixelWidth { get { return Screen.width; } }
-        public int pixelHeight { get { return Screen.height; } }
         float UnitsPerPixel { get { return 2f * orthographicSize / Screen.height; } }
 
         public Vector3 ScreenToWorldPoint(Vector3 p)
@@ -44,8 +36,6 @@ namespace UnityEngine
             float u = UnitsPerPixel;
             return new Vector3((p.x - c.x) / u + Screen.width / 2f, (p.y - c.y) / u + Screen.height / 2f, p.z - c.z);
         }
-        public Vector3 ScreenToViewportPoint(Vector3 p) { return new Vector3(p.x / Screen.width, p.y / Screen.height, p.z); }
-        public Vector3 ViewportToWorldPoint(Vector3 p) { return ScreenToWorldPoint(new Vector3(p.x * Screen.width, p.y * Screen.height, p.z)); }
         public Vector3 WorldToViewportPoint(Vector3 p) { Vector3 s = WorldToScreenPoint(p); return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z); }
     }
 }

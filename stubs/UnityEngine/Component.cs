@@ -1,8 +1,7 @@
 // Stand-in for UnityEngine.Component, Behaviour and MonoBehaviour: component lookups, enabled,
-// coroutines (StartCoroutine with WaitForSeconds, null/0 and AsyncOperation yields) and Invoke by name.
+// coroutines (StartCoroutine with WaitForSeconds and other yields) and Invoke by name.
 using System;
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -14,14 +13,9 @@ namespace UnityEngine
         public Transform transform { get { return gameObjectRef.transformRef; } }
         public override string name { get { return gameObjectRef.name; } set { gameObjectRef.name = value; } }
         public string tag { get { return gameObjectRef.tag; } set { gameObjectRef.tag = value; } }
-        public bool CompareTag(string t) { return gameObjectRef.CompareTag(t); }
 
         public T GetComponent<T>() { return gameObjectRef.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return gameObjectRef.GetComponent(type); }
-        public Component GetComponent(string type) { return gameObjectRef.GetComponent(type); }
-        public T[] GetComponents<T>() { return gameObjectRef.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return gameObjectRef.GetComponentInChildren<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return gameObjectRef.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>() { return gameObjectRef.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObjectRef.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return gameObjectRef.GetComponentInParent<T>(); }
@@ -47,35 +41,23 @@ namespace UnityEngine
             }
             return World.StartRoutine(this, routine);
         }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-        public void StopAllCoroutines() { World.StopRoutines(this); }
 
-        public void Invoke(string methodName, float time) { World.AddInvoke(this, methodName, time, -1f); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { World.AddInvoke(this, methodName, time, repeatRate); }
-        public void CancelInvoke() { World.CancelInvoke(this, null); }
-        public void CancelInvoke(string methodName) { World.CancelInvoke(this, methodName); }
-        public bool IsInvoking(string methodName) { return World.IsInvoking(this, methodName); }
-
-        public static void print(object message) { Debug.Log(message); }
+        public void Invoke(string methodName, float time) { World.AddInvoke(this, methodName, time); }
     }
 
-    public class YieldInstruction { }
-
-    /// <summary>A running coroutine: a stack of iterators (a yielded iterator runs nested) and what it waits for.</summary>
-    public sealed class Coroutine : YieldInstruction
+    /// <summary>A running coroutine and the time it waits for.</summary>
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
-        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-        internal object wait;
+        internal IEnumerator routine;
         internal float resumeAt;
         internal int lastFrame;
         internal bool done;
     }
 
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
 }

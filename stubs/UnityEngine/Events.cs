@@ -8,26 +8,19 @@ namespace UnityEngine.Events
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
 
-    public abstract class UnityEventBase { }
-
     [Serializable]
-    public class UnityEvent : UnityEventBase
+    public class UnityEvent
     {
         private List<UnityAction> calls = new List<UnityAction>();
         public void AddListener(UnityAction call) { calls.Add(call); }
-        public void RemoveListener(UnityAction call) { calls.Remove(call); }
-        public void RemoveAllListeners() { calls.Clear(); }
-        public int GetPersistentEventCount() { return calls.Count; }
         public void Invoke() { foreach (UnityAction a in calls.ToArray()) a(); }
     }
 
     [Serializable]
-    public abstract class UnityEvent<T0> : UnityEventBase
+    public abstract class UnityEvent<T0>
     {
         private List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) { calls.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { calls.Remove(call); }
-        public void RemoveAllListeners() { calls.Clear(); }
         public void Invoke(T0 arg0) { foreach (UnityAction<T0> a in calls.ToArray()) a(arg0); }
     }
 }

@@ -9,14 +9,11 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         internal Transform transformRef;
-        internal bool activeSelfRaw = true;
         internal bool inScene;
         internal bool keepOnLoad;
         internal Func<GameObject> builder;
-        public int layer;
         private string tagName = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] types)
         {
             this.name = name;
@@ -29,18 +26,17 @@ namespace UnityEngine
         public Transform transform { get { return transformRef; } }
         public GameObject gameObject { get { return this; } }
         public string tag { get { return tagName; } set { tagName = value ?? "Untagged"; } }
-        public bool CompareTag(string t) { return tagName == t; }
-        public bool activeSelf { get { return activeSelfRaw; } }
+        public bool activeSelf { get; internal set; } = true;
         public bool activeInHierarchy
         {
-            get { return activeSelfRaw && (transformRef.parentRef == null || transformRef.parentRef.gameObject.activeInHierarchy); }
+            get { return activeSelf && (transformRef.parentRef == null || transformRef.parentRef.gameObject.activeInHierarchy); }
         }
 
         public void SetActive(bool value)
         {
-            if (activeSelfRaw == value) return;
+            if (activeSelf == value) return;
             bool was = activeInHierarchy;
-            activeSelfRaw = value;
+            activeSelf = value;
             bool now = activeInHierarchy;
             if (!was && now) World.Activated(this);
             else if (was && !now) World.Deactivated(this);
@@ -55,7 +51,6 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(Type type)
         {
-            if (type == typeof(Transform)) return transformRef;
             if (type == typeof(RectTransform) && transformRef is RectTransform) return transformRef;
             Component c = (Component)Activator.CreateInstance(type, true);
             if (c is RectTransform rt)
@@ -73,13 +68,11 @@ namespace UnityEngine
 
         public T GetComponent<T>() { foreach (Component c in components) if (c is T t && !c.destroyed) return t; return default(T); }
         public Component GetComponent(Type type) { foreach (Component c in components) if (type.IsInstanceOfType(c) && !c.destroyed) return c; return null; }
-        public Component GetComponent(string type) { foreach (Component c in components) if (c.GetType().Name == type && !c.destroyed) return c; return null; }
         public T[] GetComponents<T>() { List<T> l = new List<T>(); foreach (Component c in components) if (c is T t && !c.destroyed) l.Add(t); return l.ToArray(); }
 
-        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-        public T GetComponentInChildren<T>(bool includeInactive)
+        public T GetComponentInChildren<T>()
         {
-            T[] all = GetComponentsInChildren<T>(includeInactive);
+            T[] all = GetComponentsInChildren<T>(false);
             return all.Length > 0 ? all[0] : default(T);
         }
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
@@ -106,18 +99,10 @@ namespace UnityEngine
             return default(T);
         }
 
-        /// <summary>The first active scene object with that name; "a/b" follows a path of children.</summary>
+        /// <summary>The first active scene object with that name.</summary>
         public static GameObject Find(string name)
         {
-            string[] parts = name.TrimStart('/').Split('/');
-            foreach (GameObject go in World.SceneObjects())
-            {
-                if (go.name != parts[0] || !go.activeInHierarchy) continue;
-                if (name.StartsWith("/") && go.transformRef.parentRef != null) continue;
-                Transform t = go.transformRef;
-                for (int i = 1; i < parts.Length && t != null; i++) t = t.FindChild(parts[i]);
-                if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-            }
+            foreach (GameObject go in World.SceneObjects()) if (go.name == name && go.activeInHierarchy) return go;
             return null;
         }
         public static GameObject[] FindGameObjectsWithTag(string tag)
@@ -126,7 +111,5 @@ namespace UnityEngine
             foreach (GameObject go in World.SceneObjects()) if (go.tagName == tag && go.activeInHierarchy) l.Add(go);
             return l.ToArray();
         }
-        public static GameObject FindWithTag(string tag) { GameObject[] all = FindGameObjectsWithTag(tag); return all.Length > 0 ? all[0] : null; }
-        public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
     }
 }

@@ -23,46 +23,19 @@ namespace UnityEngine
             return ReferenceEquals(a, b);
         }
         public static bool operator !=(Object a, Object b) { return !(a == b); }
-        public static implicit operator bool(Object o) { return !IsNull(o); }
         public override bool Equals(object o) { return o is Object ob ? this == ob : (o == null && destroyed); }
         public override int GetHashCode() { return base.GetHashCode(); }
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
-        public int GetInstanceID() { return base.GetHashCode(); }
 
         public static Object Instantiate(Object original)
         {
             if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
-            if (original is GameObject go) return Cloner.Clone(go, null, null);
-            if (original is Component c)
-            {
-                GameObject copy = Cloner.Clone(c.gameObject, null, null);
-                return copy.GetComponent(c.GetType());
-            }
+            if (original is GameObject go) return Cloner.Clone(go);
+            if (original is Component c) return Cloner.Clone(c.gameObject).GetComponent(c.GetType());
             return original;
         }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            GameObject go = original as GameObject ?? (original as Component)?.gameObject;
-            if (go == null) return Instantiate(original);
-            GameObject copy = Cloner.Clone(go, null, t => { t.position = position; t.rotation = rotation; });
-            return original is Component c ? copy.GetComponent(c.GetType()) : copy;
-        }
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            GameObject go = original as GameObject ?? (original as Component)?.gameObject;
-            if (go == null) return Instantiate(original);
-            GameObject copy = Cloner.Clone(go, parent, null);
-            return original is Component c ? copy.GetComponent(c.GetType()) : copy;
-        }
-        public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
 
-        public static void Destroy(Object obj) { Destroy(obj, 0f); }
-        public static void Destroy(Object obj, float t)
-        {
-            if (IsNull(obj)) return;
-            World.ScheduleDestroy(obj, t);
-        }
-        public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) World.DestroyNow(obj); }
+        public static void Destroy(Object obj) { if (!IsNull(obj)) World.ScheduleDestroy(obj); }
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -86,21 +59,14 @@ namespace UnityEngine
             return (Object[])arr;
         }
         public static T[] FindObjectsOfType<T>() where T : Object { return (T[])FindObjectsOfType(typeof(T)); }
-        public static Object FindObjectOfType(Type type) { Object[] all = FindObjectsOfType(type); return all.Length > 0 ? all[0] : null; }
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
+        public static T FindObjectOfType<T>() where T : Object { T[] all = FindObjectsOfType<T>(); return all.Length > 0 ? all[0] : null; }
     }
-
-    /// <summary>Marks a private field as kept by Instantiate's copy, as Unity's serializer does.</summary>
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class HideInInspector : Attribute { }
 
     /// <summary>Instantiate's copy: a registered prefab's builder runs again; any other object's hierarchy is
     /// copied with its components' serialized fields, remapping references inside the copy.</summary>
     internal static class Cloner
     {
-        public static GameObject Clone(GameObject original, Transform parent, Action<Transform> place)
+        public static GameObject Clone(GameObject original)
         {
             GameObject copy;
             World.BeginBuild(false);
@@ -115,8 +81,6 @@ namespace UnityEngine
                         if (kv.Key is Component src && !(src is Transform)) CopyFields(src, (Component)kv.Value, map);
                 }
                 copy.name = original.name + "(Clone)";
-                if (parent != null) copy.transform.SetParent(parent, false);
-                place?.Invoke(copy.transform);
             }
             finally { World.EndBuild(); }
             return copy;
@@ -127,8 +91,7 @@ namespace UnityEngine
             GameObject go = new GameObject(src.name);
             map[src] = go;
             go.tag = src.tag;
-            go.layer = src.layer;
-            go.activeSelfRaw = src.activeSelfRaw;
+            go.activeSelf = src.activeSelf;
             Transform st = src.transform;
             if (st is RectTransform && !(go.transform is RectTransform)) go.AddComponent<RectTransform>();
             CopyFields(st, go.transform, map);
@@ -154,7 +117,7 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (f.IsNotSerialized || f.IsInitOnly) continue;
-                    if (!engineType && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+                    if (!engineType && !f.IsPublic) continue;
                     object v = Remap(f.GetValue(src), map, engineType, 0);
                     if (v != Skip) f.SetValue(dst, v);
                 }

@@ -1,5 +1,5 @@
 // Stand-in for Unity's 2D physics queries: BoxCollider2D and PolygonCollider2D shapes in world space
-// and Physics2D.OverlapAreaAll / LinecastAll / OverlapPoint computed against the active colliders.
+// and Physics2D.OverlapAreaAll / LinecastAll computed against the active colliders.
 using System;
 using System.Collections.Generic;
 
@@ -8,9 +8,7 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public Vector2 offset = Vector2.zero;
-        public bool isTrigger;
         public virtual Bounds bounds { get { Vector3 c = transform.TransformPoint(offset); return new Bounds(c, Vector3.zero); } }
-        public virtual bool OverlapPoint(Vector2 point) { return false; }
         /// <summary>The shape's outline in world space (closed), for segment tests.</summary>
         internal virtual Vector2[] WorldOutline() { return new Vector2[0]; }
     }
@@ -26,7 +24,6 @@ namespace UnityEngine
                 return new Bounds(transform.TransformPoint(offset), new Vector3(Math.Abs(size.x * s.x), Math.Abs(size.y * s.y), 0));
             }
         }
-        public override bool OverlapPoint(Vector2 p) { Bounds b = bounds; return p.x >= b.min.x && p.x <= b.max.x && p.y >= b.min.y && p.y <= b.max.y; }
         internal override Vector2[] WorldOutline()
         {
             Bounds b = bounds;
@@ -36,10 +33,8 @@ namespace UnityEngine
 
     public class PolygonCollider2D : Collider2D
     {
-        public Vector2[] points = new Vector2[0];
-        public int pathCount { get { return 1; } set { } }
+        Vector2[] points = new Vector2[0];
         public void SetPath(int index, Vector2[] path) { points = (Vector2[])path.Clone(); }
-        public Vector2[] GetPath(int index) { return (Vector2[])points.Clone(); }
 
         internal override Vector2[] WorldOutline()
         {
@@ -47,46 +42,31 @@ namespace UnityEngine
             for (int i = 0; i < points.Length; i++) { Vector3 p = transform.TransformPoint(points[i] + offset); w[i] = new Vector2(p.x, p.y); }
             return w;
         }
-        public override Bounds bounds
-        {
-            get
-            {
-                Vector2[] w = WorldOutline();
-                if (w.Length == 0) return base.bounds;
-                float minX = float.MaxValue, minY = float.MaxValue, maxX = float.MinValue, maxY = float.MinValue;
-                foreach (Vector2 p in w) { minX = Math.Min(minX, p.x); maxX = Math.Max(maxX, p.x); minY = Math.Min(minY, p.y); maxY = Math.Max(maxY, p.y); }
-                return new Bounds(new Vector3((minX + maxX) / 2, (minY + maxY) / 2, 0), new Vector3(maxX - minX, maxY - minY, 0));
-            }
-        }
-        public override bool OverlapPoint(Vector2 p) { return Physics2D.Inside(WorldOutline(), p); }
     }
 
     public struct RaycastHit2D
     {
         public Collider2D collider { get; internal set; }
-        public Vector2 point { get; internal set; }
-        public float distance { get; internal set; }
-        public float fraction { get; internal set; }
-        public Transform transform { get { return collider == null ? null : collider.transform; } }
-        public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
+        internal float fraction;
     }
 
     public static class Physics2D
     {
-        public const int DefaultRaycastLayers = -5;
-
-        internal static List<Collider2D> ActiveColliders(int layerMask)
+        /// <summary>The enabled colliders of active objects on the layers in layerMask (every object is on
+        /// the Default layer, 0).</summary>
+        static List<Collider2D> ActiveColliders(int layerMask)
         {
             List<Collider2D> l = new List<Collider2D>();
+            if ((layerMask & 1) == 0) return l;
             foreach (GameObject go in World.SceneObjects())
             {
-                if (!go.activeInHierarchy || (layerMask & (1 << go.layer)) == 0) continue;
+                if (!go.activeInHierarchy) continue;
                 foreach (Component c in go.components) if (c is Collider2D col && col.enabled) l.Add(col);
             }
             return l;
         }
 
-        public static Collider2D[] OverlapAreaAll(Vector2 pointA, Vector2 pointB, int layerMask = DefaultRaycastLayers)
+        public static Collider2D[] OverlapAreaAll(Vector2 pointA, Vector2 pointB, int layerMask)
         {
             float minX = Math.Min(pointA.x, pointB.x), maxX = Math.Max(pointA.x, pointB.x);
             float minY = Math.Min(pointA.y, pointB.y), maxY = Math.Max(pointA.y, pointB.y);
@@ -104,16 +84,9 @@ namespace UnityEngine
             return hits.ToArray();
         }
 
-        public static Collider2D OverlapPoint(Vector2 point, int layerMask = DefaultRaycastLayers)
-        {
-            foreach (Collider2D c in ActiveColliders(layerMask)) if (c.OverlapPoint(point)) return c;
-            return null;
-        }
-
-        public static RaycastHit2D[] LinecastAll(Vector2 start, Vector2 end, int layerMask = DefaultRaycastLayers)
+        public static RaycastHit2D[] LinecastAll(Vector2 start, Vector2 end, int layerMask)
         {
             List<RaycastHit2D> hits = new List<RaycastHit2D>();
-            float len = (end - start).magnitude;
             foreach (Collider2D c in ActiveColliders(layerMask))
             {
                 Vector2[] shape = c.WorldOutline();
@@ -123,14 +96,13 @@ namespace UnityEngine
                     float t = SegmentHit(start, end, shape[i], shape[(i + 1) % shape.Length]);
                     if (t >= 0 && t < best) best = t;
                 }
-                if (best <= 1f)
-                    hits.Add(new RaycastHit2D { collider = c, fraction = best, distance = best * len, point = start + (end - start) * best });
+                if (best <= 1f) hits.Add(new RaycastHit2D { collider = c, fraction = best });
             }
             hits.Sort((a, b) => a.fraction.CompareTo(b.fraction));
             return hits.ToArray();
         }
 
-        internal static bool Inside(Vector2[] poly, Vector2 p)
+        static bool Inside(Vector2[] poly, Vector2 p)
         {
             bool inside = false;
             for (int i = 0, j = poly.Length - 1; i < poly.Length; j = i++)

@@ -11,7 +11,6 @@ namespace UnityEngine
         class Store
         {
             public Dictionary<string, int> Ints { get; set; } = new Dictionary<string, int>();
-            public Dictionary<string, float> Floats { get; set; } = new Dictionary<string, float>();
             public Dictionary<string, string> Strings { get; set; } = new Dictionary<string, string>();
         }
         static Store store = new Store();
@@ -26,18 +25,10 @@ namespace UnityEngine
 
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) { return store.Ints.TryGetValue(key, out int v) ? v : defaultValue; }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-        public static float GetFloat(string key, float defaultValue) { return store.Floats.TryGetValue(key, out float v) ? v : defaultValue; }
-        public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { return store.Strings.TryGetValue(key, out string v) ? v : defaultValue; }
-        public static void SetInt(string key, int value) { Remove(key); store.Ints[key] = value; }
-        public static void SetFloat(string key, float value) { Remove(key); store.Floats[key] = value; }
-        public static void SetString(string key, string value) { Remove(key); store.Strings[key] = value; }
-        public static bool HasKey(string key) { return store.Ints.ContainsKey(key) || store.Floats.ContainsKey(key) || store.Strings.ContainsKey(key); }
-        public static void DeleteKey(string key) { Remove(key); }
+        public static void SetInt(string key, int value) { store.Strings.Remove(key); store.Ints[key] = value; }
+        public static void SetString(string key, string value) { store.Ints.Remove(key); store.Strings[key] = value; }
         public static void DeleteAll() { store = new Store(); }
         public static void Save() { if (file != null) File.WriteAllText(file, JsonSerializer.Serialize(store)); }
-
-        static void Remove(string key) { store.Ints.Remove(key); store.Floats.Remove(key); store.Strings.Remove(key); }
     }
 }

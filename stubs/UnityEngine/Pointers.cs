@@ -1,8 +1,7 @@
 // The engine stand-in's pointer dispatch (Unity's EventSystem with its input module and raycasters):
-// finds the topmost UI graphic or handler collider under the pointer and sends pointer down/up/click
-// and drag events up the hierarchy, as ExecuteEvents does.
+// finds the topmost UI graphic or handler under the pointer and sends pointer down/up/click and drag
+// events up the hierarchy, as ExecuteEvents does.
 using System;
-using System.Collections.Generic;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
@@ -22,16 +21,11 @@ namespace UnityEngine
             PointerEventData e = new PointerEventData(EventSystem.current);
             e.position = new Vector2(x, y);
             e.pressPosition = e.position;
-            e.pointerCurrentRaycast = new RaycastResult { gameObject = hit };
-            e.pointerPressRaycast = e.pointerCurrentRaycast;
-            e.eligibleForClick = true;
             current = e;
             if (hit == null) return;
             GameObject press = Execute<IPointerDownHandler>(hit, e, (h, d) => h.OnPointerDown(d));
             e.pointerPress = press ?? Handler<IPointerClickHandler>(hit);
-            e.rawPointerPress = hit;
             e.pointerDrag = Handler<IDragHandler>(hit);
-            if (e.pointerDrag != null) Execute<IInitializePotentialDragHandler>(e.pointerDrag, e, (h, d) => h.OnInitializePotentialDrag(d), false);
         }
 
         public static void Move(float x, float y)
@@ -40,9 +34,7 @@ namespace UnityEngine
             PointerEventData e = current;
             if (e == null) return;
             Vector2 pos = new Vector2(x, y);
-            e.delta = pos - e.position;
             e.position = pos;
-            e.pointerCurrentRaycast = new RaycastResult { gameObject = Raycast(x, y) };
             if (e.pointerDrag == null) return;
             if (!e.dragging && (pos - e.pressPosition).sqrMagnitude >= DragThreshold * DragThreshold)
             {
@@ -51,9 +43,7 @@ namespace UnityEngine
                 if (e.pointerPress != e.pointerDrag)
                 {
                     if (e.pointerPress != null) Execute<IPointerUpHandler>(e.pointerPress, e, (h, d) => h.OnPointerUp(d), false);
-                    e.eligibleForClick = false;
                     e.pointerPress = null;
-                    e.rawPointerPress = null;
                 }
             }
             if (e.dragging) Execute<IDragHandler>(e.pointerDrag, e, (h, d) => h.OnDrag(d), false);
@@ -62,29 +52,22 @@ namespace UnityEngine
         public static void Release(float x, float y)
         {
             if (current != null && (current.position.x != x || current.position.y != y)) Move(x, y);
-            Input.Release(x, y);
+            Input.Move(x, y);
             PointerEventData e = current;
             current = null;
             if (e == null) return;
             GameObject hit = Raycast(x, y);
-            e.pointerCurrentRaycast = new RaycastResult { gameObject = hit };
             if (e.pointerPress != null) Execute<IPointerUpHandler>(e.pointerPress, e, (h, d) => h.OnPointerUp(d), false);
             GameObject click = hit == null ? null : Handler<IPointerClickHandler>(hit);
-            if (e.pointerPress != null && e.pointerPress == click && e.eligibleForClick)
+            if (e.pointerPress != null && e.pointerPress == click)
                 Execute<IPointerClickHandler>(e.pointerPress, e, (h, d) => h.OnPointerClick(d), false);
-            if (e.dragging)
-            {
-                if (hit != null) Execute<IDropHandler>(hit, e, (h, d) => h.OnDrop(d));
-                Execute<IEndDragHandler>(e.pointerDrag, e, (h, d) => h.OnEndDrag(d), false);
-            }
         }
 
         /// <summary>The press on the object itself (the player's "click NAME"); ClickUp releases it a frame later.</summary>
         public static PointerEventData ClickDown(GameObject go)
         {
             Vector2 at = ScreenCenter(go);
-            PointerEventData e = new PointerEventData(EventSystem.current) { position = at, pressPosition = at, eligibleForClick = true };
-            e.pointerPress = e.rawPointerPress = go;
+            PointerEventData e = new PointerEventData(EventSystem.current) { position = at };
             if (Handler<IPointerClickHandler>(go) != go)
                 throw new InvalidOperationException("object " + go.name + " has no Button");
             Input.Press(at.x, at.y);
@@ -95,7 +78,6 @@ namespace UnityEngine
         {
             Execute<IPointerUpHandler>(go, e, (h, d) => h.OnPointerUp(d), false);
             Execute<IPointerClickHandler>(go, e, (h, d) => h.OnPointerClick(d), false);
-            Input.Release(e.position.x, e.position.y);
         }
 
         /// <summary>The nearest object, from go up its parents, with an enabled handler of that kind.</summary>
@@ -122,19 +104,14 @@ namespace UnityEngine
             return any ? target : null;
         }
 
-        /// <summary>The topmost UI graphic or handler under the point, else a handler's collider at the world point.</summary>
+        /// <summary>The topmost UI graphic or handler under the point (no world object takes the pointer:
+        /// the scenes put no handler on a collider).</summary>
         static GameObject Raycast(float x, float y)
         {
             GameObject best = null;
             int bestOrder = int.MinValue;
             foreach (GameObject go in World.SceneObjects())
                 if (go.transform.parentRef == null) HitTree(go.transform, null, x, y, ref best, ref bestOrder);
-            if (best != null) return best;
-            Camera cam = Camera.main;
-            if (cam == null) return null;
-            Vector3 w = cam.ScreenToWorldPoint(new Vector3(x, y, 0));
-            foreach (Collider2D col in Physics2D.ActiveColliders(~0))
-                if (col.OverlapPoint(new Vector2(w.x, w.y)) && Handler<IEventSystemHandler>(col.gameObject) != null) best = col.gameObject;
             return best;
         }
 
@@ -177,7 +154,7 @@ namespace UnityEngine
             if (go.transform is RectTransform rt)
             {
                 Canvas root = null;
-                for (Transform t = go.transform; t != null; t = t.parentRef) if (t.gameObject.GetComponent<Canvas>() != null) root = t.gameObject.GetComponent<Canvas>();
+                for (Transform t = go.transform; t != null; t = t.parentRef) root = t.gameObject.GetComponent<Canvas>() ?? root;
                 if (root != null) return ScreenRect(rt, root).center;
             }
             Camera cam = Camera.main;

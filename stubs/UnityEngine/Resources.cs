@@ -1,10 +1,9 @@
-// Stand-in for UnityEngine.Resources and the assets it loads (TextAsset, Sprite, Texture2D,
-// AudioClip): prefab paths give the template registered by the player (Resources.RegisterPrefab),
-// other paths a file under the resources folder beside the program.
+// Stand-in for UnityEngine.Resources and the assets it loads (TextAsset, Sprite, AudioClip): prefab
+// paths give the template registered by the player (Resources.RegisterPrefab), other paths a file
+// under the resources folder beside the program.
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Text;
 
 namespace UnityEngine
 {
@@ -13,7 +12,7 @@ namespace UnityEngine
         static readonly Dictionary<string, Func<GameObject>> prefabs = new Dictionary<string, Func<GameObject>>();
         static readonly Dictionary<string, GameObject> templates = new Dictionary<string, GameObject>();
         static readonly Dictionary<string, Object> files = new Dictionary<string, Object>();
-        public static string Folder = Path.Combine(AppContext.BaseDirectory, "Resources");
+        static readonly string folder = Path.Combine(AppContext.BaseDirectory, "Resources");
 
         /// <summary>Stand-in hook: Load(path) gives a template built once by build (kept out of the scene);
         /// Instantiate(template) calls build again. Registering a path again replaces it.</summary>
@@ -46,36 +45,27 @@ namespace UnityEngine
 
         static Object LoadFile(string path, Type type)
         {
-            string[] exts = type == typeof(TextAsset) ? new[] { ".json", ".txt", ".bytes" }
-                : type == typeof(Sprite) || type == typeof(Texture2D) ? new[] { ".png", ".jpg" }
-                : type == typeof(AudioClip) ? new[] { ".ogg", ".wav", ".mp3" }
-                : new[] { ".json", ".txt", ".bytes", ".png", ".jpg", ".ogg", ".wav", ".mp3" };
+            string[] exts = type == typeof(TextAsset) ? new[] { ".json", ".txt" }
+                : type == typeof(Sprite) ? new[] { ".png" }
+                : type == typeof(AudioClip) ? new[] { ".ogg", ".wav" }
+                : new[] { ".json", ".txt", ".png", ".ogg", ".wav" };
             foreach (string ext in exts)
             {
-                string file = Path.Combine(Folder, path + ext);
+                string file = Path.Combine(folder, path + ext);
                 if (!File.Exists(file)) continue;
                 string key = type.Name + ":" + path;
                 if (files.TryGetValue(key, out Object cached)) return cached;
-                string name = Path.GetFileName(path);
-                Object asset;
-                if (ext == ".png" || ext == ".jpg")
-                {
-                    Texture2D tex = new Texture2D(File.ReadAllBytes(file)) { name = name };
-                    asset = type == typeof(Texture2D) ? tex : (Object)Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
-                    asset.name = name;
-                }
-                else if (ext == ".ogg" || ext == ".wav" || ext == ".mp3") asset = new AudioClip { name = name };
-                else asset = new TextAsset(File.ReadAllBytes(file)) { name = name };
+                Object asset = ext == ".png" ? new Sprite() : ext == ".ogg" || ext == ".wav" ? new AudioClip() : (Object)new TextAsset(File.ReadAllText(file));
+                asset.name = Path.GetFileName(path);
                 files[key] = asset;
                 return asset;
             }
             return null;
         }
 
-        public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
         public static ResourceRequest LoadAsync(string path, Type type)
         {
-            return new ResourceRequest { asset = Load(path, type), isDone = true, progress = 1f };
+            return new ResourceRequest { asset = Load(path, type), isDone = true };
         }
     }
 
@@ -86,50 +76,13 @@ namespace UnityEngine
 
     public class TextAsset : Object
     {
-        readonly byte[] data;
-        public TextAsset(byte[] data) { this.data = data; }
-        public string text { get { return Encoding.UTF8.GetString(data); } }
-        public byte[] bytes { get { return data; } }
-        public override string ToString() { return text; }
+        public TextAsset(string text) { this.text = text; }
+        public string text { get; }
     }
 
-    /// <summary>An image file: width and height from its PNG header (0 for a blank placeholder).</summary>
-    public class Texture2D : Object
-    {
-        public int width { get; private set; }
-        public int height { get; private set; }
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        internal Texture2D(byte[] png)
-        {
-            if (png.Length >= 24 && png[1] == 'P' && png[2] == 'N' && png[3] == 'G')
-            {
-                width = (png[16] << 24) | (png[17] << 16) | (png[18] << 8) | png[19];
-                height = (png[20] << 24) | (png[21] << 16) | (png[22] << 8) | png[23];
-            }
-        }
-    }
+    /// <summary>An image file (nothing is drawn, so it holds no pixels).</summary>
+    public class Sprite : Object { }
 
-    public class Sprite : Object
-    {
-        public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
-        public Vector2 pivot { get; private set; }
-        public float pixelsPerUnit { get; private set; } = 100f;
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
-        {
-            return new Sprite { texture = texture, rect = rect, pivot = pivot, name = texture == null ? "" : texture.name };
-        }
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
-        {
-            Sprite s = Create(texture, rect, pivot);
-            s.pixelsPerUnit = pixelsPerUnit;
-            return s;
-        }
-    }
-
-    /// <summary>A sound file; the stand-in plays nothing, so its length is 0.</summary>
-    public class AudioClip : Object
-    {
-        public float length { get { return 0f; } }
-    }
+    /// <summary>A sound file (the stand-in plays nothing).</summary>
+    public class AudioClip : Object { }
 }

@@ -27,10 +27,6 @@ namespace UnityEngine
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
-        public int GetSiblingIndex() { return parentRef == null ? 0 : parentRef.children.IndexOf(this); }
-        public void SetSiblingIndex(int i) { if (parentRef == null) return; parentRef.children.Remove(this); parentRef.children.Insert(Math.Min(Math.Max(i, 0), parentRef.children.Count), this); }
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
         public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentRef) if (t == p) return true; return false; }
 
         public void SetParent(Transform p) { SetParent(p, true); }
@@ -54,18 +50,11 @@ namespace UnityEngine
         }
         static float Div(float a, float b) { return b == 0 ? a : a / b; }
 
-        /// <summary>The direct child with that name; "a/b" follows a path.</summary>
+        /// <summary>The direct child with that name.</summary>
         public Transform Find(string n)
         {
-            Transform t = this;
-            foreach (string part in n.Split('/'))
-            {
-                Transform next = null;
-                foreach (Transform c in t.children) if (c.name == part) { next = c; break; }
-                if (next == null) return null;
-                t = next;
-            }
-            return t;
+            foreach (Transform c in children) if (c.name == n) return c;
+            return null;
         }
         public Transform FindChild(string n) { return Find(n); }
 
@@ -76,8 +65,8 @@ namespace UnityEngine
         }
         public Quaternion rotation
         {
-            get { return parentRef == null ? localRotation : Mul(parentRef.rotation, localRotation); }
-            set { localRotation = parentRef == null ? value : Mul(Inverse(parentRef.rotation), value); }
+            get { return parentRef == null ? localRotation : parentRef.rotation * localRotation; }
+            set { localRotation = parentRef == null ? value : Inverse(parentRef.rotation) * value; }
         }
         public Vector3 lossyScale
         {
@@ -88,42 +77,25 @@ namespace UnityEngine
                 return new Vector3(p.x * localScale.x, p.y * localScale.y, p.z * localScale.z);
             }
         }
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-        public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-        public Vector3 right { get { return Rotate(rotation, new Vector3(1, 0, 0)); } }
-        public Vector3 up { get { return Rotate(rotation, new Vector3(0, 1, 0)); } }
-        public Vector3 forward { get { return Rotate(rotation, new Vector3(0, 0, 1)); } }
 
         public Vector3 TransformPoint(Vector3 p)
         {
             Vector3 v = Rotate(localRotation, new Vector3(p.x * localScale.x, p.y * localScale.y, p.z * localScale.z)) + localPosition;
             return parentRef == null ? v : parentRef.TransformPoint(v);
         }
-        public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
         public Vector3 InverseTransformPoint(Vector3 p)
         {
             if (parentRef != null) p = parentRef.InverseTransformPoint(p);
             Vector3 v = Rotate(Inverse(localRotation), p - localPosition);
             return new Vector3(Div(v.x, localScale.x), Div(v.y, localScale.y), Div(v.z, localScale.z));
         }
-        public void Translate(Vector3 d) { position = position + Rotate(rotation, d); }
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-        public void Rotate(float x, float y, float z) { localRotation = Mul(localRotation, Quaternion.Euler(x, y, z)); }
-        public void Rotate(Vector3 euler) { Rotate(euler.x, euler.y, euler.z); }
+        public void Rotate(float x, float y, float z) { localRotation = localRotation * Quaternion.Euler(x, y, z); }
 
-        static Quaternion Mul(Quaternion a, Quaternion b)
-        {
-            return new Quaternion(
-                a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
-                a.w * b.y + a.y * b.w + a.z * b.x - a.x * b.z,
-                a.w * b.z + a.z * b.w + a.x * b.y - a.y * b.x,
-                a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
-        }
         static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
         static Vector3 Rotate(Quaternion q, Vector3 v)
         {
             if (q.x == 0 && q.y == 0 && q.z == 0) return v;
-            Quaternion r = Mul(Mul(q, new Quaternion(v.x, v.y, v.z, 0)), Inverse(q));
+            Quaternion r = q * new Quaternion(v.x, v.y, v.z, 0) * Inverse(q);
             return new Vector3(r.x, r.y, r.z);
         }
     }
@@ -140,9 +112,9 @@ namespace UnityEngine
         public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
 
         /// <summary>The parent's rect in its local space, or the screen (canvas) size for a root.</summary>
-        Rect ParentRect()
+        Rect ParentRect() { return parentRef is RectTransform p ? p.rect : CanvasRect(); }
+        Rect CanvasRect()
         {
-            if (parentRef is RectTransform p) return p.rect;
             Vector2 s = World.CanvasSize(this);
             return new Rect(-s.x / 2, -s.y / 2, s.x, s.y);
         }
@@ -166,11 +138,7 @@ namespace UnityEngine
         {
             get
             {
-                if (!(parentRef is RectTransform) && gameObject.GetComponent<Canvas>() != null)
-                {
-                    Vector2 cs = World.CanvasSize(this);
-                    return new Rect(-cs.x / 2, -cs.y / 2, cs.x, cs.y);
-                }
+                if (!(parentRef is RectTransform) && gameObject.GetComponent<Canvas>() != null) return CanvasRect();
                 Rect pr = ParentRect();
                 float w = pr.width * (anchorMax.x - anchorMin.x) + sizeDelta.x;
                 float h = pr.height * (anchorMax.y - anchorMin.y) + sizeDelta.y;
@@ -197,14 +165,6 @@ namespace UnityEngine
                 anchoredPosition = anchoredPosition + new Vector2(d.x * pivot.x, d.y * pivot.y);
             }
         }
-        public void SetSizeWithCurrentAnchors(RectTransform.Axis axis, float size)
-        {
-            Rect pr = ParentRect();
-            if (axis == Axis.Horizontal) sizeDelta = new Vector2(size - pr.width * (anchorMax.x - anchorMin.x), sizeDelta.y);
-            else sizeDelta = new Vector2(sizeDelta.x, size - pr.height * (anchorMax.y - anchorMin.y));
-        }
-        public enum Axis { Horizontal, Vertical }
-
         public void GetWorldCorners(Vector3[] corners)
         {
             Rect r = rect;

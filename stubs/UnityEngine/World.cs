@@ -17,11 +17,10 @@ namespace UnityEngine
         static readonly List<MonoBehaviour> pendingAwake = new List<MonoBehaviour>();
         static readonly List<MonoBehaviour> pendingStart = new List<MonoBehaviour>();
         static readonly List<Coroutine> routines = new List<Coroutine>();
-        class Invocation { public MonoBehaviour target; public string method; public float at, repeat; }
+        class Invocation { public MonoBehaviour target; public string method; public float at; }
         static readonly List<Invocation> invokes = new List<Invocation>();
-        static readonly List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
+        static readonly List<Object> destroys = new List<Object>();
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-        static readonly List<string> sceneOrder = new List<string>();
         static readonly List<KeyValuePair<AsyncOperation, string>> asyncLoads = new List<KeyValuePair<AsyncOperation, string>>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static string pendingLoad;
@@ -80,27 +79,25 @@ namespace UnityEngine
             pendingStart.Add(mb);
         }
 
-        internal static MethodInfo Method(Type type, string name)
+        static MethodInfo Method(Type type, string name)
         {
-            int maxArgs = name == "OnLevelWasLoaded" ? 1 : 0;
             (Type, string) key = (type, name);
             if (methods.TryGetValue(key, out MethodInfo found)) return found;
             for (Type t = type; found == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
                 foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (m.Name == name && m.GetParameters().Length <= maxArgs && !m.IsGenericMethod) { found = m; break; }
+                    if (m.Name == name && m.GetParameters().Length == 0 && !m.IsGenericMethod) { found = m; break; }
             methods[key] = found;
             return found;
         }
 
         /// <summary>Calls a script's method by name; an exception is printed as Unity's console would and
         /// the frame goes on.</summary>
-        public static object Call(MonoBehaviour mb, string name, object arg = null)
+        public static void Call(MonoBehaviour mb, string name)
         {
             MethodInfo m = Method(mb.GetType(), name);
-            if (m == null) return null;
-            object[] args = m.GetParameters().Length == 0 ? null : new object[] { arg };
-            try { return m.Invoke(mb, BindingFlags.DoNotWrapExceptions, null, args, null); }
-            catch (Exception ex) { Report(ex); return null; }
+            if (m == null) return;
+            try { m.Invoke(mb, BindingFlags.DoNotWrapExceptions, null, null, null); }
+            catch (Exception ex) { Report(ex); }
         }
 
         public static void Report(Exception ex)
@@ -119,52 +116,32 @@ namespace UnityEngine
         // Coroutines
         public static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator e)
         {
-            Coroutine r = new Coroutine { owner = owner };
-            r.stack.Push(e);
+            Coroutine r = new Coroutine { owner = owner, routine = e };
             routines.Add(r);
             Advance(r);
             return r;
         }
-        public static void StopRoutines(MonoBehaviour owner) { foreach (Coroutine r in routines) if (r.owner == (object)owner) r.done = true; }
 
+        /// <summary>Runs the coroutine to its next yield: a WaitForSeconds resumes it once that time has
+        /// passed, any other value the next frame.</summary>
         static void Advance(Coroutine r)
         {
             r.lastFrame = Time.frameCount;
-            r.wait = null;
-            while (r.stack.Count > 0)
-            {
-                IEnumerator top = r.stack.Peek();
-                bool more;
-                try { more = top.MoveNext(); }
-                catch (Exception ex) { Report(ex); r.done = true; return; }
-                if (!more) { r.stack.Pop(); continue; }
-                object y = top.Current;
-                if (y is IEnumerator nested) { r.stack.Push(nested); continue; }
-                r.wait = y;
-                if (y is WaitForSeconds w) r.resumeAt = Time.time + w.seconds;
-                return;
-            }
-            r.done = true;
-        }
-
-        static bool Ready(Coroutine r)
-        {
-            if (r.wait is WaitForSeconds) return Time.time >= r.resumeAt - 1e-5f;
-            if (r.wait is AsyncOperation op) return op.isDone;
-            if (r.wait is Coroutine c) return c.done;
-            return true;
+            bool more;
+            try { more = r.routine.MoveNext(); }
+            catch (Exception ex) { Report(ex); r.done = true; return; }
+            if (!more) { r.done = true; return; }
+            r.resumeAt = r.routine.Current is WaitForSeconds w ? Time.time + w.seconds : float.NegativeInfinity;
         }
 
         // Invoke
-        public static void AddInvoke(MonoBehaviour mb, string name, float delay, float repeat)
+        public static void AddInvoke(MonoBehaviour mb, string name, float delay)
         {
-            invokes.Add(new Invocation { target = mb, method = name, at = Time.time + delay, repeat = repeat });
+            invokes.Add(new Invocation { target = mb, method = name, at = Time.time + delay });
         }
-        public static void CancelInvoke(MonoBehaviour mb, string name) { invokes.RemoveAll(i => i.target == (object)mb && (name == null || i.method == name)); }
-        public static bool IsInvoking(MonoBehaviour mb, string name) { return invokes.Exists(i => i.target == (object)mb && i.method == name); }
 
         // Destroy
-        public static void ScheduleDestroy(Object obj, float t) { destroys.Add(new KeyValuePair<Object, float>(obj, t <= 0 ? float.NegativeInfinity : Time.time + t)); }
+        public static void ScheduleDestroy(Object obj) { destroys.Add(obj); }
 
         public static void DestroyNow(Object obj)
         {
@@ -186,21 +163,13 @@ namespace UnityEngine
         static void DestroyTree(GameObject go)
         {
             foreach (Transform ch in go.transform.children.ToArray()) DestroyTree(ch.gameObject);
-            foreach (Component c in go.components.ToArray())
-            {
-                if (c is MonoBehaviour mb && mb.awoken) Call(mb, "OnDestroy");
-                c.destroyed = true;
-            }
+            foreach (Component c in go.components) c.destroyed = true;
             go.destroyed = true;
             if (go.inScene) objects.Remove(go);
         }
 
         // Scenes
-        public static void RegisterScene(string name, Action build)
-        {
-            if (!scenes.ContainsKey(name)) sceneOrder.Add(name);
-            scenes[name] = build;
-        }
+        public static void RegisterScene(string name, Action build) { scenes[name] = build; }
         public static void RequestLoad(string name)
         {
             if (inFrame) pendingLoad = name; else LoadNow(name);
@@ -220,17 +189,14 @@ namespace UnityEngine
             }
             foreach (GameObject go in objects.ToArray())
                 if (!go.destroyed && go.transform.parentRef == null && !go.keepOnLoad) DestroyNow(go);
-            int level = sceneOrder.IndexOf(name);
             Application.loadedLevelName = name;
-            Application.loadedLevel = level;
-            Time.timeSinceLevelLoad = 0;
             BeginBuild(false);
             try { build(); }
             catch (Exception ex) { Report(ex); }
             finally { EndBuild(); }
             if (anySceneLoaded)
                 foreach (MonoBehaviour mb in Behaviours())
-                    if (mb.awoken && mb.gameObject.activeInHierarchy) Call(mb, "OnLevelWasLoaded", level);
+                    if (mb.awoken && mb.gameObject.activeInHierarchy) Call(mb, "OnLevelWasLoaded");
             anySceneLoaded = true;
         }
 
@@ -256,7 +222,7 @@ namespace UnityEngine
                     if (!mb.enabled || !mb.gameObject.activeInHierarchy) continue;
                     pendingStart.Remove(mb);
                     mb.started = true;
-                    if (Call(mb, "Start") is IEnumerator e) StartRoutine(mb, e);
+                    Call(mb, "Start");
                 }
                 foreach (MonoBehaviour mb in Behaviours()) if (Live(mb)) Call(mb, "Update");
                 foreach (GameObject go in objects.ToArray())
@@ -266,9 +232,8 @@ namespace UnityEngine
                 due.Sort((a, b) => a.at.CompareTo(b.at));
                 foreach (Invocation inv in due)
                 {
-                    if (!invokes.Contains(inv)) continue;
-                    if (inv.repeat >= 0) inv.at += Math.Max(inv.repeat, 1e-4f); else invokes.Remove(inv);
-                    if (inv.target.destroyed) { invokes.Remove(inv); continue; }
+                    invokes.Remove(inv);
+                    if (inv.target.destroyed) continue;
                     if (Method(inv.target.GetType(), inv.method) == null)
                         Debug.LogError("Trying to Invoke method: " + inv.target.GetType().Name + "." + inv.method + " couldn't be called.");
                     else Call(inv.target, inv.method);
@@ -276,27 +241,24 @@ namespace UnityEngine
 
                 foreach (Coroutine r in routines.ToArray())
                 {
-                    if (r.done || r.owner.destroyed || !r.owner.gameObject.activeInHierarchy) { r.done = true; routines.Remove(r); continue; }
-                    if (r.lastFrame == Time.frameCount || !Ready(r)) continue;
-                    Advance(r);
-                    if (r.done) routines.Remove(r);
+                    if (r.owner.destroyed || !r.owner.gameObject.activeInHierarchy) r.done = true;
+                    if (!r.done && r.lastFrame != Time.frameCount && Time.time >= r.resumeAt - 1e-5f) Advance(r);
                 }
+                routines.RemoveAll(r => r.done);
 
                 foreach (MonoBehaviour mb in Behaviours()) if (Live(mb)) Call(mb, "LateUpdate");
                 PlaceCanvases();
 
-                foreach (KeyValuePair<Object, float> d in destroys.ToArray())
-                    if (d.Value <= Time.time + 1e-5f) { destroys.Remove(d); DestroyNow(d.Key); }
-                pendingStart.RemoveAll(mb => mb.destroyed);
-                invokes.RemoveAll(i => i.target.destroyed);
+                Object[] doomed = destroys.ToArray();
+                destroys.Clear();
+                foreach (Object o in doomed) DestroyNow(o);
 
                 if (pendingLoad != null) { string n = pendingLoad; pendingLoad = null; LoadNow(n); }
                 foreach (KeyValuePair<AsyncOperation, string> a in asyncLoads.ToArray())
                 {
-                    if (!a.Key.allowSceneActivation) { a.Key.progress = 0.9f; continue; }
+                    if (!a.Key.allowSceneActivation) continue;
                     asyncLoads.Remove(a);
                     LoadNow(a.Value);
-                    a.Key.progress = 1f;
                     a.Key.isDone = true;
                 }
             }
@@ -315,26 +277,21 @@ namespace UnityEngine
             pendingLoad = null; anySceneLoaded = false; inFrame = false;
             EngineLoop.FixedStep = 1f / 30f;
             Time.Reset(); Input.Reset(); Resources.ClearTemplates(); Pointers.Reset();
-            Application.loadedLevelName = ""; Application.loadedLevel = -1; Application.quitRequested = false;
+            Application.loadedLevelName = ""; Application.quitRequested = false;
         }
 
-        /// <summary>Places each root canvas as Unity does: an overlay canvas maps its units onto screen pixels,
-        /// a screen-space-camera canvas sits in front of its camera scaled to the camera's view.</summary>
+        /// <summary>Places each root canvas as Unity does an overlay canvas (the scenes' only kind): its units
+        /// mapped onto screen pixels.</summary>
         static void PlaceCanvases()
         {
             for (int i = 0; i < objects.Count; i++)
             {
                 Canvas canvas = objects[i].GetComponent<Canvas>();
-                if (canvas == null || !objects[i].activeInHierarchy || canvas.renderMode == RenderMode.WorldSpace) continue;
+                if (canvas == null || !objects[i].activeInHierarchy) continue;
                 Transform t = objects[i].transform;
                 if (t.parentRef != null && t.parentRef.gameObject.GetComponentInParent<Canvas>() != null) continue;
                 float s = ScaleFactor(canvas);
-                Camera cam = canvas.renderMode == RenderMode.ScreenSpaceCamera ? canvas.worldCamera : null;
-                if (cam != null && cam.destroyed) cam = null;
-                Vector3 pos = cam == null ? new Vector3(Screen.width / 2f, Screen.height / 2f, 0)
-                    : cam.transform.position + new Vector3(0, 0, canvas.planeDistance);
-                if (cam != null) s *= 2f * cam.orthographicSize / Screen.height;
-                t.position = pos;
+                t.position = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
                 t.rotation = Quaternion.identity;
                 Vector3 ps = t.parentRef == null ? Vector3.one : t.parentRef.lossyScale;
                 t.localScale = new Vector3(s / ps.x, s / ps.y, s / ps.z);
@@ -352,8 +309,7 @@ namespace UnityEngine
         public static float ScaleFactor(Canvas canvas)
         {
             CanvasScaler cs = canvas.GetComponent<CanvasScaler>();
-            if (cs == null) return canvas.scaleFactor;
-            if (cs.uiScaleMode != CanvasScaler.ScaleMode.ScaleWithScreenSize) return cs.scaleFactor;
+            if (cs == null || cs.uiScaleMode != CanvasScaler.ScaleMode.ScaleWithScreenSize) return 1f;
             float lw = (float)Math.Log(Screen.width / cs.referenceResolution.x, 2), lh = (float)Math.Log(Screen.height / cs.referenceResolution.y, 2);
             return (float)Math.Pow(2, lw + (lh - lw) * cs.matchWidthOrHeight);
         }
@@ -396,8 +352,8 @@ namespace UnityEngine
             finally { World.inFrame = was; }
         }
 
-        /// <summary>Presses the Button on the active object of that name (or sends a click to its EventTrigger);
-        /// of several such objects, the one made last (the topmost popup's).</summary>
+        /// <summary>Presses the Button on the active object of that name; of several such objects, the one
+        /// made last (the topmost popup's).</summary>
         public static void Click(string objectName)
         {
             GameObject go = null;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Text.Json;
-using UnityEngine;
 
 namespace weldarel.database
 {
@@ -10,15 +9,11 @@ namespace weldarel.database
 	/// </summary>
 	public class Database
 	{
-		public static Dictionary<int, string> dictPrefabID = new Dictionary<int, string>();
+		public static Dictionary<int, string> dictPrefabID;
 
 		public static void loadDB()
 		{
-			dictPrefabID.Clear();
-			foreach (JsonProperty p in JsonDocument.Parse(Resources.Load<TextAsset>("Database/SkillPrefab").text).RootElement.EnumerateObject())
-			{
-				dictPrefabID[int.Parse(p.Name)] = p.Value.GetString();
-			}
+			dictPrefabID = Resource.load("Database/SkillPrefab").Deserialize<Dictionary<int, string>>();
 		}
 	}
 }

@@ -17,44 +17,42 @@ namespace weldarel.database
 		public static void loadResource()
 		{
 			Dictionary<int, Skills> dictSkill = new Dictionary<int, Skills>();
-			foreach (JsonElement e in load("Database/Skill"))
+			foreach (JsonElement e in load("Database/Skill").EnumerateArray())
 			{
 				Skills s = new Skills();
 				s.Id = e.GetProperty("id").GetInt32();
-				s.Name = e.GetProperty("name").GetString();
 				s.AnimationIndex = e.GetProperty("animationIndex").GetInt32();
 				s.AddPrefab = e.GetProperty("addPrefab").GetInt32();
 				s.Range = e.GetProperty("range").GetSingle();
-				int[] target = ints(e.GetProperty("target"));
+				int[] target = get<int>(e, "target");
 				s.Target = new SkillTarget(target[0], target[1]);
-				int[] time = ints(e.GetProperty("time"));
+				int[] time = get<int>(e, "time");
 				s.Time = new TimeAnimation(time[0], time[1], time[2]);
 				JsonElement a = e.GetProperty("activeRequire");
-				s.ActiveRequire = new ActiveRequire(a.GetProperty("type").GetInt32(), a.GetProperty("value1").GetSingle(), a.GetProperty("value2").GetSingle(), floats(a.GetProperty("point")));
+				s.ActiveRequire = new ActiveRequire(a.GetProperty("type").GetInt32(), a.GetProperty("value1").GetSingle(), a.GetProperty("value2").GetSingle(), get<float>(a, "point"));
 				s.PointRequire = new List<PointRequire>();
 				foreach (JsonElement f in e.GetProperty("effects").EnumerateArray())
 				{
 					SkillEffect effect = new SkillEffect();
 					effect.EffectId = f.GetProperty("effectId").GetInt32();
-					effect.Index = ints(f.GetProperty("index"));
+					effect.Index = get<int>(f, "index");
 					effect.Type = f.GetProperty("type").GetInt32();
-					effect.Point = floats(f.GetProperty("point"));
-					effect.BloodSteal = floats(f.GetProperty("bloodSteal"));
-					effect.areaEffect(floats(f.GetProperty("area")));
-					effect.Duration = ints(f.GetProperty("duration"));
+					effect.Point = get<float>(f, "point");
+					effect.BloodSteal = get<float>(f, "bloodSteal");
+					effect.areaEffect(get<float>(f, "area"));
+					effect.Duration = get<int>(f, "duration");
 					effect.HitPrefab = f.GetProperty("hitPrefab").GetInt32();
 					s.getaEffect().Add(effect);
 				}
 				dictSkill[s.Id] = s;
 			}
 			dictHero.Clear();
-			foreach (JsonElement e in load("Database/Hero"))
+			foreach (JsonElement e in load("Database/Hero").EnumerateArray())
 			{
 				HeroEntity hero = new HeroEntity();
 				hero.id = e.GetProperty("id").GetInt32();
-				hero.name = e.GetProperty("name").GetString();
-				hero.point = floats(e.GetProperty("point"));
-				foreach (int skillId in ints(e.GetProperty("skills")))
+				hero.point = get<float>(e, "point");
+				foreach (int skillId in get<int>(e, "skills"))
 				{
 					hero.skills.Add(dictSkill[skillId]);
 				}
@@ -67,23 +65,14 @@ namespace weldarel.database
 			return dictHero[heroId];
 		}
 
-		private static JsonElement.ArrayEnumerator load(string path)
+		internal static JsonElement load(string path)
 		{
-			return JsonDocument.Parse(Resources.Load<TextAsset>(path).text).RootElement.EnumerateArray();
+			return JsonDocument.Parse(Resources.Load<TextAsset>(path).text).RootElement;
 		}
 
-		private static int[] ints(JsonElement e)
+		private static T[] get<T>(JsonElement e, string name)
 		{
-			int[] r = new int[e.GetArrayLength()];
-			for (int i = 0; i < r.Length; i++) r[i] = e[i].GetInt32();
-			return r;
-		}
-
-		private static float[] floats(JsonElement e)
-		{
-			float[] r = new float[e.GetArrayLength()];
-			for (int i = 0; i < r.Length; i++) r[i] = e[i].GetSingle();
-			return r;
+			return e.GetProperty(name).Deserialize<T[]>();
 		}
 	}
 }

@@ -10,7 +10,6 @@ namespace weldarel.domain
 	public class HeroEntity
 	{
 		public int id;
-		public string name;
 		public float[] point;
 		public List<Skills> skills = new List<Skills>();
 	}

@@ -177,7 +177,7 @@ namespace ggbattle.common.units
 			{
 				atkUnit = null;
 			}
-			if (atkUnit != null && BattleMath.distance(pos, atkUnit.pos) <= currentPoint[PointIndex.ATK_RANGE])
+			if (targetInRange())
 			{
 				if (skills[0].canSkill(this, blockTime, timeEndAnimation))
 				{
@@ -203,6 +203,12 @@ namespace ggbattle.common.units
 				pos.y += (dest.y - pos.y) * step / d;
 			}
 			heroAction.addAction(new MoveAction(pos.clone()));
+		}
+
+		// The target lives and is within attack range.
+		internal bool targetInRange()
+		{
+			return atkUnit != null && atkUnit.point[PointIndex.HP] > 0 && BattleMath.distance(pos, atkUnit.pos) <= currentPoint[PointIndex.ATK_RANGE];
 		}
 
 		private Position nextWaypoint()

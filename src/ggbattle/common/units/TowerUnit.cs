@@ -1,7 +1,6 @@
 namespace ggbattle.common.units
 {
 	using HeroAction = ggbattle.common.objects.HeroAction;
-	using BattleMath = ggbattle.dependence.BattleMath;
 	using Resource = weldarel.database.Resource;
 
 	/// <summary>
@@ -19,7 +18,7 @@ namespace ggbattle.common.units
 
 		public override void move(int blockTime)
 		{
-			if (atkUnit != null && BattleMath.distance(pos, atkUnit.pos) <= getCurrentPoint(PointIndex.ATK_RANGE))
+			if (targetInRange())
 			{
 				base.move(blockTime);
 			}
