@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Facebook.Unity;
 using UnityEngine;
 using UnityEngine.UI;
 using weldarel.model;
@@ -20,7 +19,7 @@ public class LevelMapTests : IDisposable
 		UserModel.lstUnit.Clear();
 		UserModel.newUnit = -1;
 		UserModel.currentLevel = 0;
-		FB.Friends.Clear();
+		Environment.SetEnvironmentVariable("FB_FRIENDS", null);
 		SceneBuilders.RegisterAll();
 	}
 
@@ -215,11 +214,18 @@ public class LevelMapTests : IDisposable
 	[Fact]
 	public void FreeGiftsPayForInvitesAndVideosThenCountDown()
 	{
-		FB.Friends.AddRange(Enumerable.Range(1, MissionInvite.MIN_INVITE).Select(i => "friend" + i));
 		Load();
 		Click("btnFreeGift");
 		CellFreeGift[] cells = GameObject.Find("lGoup").GetComponentsInChildren<CellFreeGift>();
+		cells[0].onClick();
 		Assert.Equal("0/10", cells[0].txtBtn.text);
+		// Friends already invited do not count twice; the tenth pays.
+		Environment.SetEnvironmentVariable("FB_FRIENDS", "a1,a2,a3,a4,a5,a6");
+		cells[0].onClick();
+		cells[0].onClick();
+		EngineLoop.Step();
+		Assert.Equal("6/10", cells[0].txtBtn.text);
+		Environment.SetEnvironmentVariable("FB_FRIENDS", string.Join(",", Enumerable.Range(1, 12).Select(i => "a" + i)));
 		cells[0].onClick();
 		Click("btnGift");
 		Assert.Equal(100 + MissionInvite.GOLD + MissionVideo.GOLD, UserModel.diamon);

@@ -1,6 +1,7 @@
 // Stand-in for the Facebook SDK for Unity (namespace Facebook.Unity): Init and login succeed with
 // a local user; the app request dialog is answered as if its user sent it to the ids in `to` or,
-// when `to` is null, to the stand-in's friend list (FB.Friends); no recipients answers Cancelled.
+// when `to` is null, to the local user's friends (FB.Friends: the ids in the environment variable
+// FB_FRIENDS, separated by commas; none when unset); no recipients answers Cancelled.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -40,10 +41,17 @@ namespace Facebook.Unity
 
     public static class FB
     {
-        // The local user that logs in, and the friends the dialogs and graph answer with (empty
-        // unless the player or a test fills it).
+        // The local user that logs in, and the friends the dialogs and graph answer with (named in
+        // FB_FRIENDS, which the player's environment or a test sets).
         const string LocalUserId = "local-user";
-        public static readonly List<string> Friends = new List<string>();
+        public static List<string> Friends
+        {
+            get
+            {
+                string ids = Environment.GetEnvironmentVariable("FB_FRIENDS");
+                return string.IsNullOrEmpty(ids) ? new List<string>() : ids.Split(',').ToList();
+            }
+        }
 
         public static bool IsInitialized { get; private set; }
         public static bool IsLoggedIn { get { return AccessToken.CurrentAccessToken != null; } }
