@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Text.Json;
+using SimpleJSON;
 using UnityEngine;
 
 /// <summary>
@@ -58,23 +58,28 @@ public class UserModel
 		lstUnitBlock = new List<int>();
 		lstUnitData = new List<UnitModel>();
 		TextAsset text = Resources.Load<TextAsset>("Database/Unit");
-		foreach (JsonElement e in JsonDocument.Parse(text.text).RootElement.EnumerateArray())
+		foreach (JSONNode e in JSON.Parse(text.text).AsArray)
 		{
-			JsonElement unlock = e.GetProperty("unlock");
+			JSONNode unlock = e["unlock"];
 			UnitModel unit = new UnitModel();
-			unit.id = e.GetProperty("id").GetInt32();
-			unit.unitName = e.GetProperty("name").GetString();
+			unit.id = e["id"].AsInt;
+			unit.unitName = e["name"].Value;
 			unit.unlock = new UnlockType();
-			unit.unlock.mType = (UnlockType.TYPE)Enum.Parse(typeof(UnlockType.TYPE), unlock.GetProperty("type").GetString());
-			unit.unlock.data = unlock.GetProperty("data").GetInt32();
-			unit.isUnit = e.GetProperty("isUnit").GetBoolean();
-			unit.fly = e.GetProperty("fly").GetBoolean();
-			unit.sizeUnit = e.GetProperty("size").GetInt32();
-			unit.defPoint = e.GetProperty("point").GetInt32();
+			unit.unlock.mType = (UnlockType.TYPE)Enum.Parse(typeof(UnlockType.TYPE), unlock["type"].Value);
+			unit.unlock.data = unlock["data"].AsInt;
+			unit.isUnit = e["isUnit"].AsBool;
+			unit.fly = e["fly"].AsBool;
+			unit.sizeUnit = e["size"].AsInt;
+			unit.defPoint = e["point"].AsInt;
 			unit.pointUnit = unit.defPoint;
-			unit.blinkPoint = e.GetProperty("blinkPoint").GetInt32();
-			unit.canUpgrade = e.GetProperty("canUpgrade").GetBoolean();
-			unit.priceUpgrade = JsonSerializer.Deserialize<int[]>(e.GetProperty("priceUpgrade"));
+			unit.blinkPoint = e["blinkPoint"].AsInt;
+			unit.canUpgrade = e["canUpgrade"].AsBool;
+			JSONArray price = e["priceUpgrade"].AsArray;
+			unit.priceUpgrade = new int[price.Count];
+			for (int i = 0; i < price.Count; i++)
+			{
+				unit.priceUpgrade[i] = price[i].AsInt;
+			}
 			lstUnitData.Add(unit);
 		}
 	}

@@ -1,6 +1,6 @@
 // Stand-in for SimpleJSON (namespace SimpleJSON): the members the scripts call, handed on to
 // System.Text.Json. A missing key or index gives an empty node (Value "", numbers 0, AsArray an
-// empty array), as SimpleJSON does.
+// empty array, AsBool false), as SimpleJSON does.
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
@@ -49,6 +49,7 @@ namespace SimpleJSON
         double AsDouble { get { double v; return double.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out v) ? v : 0.0; } }
         public int AsInt { get { return (int)AsDouble; } }
         public float AsFloat { get { return (float)AsDouble; } }
+        public bool AsBool { get { return e.ValueKind == JsonValueKind.True; } }
         // This node as an array; a missing node gives an empty array, any other kind null.
         public JSONArray AsArray
         {
