@@ -11,8 +11,14 @@ using Xunit;
 
 // The lane battle (issue 7): the jobs through the BattleScene the player builds, then the rules of
 // the simulation they rest on.
-public class LaneBattleTests
+public class LaneBattleTests : System.IDisposable
 {
+    // No script may throw on the way.
+    public void Dispose()
+    {
+        Assert.Empty(EngineLoop.Errors.Select(e => e.Message));
+    }
+
     static BattleScene Load()
     {
         EngineLoop.Reset();
@@ -183,10 +189,11 @@ public class LaneBattleTests
             mage.move(b);
             mage.checkHeroOutputSkill(b);
         }
-        // The area hit reaches every enemy within the attacker's radius (with the 0 damage TeamBattle passes).
-        Assert.Contains(first.HeroAction.aAction, a => a is BeAttackAction);
-        Assert.Contains(second.HeroAction.aAction, a => a is BeAttackAction);
-        Assert.DoesNotContain(outside.HeroAction.aAction, a => a is BeAttackAction);
+        // Firebolt hits every enemy within the attacker's radius for 100% of the mage's point 3 (50).
+        BeAttackAction hit = first.HeroAction.aAction.OfType<BeAttackAction>().First();
+        Assert.Equal(new[] { 50, 270 }, new[] { hit.looseHp, hit.currentHp });
+        Assert.Equal(270, second.getPoint(PointIndex.HP));
+        Assert.Empty(outside.HeroAction.aAction.OfType<BeAttackAction>());
     }
 
     [Fact]
@@ -221,54 +228,5 @@ public class LaneBattleTests
         m.nextBattleState();
         HeroUnit archer = m.getTeam(true).getaUnit().Single(u => u.Id == s.id);
         Assert.True(archer.pos.x > 0.5f && archer.pos.y == -1.19f); // on its way along the bottom lane
-    }
-
-    static void On(int heroId, int skill, int type, int value1)
-    {
-        ActiveRequire a = Resource.getHeroEntity(heroId).skills[skill].ActiveRequire;
-        a.Type = type;
-        a.Value1 = value1;
-    }
-
-    static int Casts(IEnumerable<AAction> actions)
-    {
-        return actions.OfType<SkillAction>().Count(c => c.animationIndex == 1);
-    }
-
-    [Fact]
-    public void EventSkillsFireWhenTheirEventHappens()
-    {
-        DefaultMode m = Mode();
-        On(3, 1, ActiveRequire.TYPE_BE_ATTACK, HeroUnit.DAMAGE_MAGIC); // poison arrow back at a magic hit
-        On(5, 2, ActiveRequire.TYPE_ALLY_DEATH, 0); // heal when an ally falls
-        On(4, 1, ActiveRequire.TYPE_DEATH, 0); // frost nova as the mage falls
-        On(2, 1, ActiveRequire.TYPE_SUMMON, 0); // battle cry on being put on the field
-        HeroUnit archer = Put(m, 3, true, 0, 0.69f);
-        HeroUnit priest = Put(m, 5, true, -0.5f, 0.69f);
-        HeroUnit mage = Put(m, 4, true, 0.5f, 0.69f);
-        HeroUnit warrior = Put(m, 2, false, 1.5f, 0.69f);
-        archer.beAttack(warrior, 0, 10, HeroUnit.DAMAGE_PHYSIC, new float[] { 0 }, 0, 1);
-        Assert.Equal(0, Casts(archer.HeroAction.aAction));
-        archer.beAttack(warrior, 0, 10, HeroUnit.DAMAGE_MAGIC, new float[] { 0 }, 0, 1);
-        mage.beAttack(warrior, 0, 10000, HeroUnit.DAMAGE_MAGIC, new float[] { 0 }, 0, 1);
-        Assert.Equal(new[] { 1, 1, 1 }, new[] { archer, priest, mage }.Select(u => Casts(u.HeroAction.aAction)));
-        Assert.Equal(1, Casts(m.nextBattleState().First(h => h.id == warrior.Id).aAction)); // its card was played
-        List<AAction> hits = new List<AAction>();
-        for (int b = 0; b < 20; b++) hits.AddRange(m.nextBattleState().First(h => h.id == warrior.Id).aAction);
-        Assert.Contains(hits, a => a is BeSpecialEffect && ((BeSpecialEffect)a).effectType == SkillEffect.SPECIAL_STUN); // the fallen mage's nova lands
-    }
-
-    [Fact]
-    public void TheBattleEndsWhenAKingFalls()
-    {
-        DefaultMode m = Mode();
-        m.nextBattleState();
-        Assert.False(m.endbattle());
-        HeroUnit king = m.getTeam(false).theKing;
-        king.beAttack(king, 0, 5000, HeroUnit.DAMAGE_MAGIC, new float[] { 0 }, 0, 1);
-        m.nextBattleState();
-        Assert.Equal(1, m.validate());
-        Assert.Equal(m.blockTime, m.blockEnd);
-        Assert.True(m.endbattle());
     }
 }

@@ -52,43 +52,56 @@ namespace ggbattle.common
 
 		/// <summary>
 		/// Runs the next block: mana, deploys, targets, the summon skills of the heroes put on the
-		/// field, landing skills (the fallen's death skills too; the heroes they bring join their
-		/// side), stack and passive skills, countdown skills and moves, effects running out; the
-		/// dead are removed (and kept as the fallen) after the actions are collected, so their last
-		/// hits are still replayed.
+		/// field, landing skills (the heroes they bring join their side), countdown skills and moves,
+		/// effects running out; the dead are removed (and kept as the fallen) after the actions are
+		/// collected, so their last hits are still replayed.
 		/// </summary>
 		virtual public IList<HeroAction> nextBattleState()
 		{
 			blockTime++;
 			TeamBattle[] teams = {team1, team2};
-			foreach (TeamBattle t in teams) t.resetState(blockTime);
+			team1.resetState(blockTime);
+			team2.resetState(blockTime);
 			if (blockTime == 1)
 			{
 				team1.genKing();
 				team2.genKing();
 			}
 			opponentTurn();
-			foreach (TeamBattle t in teams) t.checkGenerateReq(blockTime);
-			foreach (TeamBattle t in teams) t.updateBattleInfor(blockTime);
-			foreach (TeamBattle t in teams) t.updateTarget(blockTime);
-			foreach (TeamBattle t in teams) t.doSummonSkill(blockTime);
-			foreach (TeamBattle t in teams) t.checkHeroOutputSkill(blockTime);
-			foreach (HeroUnit u in aDead.ToArray()) u.checkHeroOutputSkill(blockTime);
+			team1.checkGenerateReq(blockTime);
+			team2.checkGenerateReq(blockTime);
+			team1.updateBattleInfor(blockTime);
+			team2.updateBattleInfor(blockTime);
+			team1.updateTarget(blockTime);
+			team2.updateTarget(blockTime);
+			team1.doSummonSkill(blockTime);
+			team2.doSummonSkill(blockTime);
+			team1.checkHeroOutputSkill(blockTime);
+			team2.checkHeroOutputSkill(blockTime);
 			foreach (HeroUnit u in aSummon)
 			{
 				getTeam(u.Team1).getaUnit().Add(u);
 				u.doSkill(ActiveRequire.TYPE_SUMMON, blockTime);
 			}
 			aSummon.Clear();
-			foreach (TeamBattle t in teams) t.doSkill(ActiveRequire.TYPE_STACK_SKILL, blockTime);
-			foreach (TeamBattle t in teams) t.doSkill(ActiveRequire.TYPE_PASSIVE, blockTime);
-			foreach (TeamBattle t in teams) t.doYourTurn(blockTime);
-			foreach (TeamBattle t in teams) t.checkBattleEffect(blockTime);
+			team1.doYourTurn(blockTime);
+			team2.doYourTurn(blockTime);
+			team1.checkBattleEffect(blockTime);
+			team2.checkBattleEffect(blockTime);
 			List<HeroAction> actions = new List<HeroAction>();
 			team1.getListHeroAction(actions);
 			team2.getListHeroAction(actions);
-			foreach (TeamBattle t in teams) aDead.AddRange(t.getaUnit().FindAll(u => u.getPoint(PointIndex.HP) <= 0));
-			foreach (TeamBattle t in teams) t.removeDeadHero(blockTime);
+			foreach (TeamBattle t in teams)
+			{
+				foreach (HeroUnit u in t.getaUnit())
+				{
+					if (u.getPoint(PointIndex.HP) <= 0)
+					{
+						aDead.Add(u);
+					}
+				}
+				t.removeDeadHero(blockTime);
+			}
 			if (validate() != 0)
 			{
 				blockEnd = blockTime;

@@ -202,9 +202,8 @@ namespace ggbattle.common
 		{
 			HeroUnit u = output.FromHero;
 			Position p = output.TargetPos;
-			// The damage passed to beAttack is always 0 here. The radius is point 2 of the
-			// attacker, not the effect area.
-			float damage = 0;
+			// The radius is point 2 of the attacker, not the effect area.
+			float damage = output.getEffectValue(effect);
 			foreach (HeroUnit aU in aUnit)
 			{
 				if (BattleMath.distance(p, aU.pos) <= u.getPoint(2))

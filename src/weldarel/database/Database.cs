@@ -1,11 +1,11 @@
 using System.Collections.Generic;
-using System.Text.Json;
+using SimpleJSON;
 
 namespace weldarel.database
 {
 	/// <summary>
-	/// The skill prefab names by effect id (Resources/Database/SkillPrefab); the scene loads them
-	/// from Prefabs/BattleScene/Skill/.
+	/// The skill prefab names (Resources/Database/SkillPrefab) by the effect ids the skills add
+	/// (Database/Skill's addPrefab); the scene loads them from Prefabs/BattleScene/Skill/.
 	/// </summary>
 	public class Database
 	{
@@ -13,7 +13,16 @@ namespace weldarel.database
 
 		public static void loadDB()
 		{
-			dictPrefabID = Resource.load("Database/SkillPrefab").Deserialize<Dictionary<int, string>>();
+			dictPrefabID = new Dictionary<int, string>();
+			JSONNode names = Resource.load("Database/SkillPrefab");
+			foreach (JSONNode skill in Resource.load("Database/Skill").AsArray)
+			{
+				int id = skill["addPrefab"].AsInt;
+				if (id != 0)
+				{
+					dictPrefabID[id] = names[id.ToString()].Value;
+				}
+			}
 		}
 	}
 }

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using System.Text.Json;
+using SimpleJSON;
 using UnityEngine;
 using ggbattle.common.skills;
 using weldarel.domain;
@@ -17,42 +17,42 @@ namespace weldarel.database
 		public static void loadResource()
 		{
 			Dictionary<int, Skills> dictSkill = new Dictionary<int, Skills>();
-			foreach (JsonElement e in load("Database/Skill").EnumerateArray())
+			foreach (JSONNode e in load("Database/Skill").AsArray)
 			{
 				Skills s = new Skills();
-				s.Id = e.GetProperty("id").GetInt32();
-				s.AnimationIndex = e.GetProperty("animationIndex").GetInt32();
-				s.AddPrefab = e.GetProperty("addPrefab").GetInt32();
-				s.Range = e.GetProperty("range").GetSingle();
-				int[] target = get<int>(e, "target");
+				s.Id = e["id"].AsInt;
+				s.AnimationIndex = e["animationIndex"].AsInt;
+				s.AddPrefab = e["addPrefab"].AsInt;
+				s.Range = e["range"].AsFloat;
+				int[] target = ints(e["target"]);
 				s.Target = new SkillTarget(target[0], target[1]);
-				int[] time = get<int>(e, "time");
+				int[] time = ints(e["time"]);
 				s.Time = new TimeAnimation(time[0], time[1], time[2]);
-				JsonElement a = e.GetProperty("activeRequire");
-				s.ActiveRequire = new ActiveRequire(a.GetProperty("type").GetInt32(), a.GetProperty("value1").GetSingle(), a.GetProperty("value2").GetSingle(), get<float>(a, "point"));
+				JSONNode a = e["activeRequire"];
+				s.ActiveRequire = new ActiveRequire(a["type"].AsInt, a["value1"].AsFloat, a["value2"].AsFloat, floats(a["point"]));
 				s.PointRequire = new List<PointRequire>();
-				foreach (JsonElement f in e.GetProperty("effects").EnumerateArray())
+				foreach (JSONNode f in e["effects"].AsArray)
 				{
 					SkillEffect effect = new SkillEffect();
-					effect.EffectId = f.GetProperty("effectId").GetInt32();
-					effect.Index = get<int>(f, "index");
-					effect.Type = f.GetProperty("type").GetInt32();
-					effect.Point = get<float>(f, "point");
-					effect.BloodSteal = get<float>(f, "bloodSteal");
-					effect.areaEffect(get<float>(f, "area"));
-					effect.Duration = get<int>(f, "duration");
-					effect.HitPrefab = f.GetProperty("hitPrefab").GetInt32();
+					effect.EffectId = f["effectId"].AsInt;
+					effect.Index = ints(f["index"]);
+					effect.Type = f["type"].AsInt;
+					effect.Point = floats(f["point"]);
+					effect.BloodSteal = floats(f["bloodSteal"]);
+					effect.areaEffect(floats(f["area"]));
+					effect.Duration = ints(f["duration"]);
+					effect.HitPrefab = f["hitPrefab"].AsInt;
 					s.getaEffect().Add(effect);
 				}
 				dictSkill[s.Id] = s;
 			}
 			dictHero.Clear();
-			foreach (JsonElement e in load("Database/Hero").EnumerateArray())
+			foreach (JSONNode e in load("Database/Hero").AsArray)
 			{
 				HeroEntity hero = new HeroEntity();
-				hero.id = e.GetProperty("id").GetInt32();
-				hero.point = get<float>(e, "point");
-				foreach (int skillId in get<int>(e, "skills"))
+				hero.id = e["id"].AsInt;
+				hero.point = floats(e["point"]);
+				foreach (int skillId in ints(e["skills"]))
 				{
 					hero.skills.Add(dictSkill[skillId]);
 				}
@@ -65,14 +65,31 @@ namespace weldarel.database
 			return dictHero[heroId];
 		}
 
-		internal static JsonElement load(string path)
+		internal static JSONNode load(string path)
 		{
-			return JsonDocument.Parse(Resources.Load<TextAsset>(path).text).RootElement;
+			return JSON.Parse(Resources.Load<TextAsset>(path).text);
 		}
 
-		private static T[] get<T>(JsonElement e, string name)
+		private static int[] ints(JSONNode n)
 		{
-			return e.GetProperty(name).Deserialize<T[]>();
+			JSONArray a = n.AsArray;
+			int[] v = new int[a.Count];
+			for (int i = 0; i < a.Count; i++)
+			{
+				v[i] = a[i].AsInt;
+			}
+			return v;
+		}
+
+		private static float[] floats(JSONNode n)
+		{
+			JSONArray a = n.AsArray;
+			float[] v = new float[a.Count];
+			for (int i = 0; i < a.Count; i++)
+			{
+				v[i] = a[i].AsFloat;
+			}
+			return v;
 		}
 	}
 }

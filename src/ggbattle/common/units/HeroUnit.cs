@@ -55,11 +55,6 @@ namespace ggbattle.common.units
 				s.SkillIndex = i;
 				s.NormalSkill = i == 0;
 				skills.Add(s);
-				// A stack skill counts the casts of the (earlier) skill value1 picks; a passive one
-				// watches the point value1 picks against its point for the level.
-				ActiveRequire a = s.ActiveRequire;
-				if (a.Type == ActiveRequire.TYPE_STACK_SKILL) s.stackSkill = skills[(int)a.Value1];
-				if (s.passiveSkill()) s.passivePoint = new PointRequire((int)a.Value1, (int)a.getPoint(s.Level));
 			}
 		}
 
@@ -224,9 +219,8 @@ namespace ggbattle.common.units
 		}
 
 		/// <summary>
-		/// Casts every skill of the given trigger kind (ActiveRequire.RealType, other than the normal
-		/// attack) that is ready and has a target: a death skill as the hero falls, the others while
-		/// it lives. A stunned or silenced hero casts nothing; a card casts through its copy.
+		/// Casts every skill of the given trigger kind (other than the normal attack) that is ready
+		/// and has a target. A stunned or silenced hero casts nothing; a card casts through its copy.
 		/// </summary>
 		virtual public void doSkill(int skillType, int blockTime, params float[] @params)
 		{
@@ -235,13 +229,13 @@ namespace ggbattle.common.units
 				shadow.doSkill(skillType, blockTime, @params);
 				return;
 			}
-			if ((point[PointIndex.HP] <= 0) != (skillType == ActiveRequire.TYPE_DEATH) || hasSpecial(SkillEffect.SPECIAL_STUN) || hasSpecial(SkillEffect.SPECIAL_SILENT))
+			if (point[PointIndex.HP] <= 0 || hasSpecial(SkillEffect.SPECIAL_STUN) || hasSpecial(SkillEffect.SPECIAL_SILENT))
 			{
 				return;
 			}
 			foreach (HeroSkillBattle s in skills)
 			{
-				if (s.NormalSkill || s.ActiveRequire.RealType != skillType)
+				if (s.NormalSkill || s.ActiveRequire.Type != skillType)
 				{
 					continue;
 				}
@@ -264,20 +258,34 @@ namespace ggbattle.common.units
 			{
 				return this;
 			}
-			bool revive = s.getaEffect().Exists(e => e.EffectId == SkillEffect.EFFECT_SPECIAL && e.Type == SkillEffect.SPECIAL_REVIVE);
+			bool revive = false;
+			foreach (SkillEffect e in s.getaEffect())
+			{
+				if (e.EffectId == SkillEffect.EFFECT_SPECIAL && e.Type == SkillEffect.SPECIAL_REVIVE)
+				{
+					revive = true;
+				}
+			}
 			List<HeroUnit> units = new List<HeroUnit>();
-			if (s.Target.Type != SkillTarget.ALLY) units.AddRange(revive ? simulate.aDead.FindAll(u => u.team1 != team1) : oppTeam.getaUnit());
-			if (s.Target.Type != SkillTarget.ENEMY) units.AddRange(revive ? simulate.aDead.FindAll(u => u.team1 == team1) : oppTeam.oppTeam.getaUnit());
+			if (revive)
+			{
+				units.AddRange(simulate.aDead);
+			}
+			else
+			{
+				units.AddRange(oppTeam.getaUnit());
+				units.AddRange(oppTeam.oppTeam.getaUnit());
+			}
 			HeroUnit best = null;
 			float bestScore = 0;
 			foreach (HeroUnit u in units)
 			{
 				float d = BattleMath.distance(pos, u.pos);
-				if ((u.point[PointIndex.HP] <= 0) != revive || d > s.Range)
+				if ((u.point[PointIndex.HP] <= 0) != revive || d > s.Range || (s.Target.Type == SkillTarget.ALLY && u.team1 != team1) || (s.Target.Type == SkillTarget.ENEMY && u.team1 == team1))
 				{
 					continue;
 				}
-				float score;
+				float score = 0;
 				switch (prior)
 				{
 				case SkillTarget.PRIOR_NEAREST: score = -d; break;
@@ -287,7 +295,6 @@ namespace ggbattle.common.units
 				case SkillTarget.PRIOR_MIN_HP: score = -u.point[PointIndex.HP]; break;
 				case SkillTarget.PRIOR_HERO_ATTACK: score = u == atkUnit ? 1 : 0; break;
 				case SkillTarget.PRIOR_HERO_BE_ATTACK: score = u == lastAttacker ? 1 : 0; break;
-				default: throw new ArgumentOutOfRangeException("prior", "no target rule " + prior);
 				}
 				if (best == null || score > bestScore)
 				{
@@ -352,8 +359,14 @@ namespace ggbattle.common.units
 			{
 				if (e.Area.hasEffect)
 				{
-					if (e.Area.target != SkillEffect.TARGET_ALLY) applyArea(oppTeam, o, e, blockTime);
-					if (e.Area.target != SkillEffect.TARGET_ENEMY) applyArea(oppTeam.oppTeam, o, e, blockTime);
+					if (e.Area.target != SkillEffect.TARGET_ALLY)
+					{
+						applyArea(oppTeam, o, e, blockTime);
+					}
+					if (e.Area.target != SkillEffect.TARGET_ENEMY)
+					{
+						applyArea(oppTeam.oppTeam, o, e, blockTime);
+					}
 				}
 				else if (e.EffectId == SkillEffect.EFFECT_DAMAGE)
 				{
@@ -396,11 +409,7 @@ namespace ggbattle.common.units
 
 		/// <summary>
 		/// Takes a hit: physical damage is cut by armor (point 5) as 100 / (100 + armor); hp stops
-		/// at 0. The attacker heals by its skill's blood steal percent of the damage. The hit fires
-		/// the attacker's attack skills and this hero's be-attack skills of its kinds: by the normal
-		/// attack (skill 0) or another skill, by damage type, on a stunned target. A hero that falls
-		/// drops its unfinished skills, casts its death skills, and its allies' and enemies' death
-		/// skills fire.
+		/// at 0. The attacker heals by its skill's blood steal percent of the damage.
 		/// </summary>
 		virtual public void beAttack(HeroUnit from, int skillIndex, float damage, int typeDamage, float[] bloodSteal, int hitPrefab, int blockTime)
 		{
@@ -420,18 +429,6 @@ namespace ggbattle.common.units
 			if (steal > 0)
 			{
 				from.beBuff(PointIndex.HP, damage * steal / 100, blockTime, true, 0);
-			}
-			from.doSkill(skillIndex == 0 ? ActiveRequire.TYPE_ATTACK_NORMAL : ActiveRequire.TYPE_ATTACK_BY_ACTIVE, blockTime);
-			from.doSkill(ActiveRequire.TYPE_ATTACK_NORMAL + 100 * typeDamage, blockTime);
-			if (hasSpecial(SkillEffect.SPECIAL_STUN)) from.doSkill(ActiveRequire.TYPE_ATTACK_OPP_STUN, blockTime);
-			if (skillIndex == 0) doSkill(ActiveRequire.TYPE_BE_ATTACK_NORMAL, blockTime);
-			doSkill(ActiveRequire.TYPE_BE_ATTACK_NORMAL + typeDamage, blockTime);
-			if (point[PointIndex.HP] <= 0)
-			{
-				aOutput.Clear();
-				doSkill(ActiveRequire.TYPE_DEATH, blockTime);
-				oppTeam.oppTeam.doSkill(ActiveRequire.TYPE_ALLY_DEATH, blockTime);
-				oppTeam.doSkill(ActiveRequire.TYPE_ENEMY_DEATH, blockTime);
 			}
 		}
 
@@ -494,8 +491,6 @@ namespace ggbattle.common.units
 			case SkillEffect.SPECIAL_SUMMON:
 				sim.aSummon.Add(new HeroUnit(Resource.getHeroEntity((int)effect.Point[output.Level]), output.FromHero.level).shadowClone(sim.ranUtil.nextHeroId(), output.TargetPos.x, output.TargetPos.y, output.FromHero.team1, sim, HeroSummonAction.SUMMON));
 				break;
-			default:
-				throw new ArgumentOutOfRangeException("effect", "no special effect " + effect.Type);
 			}
 			heroAction.addAction(new BeSpecialEffect(effect.Type, effect.HitPrefab, true));
 		}
@@ -529,7 +524,15 @@ namespace ggbattle.common.units
 
 		private bool hasSpecial(int type)
 		{
-			return aEffect.Exists(e => e is SpecialEffect && ((SpecialEffect)e).type == type);
+			foreach (AEffect e in aEffect)
+			{
+				SpecialEffect sp = e as SpecialEffect;
+				if (sp != null && sp.type == type)
+				{
+					return true;
+				}
+			}
+			return false;
 		}
 	}
 }
