@@ -91,10 +91,9 @@ public class Unit : MonoBehaviour
     public virtual void setLevel(int level)
     {
         this.level = level;
-        float scale = 1 + (level - 1) * UserModel.scaleLv;
-        maxHp = lstPoint["maxHp"] * scale;
+        maxHp = lstPoint["maxHp"] + lstPoint["maxHp"] * (level - 1) * UserModel.scaleLv;
         health = maxHp;
-        damage = lstPoint["damage"] * scale;
+        damage = lstPoint["damage"] + lstPoint["damage"] * (level - 1) * UserModel.scaleLv;
     }
 
     /// <summary>

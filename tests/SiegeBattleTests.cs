@@ -95,11 +95,17 @@ public class SiegeBattleTests : System.IDisposable
         EngineLoop.Click("btnAttack");
         EngineLoop.Run(1.5f);
         Assert.Equal("02:58", game.txtTime.text);
-        EngineLoop.Pointer("tap", 568, 130);
-        Assert.Equal(68, game.pointMe);
-        Assert.Single(game.lstUnit1);
-        EngineLoop.Step();
-        Assert.Equal("68", game.txtPoint.text);
+    }
+
+    [Fact]
+    public void AWinAddsItsScoreToTheLeaderboardTotal()
+    {
+        BattleGame game = Attack(6);
+        GGSocial.loginUser(null);
+        PlayerPrefs.SetInt("pushScore", 100);
+        game.win();
+        // level x seconds left
+        Assert.InRange(PlayerPrefs.GetInt("pushScore"), 100 + 6 * 179, 100 + 6 * 180);
     }
 
     [Fact]
@@ -135,6 +141,10 @@ public class SiegeBattleTests : System.IDisposable
         EngineLoop.Pointer("tap", 568, 427);
         Assert.True(game.rangeObj.activeSelf);
         Assert.Equal("Laser Tower Lvl.1", game.tipDesc.GetComponent<UnitDesc>().labelLevel.text);
+        // a tap on the tip closes it (the range stays: the field took no press)
+        EngineLoop.Pointer("tap", 568, 480);
+        Assert.False(game.tipDesc.transform.parent.gameObject.activeSelf);
+        Assert.True(game.rangeObj.activeSelf);
 
         Transform cam = Camera.main.transform;
         EngineLoop.Pointer("press", 568, 320);
@@ -182,27 +192,35 @@ public class SiegeBattleTests : System.IDisposable
         EngineLoop.Step();
         Assert.Null(GameObject.Find("Tut5(Clone)"));
 
-        // level 4: the tutorial takes two taps on the field as drops, then goes
+        // level 4: the clock stands still until the tutorial's two taps on the field drop troops
         game = Attack(4);
         EngineLoop.Step();
+        string paused = game.txtTime.text;
+        EngineLoop.Run(2);
+        Assert.Equal(paused, game.txtTime.text);
         EngineLoop.Pointer("tap", 400, 130);
+        EngineLoop.Run(2);
+        Assert.Equal(paused, game.txtTime.text);
         EngineLoop.Pointer("tap", 700, 130);
-        EngineLoop.Step();
+        EngineLoop.Run(2);
         Assert.Equal(2, game.lstUnit1.Count);
         Assert.Null(GameObject.Find("Tut4(Clone)"));
+        Assert.NotEqual(paused, game.txtTime.text);
     }
 
     [Fact]
     public void DropsInTheEnemyAreaArePushedToItsEdgeOrRefused()
     {
+        // taps at world (-5.4, 0), (5.4, 0), (0, -1.9) and (0, 1): 640 pixels show 7.2 units
         BattleGame game = Attack(6);
-        game.requestUnit(-5.4f, 0);
+        EngineLoop.Step();
+        EngineLoop.Pointer("tap", 88, 320);
         Assert.Equal(-5.5f, game.lstUnit1.Last().transform.position.x);
-        game.requestUnit(5.4f, 0);
+        EngineLoop.Pointer("tap", 1048, 320);
         Assert.Equal(5.3f, game.lstUnit1.Last().transform.position.x);
-        game.requestUnit(0, -1.9f);
+        EngineLoop.Pointer("tap", 568, 151.2f);
         Assert.Equal(-2f, game.lstUnit1.Last().transform.position.y);
-        game.requestUnit(0, 1);
+        EngineLoop.Pointer("tap", 568, 408.9f);
         Assert.Equal(3, game.lstUnit1.Count);
         Assert.Equal(64, game.pointMe);
         Assert.Equal("Show", game.redZone.GetComponent<Animator>().state);

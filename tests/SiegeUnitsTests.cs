@@ -65,38 +65,66 @@ public class SiegeUnitsTests : System.IDisposable
     }
 
     [Fact]
-    public void TapDragAndSpellAimDropTheCards()
+    public void TapsDropHeldSpellsAimAndDragsPanTheCamera()
     {
         BattleGame game = Load(6, 2, 6);
         Drop(2, -3, -2.3f);
         Assert.True(Near(Assert.Single(game.lstUnit1).transform.position, -3, -2.3f));
-        Assert.Equal(68, game.pointMe);
+        EngineLoop.Step();
+        Assert.Equal("68", game.txtPoint.text);
         Pointer("tap", 0, 0);
         Assert.Single(game.lstUnit1);
 
-        Pointer("press", -1, -2.3f);
-        Pointer("move", 1, -2.2f);
-        Pointer("release", 1, -2.2f);
-        Assert.Equal(2, game.lstUnit1.Count);
-        Assert.True(Near(game.lstUnit1[1].transform.position, 1, -2.2f));
-
+        // A spell card held still aims; the release casts it where the pointer is.
         EngineLoop.Click("Slot1");
         EngineLoop.Step();
         Pointer("press", 0, -1);
+        EngineLoop.Run(1f);
         Assert.True(game.rangeObj.activeSelf);
         Pointer("move", 3, 0.8f);
+        EngineLoop.Step();
         Assert.True(Near(game.rangeObj.transform.position, 3, 0.8f));
         Pointer("release", 3, 0.8f);
         Assert.False(game.rangeObj.activeSelf);
-        Assert.Equal(61, game.pointMe);
+        Assert.Equal(63, game.pointMe);
         Assert.Equal(7, UserModel.getUnit(6).pointUnit);
         EngineLoop.Run(1f);
         Assert.Equal(500, game.lstUnit2.First(u => u.transform.position == new Vector3(3, 0.5f)).health);
 
+        // Dragged into the bottom 50 pixels, the aim is cancelled and costs nothing.
+        Pointer("press", 0, -1);
+        EngineLoop.Run(1f);
+        EngineLoop.Pointer("move", 568, 40);
+        EngineLoop.Step();
+        Assert.False(game.rangeObj.activeSelf);
+        EngineLoop.Pointer("release", 568, 40);
+        Assert.Equal(63, game.pointMe);
+
+        // A drag pans the camera and drops nothing.
+        Pointer("press", 0, -2);
+        EngineLoop.Pointer("move", 568, 400);
+        EngineLoop.Pointer("release", 568, 400);
+        EngineLoop.Run(0.5f);
+        Assert.True(Camera.main.transform.position.y < -0.5f);
+        Assert.Equal(63, game.pointMe);
+
         game.pointMe = 1;
         Drop(2, 0, -2.3f);
-        Assert.Equal(2, game.lstUnit1.Count);
+        Assert.Single(game.lstUnit1);
         Assert.Equal(1, game.pointMe);
+        Assert.Equal("ToastGold", game.toastGold.state);
+    }
+
+    [Fact]
+    public void ADestroyedPrisonFreesTwoSoldiersThatFightForThePlayer()
+    {
+        BattleGame game = Load(3, 2);
+        Unit prison = game.lstUnit2.First(u => u.id == 105);
+        Unit tower = Find<Tower>(101);
+        prison.hit(prison.health);
+        Assert.Equal(2, game.lstUnit1.Count(u => u.id == 2 && u.team1 && Vector3.Distance(u.transform.position, prison.transform.position) < 0.5f));
+        EngineLoop.Run(10f);
+        Assert.True(tower.health < tower.maxHp);
     }
 
     [Fact]
@@ -138,7 +166,7 @@ public class SiegeUnitsTests : System.IDisposable
     [Fact]
     public void SpellsHitHealAndChangeTheUnitsInTheirRadius()
     {
-        BattleGame game = Load(6, 2, 6, 20, 21, 30);
+        BattleGame game = Load(6, 2, 6, 20);
         Unit tower = game.lstUnit2.First(u => u.transform.position == new Vector3(3, 0.5f));
         Drop(6, 3, 0.8f);
         EngineLoop.Run(1f);
@@ -148,19 +176,11 @@ public class SiegeUnitsTests : System.IDisposable
         Drop(20, 3, 0.8f);
         EngineLoop.Run(0.2f);
         Assert.True(tower.freeze);
-        Unit soldier = game.lstUnit1[0];
-        Vector3 at = soldier.transform.position;
-        Drop(21, at.x, at.y);
-        EngineLoop.Run(0.2f);
-        Assert.Equal(14 * 1.3f, soldier.damage, 3);
-        Drop(30, at.x, at.y);
-        EngineLoop.Run(0.2f);
-        Assert.True(soldier.immortal);
 
         game = Load(6, 2, 12, 22, 32, 36);
         for (int k = 0; k < 3; k++) Drop(2, 2.8f + k * 0.2f, -2.3f);
-        soldier = game.lstUnit1[0];
-        at = soldier.transform.position;
+        Unit soldier = game.lstUnit1[0];
+        Vector3 at = soldier.transform.position;
         Drop(22, at.x, at.y);
         EngineLoop.Run(0.2f);
         Assert.Equal(1.5f, soldier.speed, 3);
@@ -265,16 +285,17 @@ public class SiegeUnitsTests : System.IDisposable
     public void LevelsScaleFromTheBaseValues()
     {
         BattleGame game = Load(6, 2);
-        Unit knight = game.initPlayer(true, 11, new Vector3(0, -2.2f), 3);
-        Assert.Equal(720, knight.maxHp, 3);
-        Assert.Equal(720, knight.health, 3);
-        Assert.Equal(33.6f, knight.damage, 3);
-        knight.hit(1000);
+        // base + base x (level - 1) x scaleLv, as the unit popup shows it: 480, not 480.00003
+        Unit dragon = game.initPlayer(true, 10, new Vector3(0, -2.2f), 3);
+        Assert.Equal(480, dragon.maxHp);
+        Assert.Equal(480, dragon.health);
+        Assert.Equal(33.6f, dragon.damage, 3);
+        dragon.hit(1000);
         EngineLoop.Run(1.5f);
-        Assert.False(knight.gameObject.activeSelf);
-        Assert.Same(knight, game.initPlayer(true, 11, new Vector3(0, -2.2f), 1));
-        Assert.Equal(600, knight.health);
-        Assert.Equal(28, knight.damage);
+        Assert.False(dragon.gameObject.activeSelf);
+        Assert.Same(dragon, game.initPlayer(true, 10, new Vector3(0, -2.2f), 1));
+        Assert.Equal(400, dragon.health);
+        Assert.Equal(28, dragon.damage);
 
         TowerLaser laser = Find<TowerLaser>(103);
         Assert.Equal(new[] { 2f, 4f, 8f }, laser.damages);

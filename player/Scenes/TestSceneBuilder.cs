@@ -64,9 +64,8 @@ public static class TestSceneBuilder
         Trigger(game.eventObj, EventTriggerType.PointerDown, game.OnPointerDown, move.OnPointerDown);
         Trigger(game.eventObj, EventTriggerType.PointerUp, game.OnPointerUp, move.OnPointerUp);
         Trigger(game.eventObj, EventTriggerType.Drag, move.OnDrag);
-        // Over the field while a card is selected: a press there takes the card's unit, a release drops it.
-        game.areaDrag = Ui("areaDrag", canvas, 0, 0, 0, 0, true);
-        Raycast(game.areaDrag);
+        // Holds AreaDrag for BattleGame.endDrop; it covers nothing, so field presses reach eventObj.
+        game.areaDrag = Ui("areaDrag", canvas, 0, 0, 0, 0);
         game.areaDrag.AddComponent<AreaDrag>();
         game.areaDrag.SetActive(false);
 
@@ -120,6 +119,12 @@ public static class TestSceneBuilder
 
         GameObject tip = Ui("TipDesc", canvas, 0, 0, 0, 0, true);
         game.tipDesc = Tip(tip.transform, "Tip");
+        // ToolTipChild.initPos places the tip in canvas units from the bottom left corner. A tap on
+        // the shown tip closes it: ToolTipChild.destroy runs the callback BattleGame gave it.
+        ((RectTransform)game.tipDesc.transform).anchorMin = Vector2.zero;
+        ((RectTransform)game.tipDesc.transform).anchorMax = Vector2.zero;
+        Raycast(game.tipDesc.rectContent.gameObject);
+        game.tipDesc.rectContent.gameObject.AddComponent<Button>().onClick.AddListener(game.tipDesc.destroy);
         tip.SetActive(false);
 
         Transform popup = LevelSceneBuilder.NewCanvas("CanvasPopup", 10);
@@ -205,8 +210,12 @@ public static class TestSceneBuilder
         Tutorial("Tut3", "Destroy the prisons to free the captives.", null, null, null);
         Tutorial("Tut4", "Tap the field twice to drop two troops.", "btnTutDrop", "Drop here", t =>
         {
-            bool first = true;
-            return () => { if (first) { first = false; t.requestTroopLv4_1(); } else t.requestTroopLv4_2(); };
+            // Each step's clip ends by pausing the battle until its tap; the second tap is Tut4_Step2's.
+            Animator ani = t.GetComponent<Animator>();
+            ani.AddClip("Tut4", 0, "pauseGame");
+            ani.AddClip("Tut4_Step2", 0, "pauseGame");
+            ani.Play("Tut4");
+            return () => { if (ani.state == "Tut4_Step2") t.requestTroopLv4_2(); else t.requestTroopLv4_1(); };
         }, true);
         Tutorial("Tut5", "Tap an enemy building to see its range and strength.", "btnTutView", "View", t => t.viewEnemy);
         Tutorial("Tut5_1", "Keep your troops out of the towers' range.", null, null, null);

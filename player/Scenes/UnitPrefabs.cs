@@ -24,7 +24,7 @@ public static class UnitPrefabs
         troop(13, "Boomer", 28, 40, Unit.TargetUnit.Ground, 1.3f, 1.6f, s => { shooter(s, 1004, 1f); s.damageRadius = 0.4f; s.time = 1.5f; });
         troop(14, "Destroyer", 15, 100, Unit.TargetUnit.Building, 0.3f, 1.6f, s => s.time = 1.5f);
         troop(24, "Balloon", 100, 40, Unit.TargetUnit.Building, 1.8f, 0.2f, s => { shooter(s, 1002, 0.5f); s.unitType = Unit.TypeUnit.Air; s.damageRadius = 0.4f; s.time = 2; });
-        troop(33, "Healer", 28, 14, Unit.TargetUnit.Troop, 0.6f, 1.2f, s => { s.healer = true; s.time = 0.2f; });
+        troop(33, "Healer", 28, 14, Unit.TargetUnit.Troop, 0.6f, 1.2f, s => { s.healer = true; s.time = 0.175f; });
         troop(37, "Golem", 800, 40, Unit.TargetUnit.Building, 0.3f, 0.4f, s =>
         {
             s.sizeUnit = 2;
@@ -98,6 +98,15 @@ public static class UnitPrefabs
         {
             t.unitType = Unit.TypeUnit.Resource;
             t.lstPrison = new SkeletonAnimation[] { skeleton(t.transform, "Prison0"), skeleton(t.transform, "Prison1") };
+            t.lstPrison[0].transform.localPosition = new Vector3(-0.2f, 0);
+            t.lstPrison[1].transform.localPosition = new Vector3(0.2f, 0);
+            // Destroyed, it frees its captives: a Soldier for the player at each one.
+            EventSummon summon = t.gameObject.AddComponent<EventSummon>();
+            summon.unitId = 2;
+            summon.team1 = true;
+            summon.posSummon = new Transform[] { t.lstPrison[0].transform, t.lstPrison[1].transform };
+            t.eventDie = new UnityEvent[] { new UnityEvent() };
+            t.eventDie[0].AddListener(summon.run);
         });
         building<TowerSoldier>(106, "Barracks", 700, 0, 0, 1f, 10, t =>
         {
