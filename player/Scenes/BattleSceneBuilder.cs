@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using weldarel.database;
+using static UiParts;
 
 public static class BattleSceneBuilder
 {
@@ -20,7 +21,7 @@ public static class BattleSceneBuilder
             string name = "Unit" + heroId;
             Resources.RegisterPrefab("Prefabs/Unit/" + name, () => Unit(name));
         }
-        Resources.RegisterPrefab("Prefabs/BattleScene/HealthBar", HealthBar);
+        Resources.RegisterPrefab("Prefabs/BattleScene/HealthBar", () => UnitPrefabs.healthBar("HealthBar"));
         Database.loadDB();
         foreach (string skill in Database.dictPrefabID.Values)
         {
@@ -42,79 +43,51 @@ public static class BattleSceneBuilder
         cam.AddComponent<Camera>().orthographicSize = 3.2f;
         cam.transform.position = new Vector3(0, 0, -10);
 
-        Transform canvas = new GameObject("Canvas", typeof(RectTransform), typeof(Canvas)).transform;
-        Transform popup = new GameObject("CanvasPopup", typeof(RectTransform), typeof(Canvas)).transform;
-        Ui("Panel", popup, new Vector2(0, 0), new Vector2(1, 1), Vector2.zero, Vector2.zero);
+        Transform canvas = NewCanvas("Canvas", 0);
+        Ui("Panel", NewCanvas("CanvasPopup", 0), 0, 0, 0, 0, true);
 
         BattleScene scene = new GameObject("Script").AddComponent<BattleScene>();
         scene.btnUnit = new GameObject[4];
         for (int i = 0; i < scene.btnUnit.Length; i++)
         {
             int slot = i;
-            GameObject card = Ui("Card" + i, canvas, new Vector2(0.5f, 0), new Vector2(0.5f, 0), new Vector2(-240 + 160 * i, 0), new Vector2(140, 90));
-            ((RectTransform)card.transform).pivot = new Vector2(0.5f, 0);
-            card.AddComponent<Image>();
-            card.AddComponent<Button>().onClick.AddListener(() => scene.selectUnit(slot));
-            Ui("Cost", card.transform, Vector2.zero, Vector2.one, Vector2.zero, Vector2.zero).AddComponent<Text>();
+            // A chosen card is raised from the bottom edge (BattleScene sets its y).
+            GameObject card = Button("Card" + i, canvas, null, -240 + 160 * i, 0, 140, 90, () => scene.selectUnit(slot));
+            RectTransform rt = (RectTransform)card.transform;
+            rt.anchorMin = rt.anchorMax = rt.pivot = new Vector2(0.5f, 0);
+            Label("Cost", card.transform, "", 0, 0, 140, 90);
             scene.btnUnit[i] = card;
         }
-        scene.txtPoint = Ui("TxtPoint", canvas, new Vector2(0, 1), new Vector2(0, 1), new Vector2(80, -40), new Vector2(120, 50)).AddComponent<Text>();
+        scene.txtPoint = Label("TxtPoint", canvas, "", -488, 280, 120, 50);
         // The field above the cards: a release there plays the selected card.
-        scene.areaDrag = Ui("AreaDrag", canvas, Vector2.zero, Vector2.one, new Vector2(0, 50), new Vector2(0, -100));
+        scene.areaDrag = Ui("AreaDrag", canvas, 0, 50, 0, -100, true);
         EventTrigger.Entry drop = new EventTrigger.Entry();
         drop.eventID = EventTriggerType.PointerUp;
         drop.callback.AddListener(scene.dropUnit);
         scene.areaDrag.AddComponent<EventTrigger>().triggers.Add(drop);
         scene.areaDrag.SetActive(false);
 
-        GameObject loading = Ui("LoadingBattle", canvas, Vector2.zero, Vector2.one, Vector2.zero, Vector2.zero);
+        GameObject loading = Ui("LoadingBattle", canvas, 0, 0, 0, 0, true);
         scene.loadingBattle = loading.AddComponent<LoadingBattle>();
-        scene.loadingBattle.txtPercent = Ui("TxtPercent", loading.transform, new Vector2(0.5f, 0.5f), new Vector2(0.5f, 0.5f), Vector2.zero, new Vector2(200, 50)).AddComponent<Text>();
-        scene.loadingBattle.imgPercent = Ui("ImgPercent", loading.transform, new Vector2(0.5f, 0.5f), new Vector2(0.5f, 0.5f), new Vector2(0, -50), new Vector2(400, 20)).AddComponent<Image>();
-        scene.loadingBattle.txtPercent.raycastTarget = scene.loadingBattle.imgPercent.raycastTarget = false;
-    }
-
-    static GameObject Ui(string name, Transform parent, Vector2 anchorMin, Vector2 anchorMax, Vector2 pos, Vector2 size)
-    {
-        GameObject go = new GameObject(name, typeof(RectTransform));
-        RectTransform rt = (RectTransform)go.transform;
-        rt.SetParent(parent, false);
-        rt.anchorMin = anchorMin;
-        rt.anchorMax = anchorMax;
-        rt.anchoredPosition = pos;
-        rt.sizeDelta = size;
-        return go;
-    }
-
-    static GameObject Child(GameObject parent, string name, Vector3 localPosition)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.SetParent(parent.transform, false);
-        go.transform.localPosition = localPosition;
-        return go;
+        scene.loadingBattle.txtPercent = Label("TxtPercent", loading.transform, "", 0, 0, 200, 50);
+        scene.loadingBattle.imgPercent = Ui("ImgPercent", loading.transform, 0, -50, 400, 20).AddComponent<Image>();
+        scene.loadingBattle.imgPercent.raycastTarget = false;
     }
 
     // A pooled root holding the hero, which BattleScene detaches when it is summoned.
     static GameObject Unit(string name)
     {
         GameObject root = new GameObject(name);
-        GameObject hero = Child(root, "Hero", Vector3.zero);
-        Child(hero, "Body", Vector3.zero).AddComponent<PolygonCollider2D>();
-        Child(hero, "RangeAtk", Vector3.zero).AddComponent<PolygonCollider2D>();
-        Child(hero, "PosHPBar", new Vector3(0, 0.9f, 0));
-        Child(hero, "Range", new Vector3(0.3f, 0.5f, 0));
-        GameObject anim = Child(hero, "Anim", Vector3.zero);
+        GameObject hero = UnitPrefabs.part(root.transform, "Hero", Vector3.zero);
+        UnitPrefabs.part(hero.transform, "Body", Vector3.zero).AddComponent<PolygonCollider2D>();
+        UnitPrefabs.part(hero.transform, "RangeAtk", Vector3.zero).AddComponent<PolygonCollider2D>();
+        UnitPrefabs.part(hero.transform, "PosHPBar", new Vector3(0, 0.9f, 0));
+        UnitPrefabs.part(hero.transform, "Range", new Vector3(0.3f, 0.5f, 0));
+        GameObject anim = UnitPrefabs.part(hero.transform, "Anim", Vector3.zero);
         HeroAnimController controller = anim.AddComponent<HeroAnimController>();
         controller.skeletonAnim = anim.AddComponent<SkeletonAnimation>();
         controller.meshRender = anim.AddComponent<MeshRenderer>();
         hero.AddComponent<UnitController>();
         return root;
-    }
-
-    static GameObject HealthBar()
-    {
-        GameObject bar = new GameObject("HealthBar", typeof(RectTransform));
-        bar.AddComponent<HealthBar>().processHpUI = Child(bar, "Process", Vector3.zero).AddComponent<SpriteRenderer>();
-        return bar;
     }
 }

@@ -2,9 +2,9 @@
 // values the level map's scripts look up or bind, with the buttons wired as the scene wires them;
 // Shared makes what the battle scene uses too.
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using static UiParts;
 
 public static class LevelSceneBuilder
 {
@@ -24,51 +24,51 @@ public static class LevelSceneBuilder
 		LevelScene scene = new GameObject("Script").AddComponent<LevelScene>();
 
 		// The map: 2272x1280 from the canvas's lower left; levels snake up it ten to a row.
-		scene.content = Ui("content", canvas, 0, 0, 2272, 1280, Vector2.zero);
-		scene.content.pivot = Vector2.zero;
+		scene.content = (RectTransform)Ui("content", canvas, 0, 0, 2272, 1280).transform;
+		scene.content.anchorMin = scene.content.anchorMax = scene.content.pivot = Vector2.zero;
 		for (int n = 1; n <= 61; n++)
 			LevelButton(scene.content, n);
 
-		RectTransform board = Ui("InforBoard", canvas, 0, 285, 800, 60);
+		Transform board = Ui("InforBoard", canvas, 0, 285, 800, 60).transform;
 		InforBoard inforBoard = board.gameObject.AddComponent<InforBoard>();
 		board.gameObject.AddComponent<Animator>();
-		inforBoard.labelDiamon = Label("labelDiamon", board, -320, 0, "");
-		Btn("btnShop", board, -250, 0, "+", () => scene.addPrefabToCanvasPopup("Prefabs/Panel/PopupShop"));
-		inforBoard.labelStamina = Label("labelStamina", board, -130, 0, "");
-		Btn("btnFood", board, -60, 0, "+", inforBoard.buyStamina);
-		inforBoard.labelStar = Label("labelStar", board, 60, 0, "");
-		Button freeGold = Btn("btnFreeGold", board, 250, 0, "Free gold", inforBoard.getBonus);
-		inforBoard.labelFreeGold = Label("labelFreeGold", freeGold.transform, 0, -40, "");
+		inforBoard.labelDiamon = Label("labelDiamon", board, "", -320, 0);
+		Button("btnShop", board, "+", -250, 0, 140, 60, () => scene.addPrefabToCanvasPopup("Prefabs/Panel/PopupShop"));
+		inforBoard.labelStamina = Label("labelStamina", board, "", -130, 0);
+		Button("btnFood", board, "+", -60, 0, 140, 60, inforBoard.buyStamina);
+		inforBoard.labelStar = Label("labelStar", board, "", 60, 0);
+		GameObject freeGold = Button("btnFreeGold", board, "Free gold", 250, 0, 140, 60, inforBoard.getBonus);
+		inforBoard.labelFreeGold = Label("labelFreeGold", freeGold.transform, "", 0, -40);
 
-		Btn("btnSetting", canvas, 510, 280, "Setting", scene.showSetting);
-		scene.btnUpgrade = Btn("btnUpgrade", canvas, 510, -270, "Upgrade", scene.showUpgrade).gameObject;
-		Btn("btnFreeGift", canvas, 510, -180, "Free gift", () =>
+		Button("btnSetting", canvas, "Setting", 510, 280, 140, 60, scene.showSetting);
+		scene.btnUpgrade = Button("btnUpgrade", canvas, "Upgrade", 510, -270, 140, 60, scene.showUpgrade);
+		Button("btnFreeGift", canvas, "Free gift", 510, -180, 140, 60, () =>
 		{
 			scene.showFreeGift();
 			scene.addPrefabToCanvasPopup("Prefabs/Panel/PanelFreeGift").GetComponent<PanelFreeGift>().init();
 		});
-		scene.btnMoregame = Btn("btnMoregame", canvas, 510, -90, "More games", scene.moreGame).gameObject;
+		scene.btnMoregame = Button("btnMoregame", canvas, "More games", 510, -90, 140, 60, scene.moreGame);
 
 		// The upgrade panel: the unit list beside the unit popup.
-		RectTransform upgrade = Stretch("contentUpgrade", canvas);
-		upgrade.gameObject.AddComponent<Image>();
-		scene.contentUpgrade = upgrade.gameObject;
-		scene.contentUnit = Ui("contentUnit", upgrade, -280, 0, 500, 500);
+		GameObject upgrade = Ui("contentUpgrade", canvas, 0, 0, 0, 0, true);
+		upgrade.AddComponent<Image>();
+		scene.contentUpgrade = upgrade;
+		scene.contentUnit = (RectTransform)Ui("contentUnit", upgrade.transform, -280, 0, 500, 500).transform;
 		scene.contentUnit.gameObject.AddComponent<GridLayoutGroup>().cellSize = new Vector2(100, 120);
-		UnitPopup(upgrade);
-		upgrade.gameObject.SetActive(false);
+		UnitPopup(upgrade.transform);
+		upgrade.SetActive(false);
 
-		RectTransform setting = Stretch("popupSetting", canvas);
-		setting.gameObject.AddComponent<Image>();
-		PopupSetting popupSetting = setting.gameObject.AddComponent<PopupSetting>();
-		popupSetting.btnMusic = Ui("knobMusic", Btn("btnMusic", setting, 0, 80, "Music", popupSetting.musicClick).transform, 36, 0, 40, 40);
-		popupSetting.btnSfx = Ui("knobSfx", Btn("btnSfx", setting, 0, 0, "Sound", popupSetting.sfxClick).transform, 36, 0, 40, 40);
-		Btn("btnReset", setting, 0, -80, "Reset game", popupSetting.reset);
-		Btn("btnCloseSetting", setting, 250, 200, "X", popupSetting.close);
-		scene.popupSetting = setting.gameObject;
-		setting.gameObject.SetActive(false);
+		GameObject setting = Ui("popupSetting", canvas, 0, 0, 0, 0, true);
+		setting.AddComponent<Image>();
+		PopupSetting popupSetting = setting.AddComponent<PopupSetting>();
+		popupSetting.btnMusic = (RectTransform)Ui("knobMusic", Button("btnMusic", setting.transform, "Music", 0, 80, 140, 60, popupSetting.musicClick).transform, 36, 0, 40, 40).transform;
+		popupSetting.btnSfx = (RectTransform)Ui("knobSfx", Button("btnSfx", setting.transform, "Sound", 0, 0, 140, 60, popupSetting.sfxClick).transform, 36, 0, 40, 40).transform;
+		Button("btnReset", setting.transform, "Reset game", 0, -80, 140, 60, popupSetting.reset);
+		Button("btnCloseSetting", setting.transform, "X", 250, 200, 140, 60, popupSetting.close);
+		scene.popupSetting = setting;
+		setting.SetActive(false);
 
-		Stretch("Panel", NewCanvas("CanvasPopup", 5));
+		Ui("Panel", NewCanvas("CanvasPopup", 5), 0, 0, 0, 0, true);
 
 		Shared("background");
 	}
@@ -82,15 +82,15 @@ public static class LevelSceneBuilder
 	{
 		Resources.RegisterPrefab("Prefabs/LevelScene/UnitItem", () =>
 		{
-			RectTransform rt = Ui("UnitItem", null, 0, 0, 100, 120);
-			UnitSelect unit = rt.gameObject.AddComponent<UnitSelect>();
-			rt.gameObject.AddComponent<Button>().onClick.AddListener(unit.unitSelect);
-			unit.icon = rt.gameObject.AddComponent<Image>();
-			unit.focus = Hidden(Ui("focus", rt, 0, 0, 100, 120).gameObject.AddComponent<Image>());
-			unit.imgLock = Hidden(Ui("imgLock", rt, 0, 0, 50, 50).gameObject.AddComponent<Image>());
-			unit.point = Label("point", rt, 30, 40, "");
-			unit.labelLv = Label("labelLv", rt, 0, -50, "");
-			return rt.gameObject;
+			GameObject go = Ui("UnitItem", null, 0, 0, 100, 120);
+			UnitSelect unit = go.AddComponent<UnitSelect>();
+			OnClick(go, unit.unitSelect);
+			unit.icon = go.AddComponent<Image>();
+			unit.focus = Hidden(Ui("focus", go.transform, 0, 0, 100, 120).AddComponent<Image>());
+			unit.imgLock = Hidden(Ui("imgLock", go.transform, 0, 0, 50, 50).AddComponent<Image>());
+			unit.point = Label("point", go.transform, "", 30, 40);
+			unit.labelLv = Label("labelLv", go.transform, "", 0, -50);
+			return go;
 		});
 		Resources.RegisterPrefab("Prefabs/Scene/ToastMsg", () =>
 		{
@@ -98,13 +98,13 @@ public static class LevelSceneBuilder
 			ToastMsg toast = rt.gameObject.AddComponent<ToastMsg>();
 			toast.canvas = rt.GetComponent<Canvas>();
 			toast.animmator = rt.gameObject.AddComponent<Animator>();
-			toast.textUI = Label("toastText", rt, 0, -200, "");
+			toast.textUI = Label("toastText", rt, "", 0, -200);
 			toast.layoutElement = toast.textUI.gameObject.AddComponent<LayoutElement>();
 			toast.animmator.AddClip("Toast", 1, "eventDestroy"); // the Toast clip ends by removing the toast
 			toast.animmator.Play("Toast");
 			return rt.gameObject;
 		});
-		Resources.RegisterPrefab("Prefabs/Scene/Loading", () => Label("Loading", null, 0, 0, "Loading...").gameObject);
+		Resources.RegisterPrefab("Prefabs/Scene/Loading", () => Label("Loading", null, "Loading...", 0, 0).gameObject);
 		Resources.RegisterPrefab("Prefabs/Sound/SFXPool", () =>
 		{
 			GameObject go = new GameObject("SFXPool");
@@ -115,7 +115,7 @@ public static class LevelSceneBuilder
 		{
 			RectTransform loading = NewCanvas("CanvasLoading", 10);
 			LoadingScene loadingScene = loading.gameObject.AddComponent<LoadingScene>();
-			loadingScene.loadingObj = Label("loadingObj", loading, 0, 0, "Loading...").gameObject;
+			loadingScene.loadingObj = Label("loadingObj", loading, "Loading...", 0, 0).gameObject;
 			loadingScene.loadingObj.SetActive(false);
 		}
 		if (GameObject.Find("GGSoundManager") == null)
@@ -136,187 +136,142 @@ public static class LevelSceneBuilder
 		int row = (n - 1) / 10, col = (n - 1) % 10;
 		if (row % 2 == 1)
 			col = 9 - col;
-		RectTransform rt = Ui("Level" + n, content, 150 + col * 220, 120 + row * 190, 100, 100, Vector2.zero);
-		LevelItem item = rt.gameObject.AddComponent<LevelItem>();
-		item.icon = rt.gameObject.AddComponent<Image>();
-		rt.gameObject.AddComponent<Button>().onClick.AddListener(item.levelClicked);
-		item.labelLevel = Label("labelLevel", rt, 0, 0, "");
+		GameObject go = Ui("Level" + n, content, 150 + col * 220, 120 + row * 190, 100, 100);
+		RectTransform rt = (RectTransform)go.transform;
+		rt.anchorMin = rt.anchorMax = Vector2.zero;
+		LevelItem item = go.AddComponent<LevelItem>();
+		item.icon = go.AddComponent<Image>();
+		OnClick(go, item.levelClicked);
+		item.labelLevel = Label("labelLevel", rt, "", 0, 0);
 		item.star = new GameObject[3];
 		for (int i = 0; i < 3; i++)
 		{
-			item.star[i] = Ui("star" + (i + 1), rt, -30 + 30 * i, -60, 30, 30).gameObject;
-			Label("lit", item.star[i].transform, 0, 0, "\u2605").gameObject.SetActive(false);
+			item.star[i] = Ui("star" + (i + 1), rt, -30 + 30 * i, -60, 30, 30);
+			Label("lit", item.star[i].transform, "\u2605", 0, 0).gameObject.SetActive(false);
 			item.star[i].SetActive(false);
 		}
-		item.arrow = Label("arrow", rt, 0, 70, "\u25BC").gameObject;
+		item.arrow = Label("arrow", rt, "\u25BC", 0, 70).gameObject;
 		item.arrow.SetActive(false);
-		rt.gameObject.SetActive(false);
+		go.SetActive(false);
 	}
 
-	static void UnitPopup(RectTransform parent)
+	static void UnitPopup(Transform parent)
 	{
-		RectTransform rt = Ui("PopupUpLevelHero", parent, 250, 0, 560, 560);
-		PopupUpLevelHero popup = rt.gameObject.AddComponent<PopupUpLevelHero>();
-		popup.icon = Ui("icon", rt, -200, 200, 100, 100).gameObject.AddComponent<Image>();
-		popup.labelName = Label("labelName", rt, 0, 230, "");
-		popup.labelType = Label("labelType", rt, 0, 190, "");
-		popup.labelTarget = Label("labelTarget", Ui("rowTarget", rt, 0, 140, 400, 36), 0, 0, "");
-		popup.labelHealth = Label("labelHealth", Ui("rowHealth", rt, 0, 100, 400, 36), 0, 0, "");
-		popup.labelDamage = Label("labelDamage", Ui("rowDamage", rt, 0, 60, 400, 36), 0, 0, "");
-		popup.labelMoveSpeed = Label("labelMoveSpeed", Ui("rowMoveSpeed", rt, 0, 20, 400, 36), 0, 0, "");
-		popup.labelRange = Label("labelRange", Ui("rowRange", rt, 0, -20, 400, 36), 0, 0, "");
-		popup.labelDesc = Label("labelDesc", Ui("rowDesc", rt, 0, -60, 400, 36), 0, 0, "");
-		popup.btnUnlock = Btn("btnUnlock", rt, -120, -150, null, popup.unlockUnit).gameObject;
-		popup.labelPrice = Label("labelPrice", popup.btnUnlock.transform, 0, 0, "");
-		Button levelUp = Btn("btnLevelUp", rt, 120, -150, null, popup.levelUp);
+		GameObject go = Ui("PopupUpLevelHero", parent, 250, 0, 560, 560);
+		Transform rt = go.transform;
+		PopupUpLevelHero popup = go.AddComponent<PopupUpLevelHero>();
+		popup.icon = Ui("icon", rt, -200, 200, 100, 100).AddComponent<Image>();
+		popup.labelName = Label("labelName", rt, "", 0, 230);
+		popup.labelType = Label("labelType", rt, "", 0, 190);
+		popup.labelTarget = Label("labelTarget", Ui("rowTarget", rt, 0, 140, 400, 36).transform, "", 0, 0);
+		popup.labelHealth = Label("labelHealth", Ui("rowHealth", rt, 0, 100, 400, 36).transform, "", 0, 0);
+		popup.labelDamage = Label("labelDamage", Ui("rowDamage", rt, 0, 60, 400, 36).transform, "", 0, 0);
+		popup.labelMoveSpeed = Label("labelMoveSpeed", Ui("rowMoveSpeed", rt, 0, 20, 400, 36).transform, "", 0, 0);
+		popup.labelRange = Label("labelRange", Ui("rowRange", rt, 0, -20, 400, 36).transform, "", 0, 0);
+		popup.labelDesc = Label("labelDesc", Ui("rowDesc", rt, 0, -60, 400, 36).transform, "", 0, 0);
+		popup.btnUnlock = Button("btnUnlock", rt, null, -120, -150, 140, 60, popup.unlockUnit);
+		popup.labelPrice = Label("labelPrice", popup.btnUnlock.transform, "", 0, 0);
+		GameObject levelUp = Button("btnLevelUp", rt, null, 120, -150, 140, 60, popup.levelUp);
 		popup.btnUpgrade = levelUp.GetComponent<Image>();
-		popup.labelUpgrade = Label("labelUpgrade", levelUp.transform, 0, 0, "");
-		popup.labelStar = Label("labelStar", rt, 120, -200, "");
-		popup.labelNote = Label("labelNote", rt, 0, -240, "");
-		Btn("btnResetStar", rt, -120, -200, "Reset stars", popup.resetStar);
-		Btn("btnCloseUpgrade", rt, 250, 250, "X", popup.closeParent);
+		popup.labelUpgrade = Label("labelUpgrade", levelUp.transform, "", 0, 0);
+		popup.labelStar = Label("labelStar", rt, "", 120, -200);
+		popup.labelNote = Label("labelNote", rt, "", 0, -240);
+		Button("btnResetStar", rt, "Reset stars", -120, -200, 140, 60, popup.resetStar);
+		Button("btnCloseUpgrade", rt, "X", 250, 250, 140, 60, popup.closeParent);
 	}
 
 	static void RegisterPrefabs()
 	{
 		Resources.RegisterPrefab("Prefabs/Panel/PanelRate", () =>
 		{
-			RectTransform rt = Stretch("PanelRate", null);
-			rt.gameObject.AddComponent<Image>();
-			PanelRate rate = rt.gameObject.AddComponent<PanelRate>();
-			Label("labelRate", rt, 0, 100, "Do you enjoy the game? Rate it!");
-			Btn("btnRate", rt, -200, -100, "Rate", () => rate.onClick(0));
-			Btn("btnLater", rt, 0, -100, "Later", () => rate.onClick(1));
-			Btn("btnNever", rt, 200, -100, "Never", () => rate.onClick(2));
-			return rt.gameObject;
+			GameObject go = Ui("PanelRate", null, 0, 0, 0, 0, true);
+			go.AddComponent<Image>();
+			PanelRate rate = go.AddComponent<PanelRate>();
+			Label("labelRate", go.transform, "Do you enjoy the game? Rate it!", 0, 100);
+			Button("btnRate", go.transform, "Rate", -200, -100, 140, 60, () => rate.onClick(0));
+			Button("btnLater", go.transform, "Later", 0, -100, 140, 60, () => rate.onClick(1));
+			Button("btnNever", go.transform, "Never", 200, -100, 140, 60, () => rate.onClick(2));
+			return go;
 		});
 		Resources.RegisterPrefab("Images/Icon/Unlock", () =>
 		{
-			RectTransform rt = Stretch("Unlock", null);
-			rt.gameObject.AddComponent<Image>();
-			UnlockUnit unlock = rt.gameObject.AddComponent<UnlockUnit>();
-			unlock.iconHero = Ui("iconHero", rt, 0, 80, 100, 100).gameObject.AddComponent<Image>();
-			unlock.txtLabel = Label("txtLabel", rt, 0, 0, "");
-			Btn("btnAccept", rt, 0, -100, "OK", unlock.accept);
-			return rt.gameObject;
+			GameObject go = Ui("Unlock", null, 0, 0, 0, 0, true);
+			go.AddComponent<Image>();
+			UnlockUnit unlock = go.AddComponent<UnlockUnit>();
+			unlock.iconHero = Ui("iconHero", go.transform, 0, 80, 100, 100).AddComponent<Image>();
+			unlock.txtLabel = Label("txtLabel", go.transform, "", 0, 0);
+			Button("btnAccept", go.transform, "OK", 0, -100, 140, 60, unlock.accept);
+			return go;
 		});
 		Resources.RegisterPrefab("Prefabs/Scene/BuyStamina", () =>
 		{
-			RectTransform rt = Stretch("BuyStamina", null);
-			rt.gameObject.AddComponent<Image>();
-			InforBoard board = rt.gameObject.AddComponent<InforBoard>();
-			board.textShow = Label("textShow", rt, 0, 100, "");
-			Btn("btnBuyFood", rt, -120, -50, "10 food: 50 diamonds", board.buy);
-			board.btnFreeVideo = Btn("btnFreeVideo", rt, 120, -50, "Watch video: 1 food", board.getFreeStamina).gameObject;
+			GameObject go = Ui("BuyStamina", null, 0, 0, 0, 0, true);
+			go.AddComponent<Image>();
+			InforBoard board = go.AddComponent<InforBoard>();
+			board.textShow = Label("textShow", go.transform, "", 0, 100);
+			Button("btnBuyFood", go.transform, "10 food: 50 diamonds", -120, -50, 140, 60, board.buy);
+			board.btnFreeVideo = Button("btnFreeVideo", go.transform, "Watch video: 1 food", 120, -50, 140, 60, board.getFreeStamina);
 			board.btnFreeVideo.SetActive(false);
-			Btn("btnCloseFood", rt, 250, 150, "X", board.close);
-			return rt.gameObject;
+			Button("btnCloseFood", go.transform, "X", 250, 150, 140, 60, board.close);
+			return go;
 		});
 		Resources.RegisterPrefab("Prefabs/Tutorial/TutUpgrade", () =>
 		{
-			RectTransform rt = Stretch("TutUpgrade", null);
-			TutorialScript tut = rt.gameObject.AddComponent<TutorialScript>();
-			Label("labelTut", rt, 0, 0, "Your units can be upgraded now!");
-			Btn("btnTutUpgrade", rt, 510, -270, "Upgrade", tut.showUpgrade);
-			return rt.gameObject;
+			GameObject go = Ui("TutUpgrade", null, 0, 0, 0, 0, true);
+			TutorialScript tut = go.AddComponent<TutorialScript>();
+			Label("labelTut", go.transform, "Your units can be upgraded now!", 0, 0);
+			Button("btnTutUpgrade", go.transform, "Upgrade", 510, -270, 140, 60, tut.showUpgrade);
+			return go;
 		});
 		Resources.RegisterPrefab("Prefabs/Panel/CellFreeGift", () =>
 		{
-			RectTransform rt = Ui("CellFreeGift", null, 0, 0, 700, 100);
-			CellFreeGift cell = rt.gameObject.AddComponent<CellFreeGift>();
+			GameObject go = Ui("CellFreeGift", null, 0, 0, 700, 100);
+			CellFreeGift cell = go.AddComponent<CellFreeGift>();
 			cell.sprIcon = new Sprite[] { null, Resources.Load<Sprite>("Images/Icon/Invite"), Resources.Load<Sprite>("Images/Icon/Video") };
-			cell.imgIcon = Ui("imgIcon", rt, -300, 0, 80, 80).gameObject.AddComponent<Image>();
-			cell.txtName = Label("txtName", rt, -100, 20, "");
-			cell.txtTime = Label("txtTime", rt, -100, -20, "");
-			cell.txtBtn = Label("txtBtn", Btn("btnGift", rt, 270, 0, null, cell.onClick).transform, 0, 0, "");
-			return rt.gameObject;
+			cell.imgIcon = Ui("imgIcon", go.transform, -300, 0, 80, 80).AddComponent<Image>();
+			cell.txtName = Label("txtName", go.transform, "", -100, 20);
+			cell.txtTime = Label("txtTime", go.transform, "", -100, -20);
+			cell.txtBtn = Label("txtBtn", Button("btnGift", go.transform, null, 270, 0, 140, 60, cell.onClick).transform, "", 0, 0);
+			return go;
 		});
 		Resources.RegisterPrefab("Prefabs/Panel/PanelFreeGift", () =>
 		{
-			RectTransform rt = Stretch("PanelFreeGift", null);
-			rt.gameObject.AddComponent<Image>();
-			PanelFreeGift gift = rt.gameObject.AddComponent<PanelFreeGift>();
-			Label("labelFreeGift", rt, 0, 250, "Free gifts");
-			RectTransform scroll = Ui("ScrollView", rt, 0, 0, 760, 400);
-			ScrollRect scrollRect = scroll.gameObject.AddComponent<ScrollRect>();
-			scrollRect.viewport = Ui("Viewport", scroll, 0, 0, 760, 400);
-			scrollRect.content = Ui("lGoup", scrollRect.viewport, 0, 0, 760, 400);
+			GameObject go = Ui("PanelFreeGift", null, 0, 0, 0, 0, true);
+			go.AddComponent<Image>();
+			PanelFreeGift gift = go.AddComponent<PanelFreeGift>();
+			Label("labelFreeGift", go.transform, "Free gifts", 0, 250);
+			GameObject scroll = Ui("ScrollView", go.transform, 0, 0, 760, 400);
+			ScrollRect scrollRect = scroll.AddComponent<ScrollRect>();
+			scrollRect.viewport = (RectTransform)Ui("Viewport", scroll.transform, 0, 0, 760, 400).transform;
+			scrollRect.content = (RectTransform)Ui("lGoup", scrollRect.viewport, 0, 0, 760, 400).transform;
 			scrollRect.content.gameObject.AddComponent<GridLayoutGroup>().cellSize = new Vector2(700, 100);
 			gift.lGoup = scrollRect.content.gameObject;
 			EventTrigger.Entry beginDrag = new EventTrigger.Entry();
 			beginDrag.eventID = EventTriggerType.BeginDrag;
 			beginDrag.callback.AddListener(data => gift.OnBeginDrag());
-			scroll.gameObject.AddComponent<EventTrigger>().triggers.Add(beginDrag);
-			Btn("btnCloseGift", rt, 480, 250, "X", gift.onClose);
-			return rt.gameObject;
+			scroll.AddComponent<EventTrigger>().triggers.Add(beginDrag);
+			Button("btnCloseGift", go.transform, "X", 480, 250, 140, 60, gift.onClose);
+			return go;
 		});
 		Resources.RegisterPrefab("Prefabs/Panel/PopupShop", () =>
 		{
-			RectTransform rt = Stretch("PopupShop", null);
-			rt.gameObject.AddComponent<Image>();
-			PopupShop shop = rt.gameObject.AddComponent<PopupShop>();
+			GameObject go = Ui("PopupShop", null, 0, 0, 0, 0, true);
+			go.AddComponent<Image>();
+			PopupShop shop = go.AddComponent<PopupShop>();
 			shop.lstProduct = new DiamonProduct[6];
 			for (int i = 0; i < 6; i++)
 			{
 				int index = i;
-				Button card = Btn("product" + i, rt, -300 + 300 * (i % 3), 100 - 220 * (i / 3), null, () => shop.buyDiamon(index));
-				DiamonProduct product = card.gameObject.AddComponent<DiamonProduct>();
-				product.labelDiamon = Label("productDiamon", card.transform, 0, 40, "");
-				product.labelTitle = Label("productTitle", card.transform, 0, 0, "");
-				product.labelPrice = Label("productPrice", card.transform, 0, -40, "");
+				GameObject card = Button("product" + i, go.transform, null, -300 + 300 * (i % 3), 100 - 220 * (i / 3), 140, 60, () => shop.buyDiamon(index));
+				DiamonProduct product = card.AddComponent<DiamonProduct>();
+				product.labelDiamon = Label("productDiamon", card.transform, "", 0, 40);
+				product.labelTitle = Label("productTitle", card.transform, "", 0, 0);
+				product.labelPrice = Label("productPrice", card.transform, "", 0, -40);
 				shop.lstProduct[i] = product;
 			}
-			Btn("btnCloseShop", rt, 500, 270, "X", shop.close);
-			return rt.gameObject;
+			Button("btnCloseShop", go.transform, "X", 500, 270, 140, 60, shop.close);
+			return go;
 		});
-	}
-
-	internal static RectTransform NewCanvas(string name, int order)
-	{
-		GameObject go = new GameObject(name);
-		RectTransform rt = go.AddComponent<RectTransform>();
-		go.AddComponent<Canvas>().sortingOrder = order;
-		CanvasScaler scaler = go.AddComponent<CanvasScaler>();
-		scaler.uiScaleMode = CanvasScaler.ScaleMode.ScaleWithScreenSize;
-		scaler.referenceResolution = new Vector2(1136, 640);
-		return rt;
-	}
-
-	static RectTransform Ui(string name, Transform parent, float x, float y, float w, float h, Vector2? anchor = null)
-	{
-		RectTransform rt = new GameObject(name).AddComponent<RectTransform>();
-		if (parent != null)
-			rt.SetParent(parent, false);
-		rt.anchorMin = rt.anchorMax = anchor ?? new Vector2(0.5f, 0.5f);
-		rt.sizeDelta = new Vector2(w, h);
-		rt.anchoredPosition = new Vector2(x, y);
-		return rt;
-	}
-
-	static RectTransform Stretch(string name, Transform parent)
-	{
-		RectTransform rt = Ui(name, parent, 0, 0, 0, 0, Vector2.zero);
-		rt.anchorMax = Vector2.one;
-		return rt;
-	}
-
-	static Text Label(string name, Transform parent, float x, float y, string text)
-	{
-		Text t = Ui(name, parent, x, y, 240, 36).gameObject.AddComponent<Text>();
-		t.text = text;
-		t.raycastTarget = false;
-		return t;
-	}
-
-	static Button Btn(string name, Transform parent, float x, float y, string caption, UnityAction onClick)
-	{
-		RectTransform rt = Ui(name, parent, x, y, 140, 60);
-		rt.gameObject.AddComponent<Image>();
-		Button button = rt.gameObject.AddComponent<Button>();
-		button.onClick.AddListener(onClick);
-		if (caption != null)
-			Label(name, rt, 0, 0, caption);
-		return button;
 	}
 
 	static Image Hidden(Image image)

@@ -8,6 +8,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using static UiParts;
 
 public static class TestSceneBuilder
 {
@@ -58,7 +59,7 @@ public static class TestSceneBuilder
         game.rangeObj.SetActive(false);
         game.aniTarget = new GameObject("Target").AddComponent<Animator>();
 
-        Transform canvas = LevelSceneBuilder.NewCanvas("CanvasBattle", 0);
+        Transform canvas = NewCanvas("CanvasBattle", 0);
         game.eventObj = Ui("eventObj", canvas, 0, 0, 0, 0, true);
         Raycast(game.eventObj);
         Trigger(game.eventObj, EventTriggerType.PointerDown, game.OnPointerDown, move.OnPointerDown);
@@ -103,7 +104,7 @@ public static class TestSceneBuilder
             GameObject slot = Ui("Slot" + i, game.contentUnitItem.transform, -275 + 110 * i, 0, 100, 100);
             UnitItem item = slot.AddComponent<UnitItem>();
             Raycast(slot);
-            slot.AddComponent<Button>().onClick.AddListener(item.select);
+            OnClick(slot, item.select);
             item.icon = Ui("Icon", slot.transform, 0, 0, 90, 90).AddComponent<Image>();
             item.icon.raycastTarget = false;
             item.labelPoint = Label("Cost" + i, slot.transform, "", 0, -35, 90, 30);
@@ -122,7 +123,7 @@ public static class TestSceneBuilder
         game.tipDesc = Tip(tip.transform, "Tip");
         tip.SetActive(false);
 
-        Transform popup = LevelSceneBuilder.NewCanvas("CanvasPopup", 10);
+        Transform popup = NewCanvas("CanvasPopup", 10);
         Ui("Panel", popup, 0, 0, 0, 0, true);
         game.panelBuyPoint = Popup("PopupBuyPoint", popup, "The enemy is nearly down! Buy 15 points?");
         PopupBuyPoint buyPoint = game.panelBuyPoint.AddComponent<PopupBuyPoint>();
@@ -312,46 +313,6 @@ public static class TestSceneBuilder
         grid.gridWorldSize = new Vector2(18, 12);
         grid.nodeRadius = node;
         return grid;
-    }
-
-    /// <summary>A UI object at (x, y) from its parent's centre, or stretched over the parent.</summary>
-    static GameObject Ui(string name, Transform parent, float x, float y, float w, float h, bool stretch = false)
-    {
-        GameObject go = new GameObject(name, typeof(RectTransform));
-        RectTransform rt = (RectTransform)go.transform;
-        if (parent != null) rt.SetParent(parent, false);
-        if (stretch)
-        {
-            rt.anchorMin = Vector2.zero;
-            rt.anchorMax = Vector2.one;
-        }
-        rt.sizeDelta = new Vector2(w, h);
-        rt.anchoredPosition = new Vector2(x, y);
-        return go;
-    }
-
-    /// <summary>A see-through image that takes the pointer (and blocks what lies behind it).</summary>
-    static void Raycast(GameObject go)
-    {
-        go.AddComponent<Image>().color = new Color(0, 0, 0, 0);
-    }
-
-    static Text Label(string name, Transform parent, string text, float x, float y, float w, float h)
-    {
-        Text label = Ui(name, parent, x, y, w, h).AddComponent<Text>();
-        label.text = text;
-        label.raycastTarget = false;
-        return label;
-    }
-
-    static GameObject Button(string name, Transform parent, string caption, float x, float y, float w, float h, UnityAction onClick)
-    {
-        GameObject go = Ui(name, parent, x, y, w, h);
-        Button button = go.AddComponent<Button>();
-        button.targetGraphic = go.AddComponent<Image>();
-        button.onClick.AddListener(onClick);
-        Label(name, go.transform, caption, 0, 0, w, h);
-        return go;
     }
 
     /// <summary>A full-screen popup that blocks the pointer, with its message.</summary>

@@ -142,7 +142,7 @@ public static class UnitPrefabs
         return ani;
     }
 
-    static GameObject healthBar(string name)
+    internal static GameObject healthBar(string name)
     {
         GameObject go = new GameObject(name);
         go.AddComponent<HealthBar>().processHpUI = part(go.transform, "Process", Vector3.zero).AddComponent<SpriteRenderer>();
