@@ -7,7 +7,7 @@ namespace UnityEngine
 {
     public class Component : Object
     {
-        [NonSerialized] internal GameObject gameObjectRef;
+        internal GameObject gameObjectRef;
 
         public GameObject gameObject { get { return gameObjectRef; } }
         public Transform transform { get { return gameObjectRef.transformRef; } }
@@ -30,7 +30,7 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        [NonSerialized] internal bool awoken, started;
+        internal bool awoken, started;
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {

@@ -1,16 +1,14 @@
 // Stand-in for UnityEngine.Object: names, Unity's null rules for destroyed objects, Instantiate,
 // Destroy at the end of the frame, DontDestroyOnLoad and FindObjectsOfType.
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
     public class Object
     {
-        [NonSerialized] internal bool destroyed;
-        [NonSerialized] private string objName = "";
+        internal bool destroyed;
+        private string objName = "";
 
         public virtual string name { get { return objName; } set { objName = value; } }
 
@@ -62,102 +60,22 @@ namespace UnityEngine
         public static T FindObjectOfType<T>() where T : Object { T[] all = FindObjectsOfType<T>(); return all.Length > 0 ? all[0] : null; }
     }
 
-    /// <summary>Instantiate's copy: a registered prefab's builder runs again; any other object's hierarchy is
-    /// copied with its components' serialized fields, remapping references inside the copy.</summary>
+    /// <summary>Instantiate's copy: a registered prefab's builder runs again.</summary>
     internal static class Cloner
     {
         public static GameObject Clone(GameObject original)
         {
+            if (original.builder == null || original.inScene)
+                throw new NotImplementedException("Instantiate copies only the prefab templates the player registered: " + original.name);
             GameObject copy;
             World.BeginBuild(false);
             try
             {
-                if (original.builder != null && !original.inScene) copy = original.builder();
-                else
-                {
-                    Dictionary<Object, Object> map = new Dictionary<Object, Object>();
-                    copy = CopyTree(original, null, map);
-                    foreach (KeyValuePair<Object, Object> kv in map)
-                        if (kv.Key is Component src && !(src is Transform)) CopyFields(src, (Component)kv.Value, map);
-                }
+                copy = original.builder();
                 copy.name = original.name + "(Clone)";
             }
             finally { World.EndBuild(); }
             return copy;
-        }
-
-        static GameObject CopyTree(GameObject src, Transform parent, Dictionary<Object, Object> map)
-        {
-            GameObject go = new GameObject(src.name);
-            map[src] = go;
-            go.tag = src.tag;
-            go.activeSelf = src.activeSelf;
-            Transform st = src.transform;
-            if (st is RectTransform && !(go.transform is RectTransform)) go.AddComponent<RectTransform>();
-            CopyFields(st, go.transform, map);
-            if (parent != null) go.transform.SetParent(parent, false);
-            map[st] = go.transform;
-            foreach (Component c in src.components)
-            {
-                if (c is Transform || c.destroyed) continue;
-                Component n = go.AddComponent(c.GetType());
-                map[c] = n;
-            }
-            for (int i = 0; i < st.childCount; i++) CopyTree(st.GetChild(i).gameObject, go.transform, map);
-            return go;
-        }
-
-        static readonly object Skip = new object();
-
-        static void CopyFields(Component src, Component dst, Dictionary<Object, Object> map)
-        {
-            for (Type t = src.GetType(); t != null && t != typeof(Component); t = t.BaseType)
-            {
-                bool engineType = t.Assembly == typeof(Object).Assembly;
-                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    if (f.IsNotSerialized || f.IsInitOnly) continue;
-                    if (!engineType && !f.IsPublic) continue;
-                    object v = Remap(f.GetValue(src), map, engineType, 0);
-                    if (v != Skip) f.SetValue(dst, v);
-                }
-            }
-        }
-
-        /// <summary>A field's value in the copy, as Unity's serializer gives it: references into the copied
-        /// hierarchy remapped, arrays, lists and [Serializable] classes copied; what Unity does not
-        /// serialize (dictionaries, delegates, other classes) is left as the new component made it.</summary>
-        static object Remap(object v, Dictionary<Object, Object> map, bool engineType, int depth)
-        {
-            if (v == null || v is string) return v;
-            if (v is Object o) return map.TryGetValue(o, out Object m) ? m : o;
-            Type type = v.GetType();
-            if (type.IsValueType) return v;
-            if (depth > 10) return Skip;
-            if (v is Array a)
-            {
-                Array n = (Array)a.Clone();
-                for (int i = 0; i < n.Length; i++) { object e = Remap(n.GetValue(i), map, engineType, depth + 1); n.SetValue(e == Skip ? null : e, i); }
-                return n;
-            }
-            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
-            {
-                IList n = (IList)Activator.CreateInstance(type);
-                foreach (object e in (IList)v) { object c = Remap(e, map, engineType, depth + 1); n.Add(c == Skip ? null : c); }
-                return n;
-            }
-            if (!(v is Delegate) && !type.IsGenericType && type.IsDefined(typeof(SerializableAttribute), false) && type.Namespace != "System")
-            {
-                object copy = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
-                for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
-                    foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    {
-                        object fv = Remap(f.GetValue(v), map, true, depth + 1);
-                        f.SetValue(copy, fv == Skip ? null : fv);
-                    }
-                return copy;
-            }
-            return engineType ? v : Skip;
         }
     }
 }

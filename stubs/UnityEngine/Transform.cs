@@ -8,8 +8,8 @@ namespace UnityEngine
 {
     public class Transform : Component, IEnumerable
     {
-        [NonSerialized] internal Transform parentRef;
-        [NonSerialized] internal List<Transform> children = new List<Transform>();
+        internal Transform parentRef;
+        internal List<Transform> children = new List<Transform>();
         public Vector3 localPosition { get; set; } = Vector3.zero;
         public Quaternion localRotation { get; set; } = Quaternion.identity;
         public Vector3 localScale { get; set; } = Vector3.one;

@@ -19,25 +19,12 @@ namespace UnityEngine
         public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
         public static int RoundToInt(float f) { return (int)Math.Round(f); }
 
-        // Unity's critically damped spring (as documented in its reference source), with no speed
-        // limit, over this frame's deltaTime.
+        // Unity's critically damped spring: Vector3.SmoothDamp on one axis.
         public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime)
         {
-            float deltaTime = Time.deltaTime;
-            smoothTime = Max(0.0001f, smoothTime);
-            float omega = 2f / smoothTime;
-            float x = omega * deltaTime;
-            float exp = 1f / (1f + x + 0.48f * x * x + 0.235f * x * x * x);
-            float originalTo = target, change = current - target;
-            target = current - change;
-            float temp = (currentVelocity + omega * change) * deltaTime;
-            currentVelocity = (currentVelocity - omega * temp) * exp;
-            float output = target + (change + temp) * exp;
-            if (originalTo - current > 0f == output > originalTo)
-            {
-                output = originalTo;
-                currentVelocity = deltaTime > 0f ? (output - originalTo) / deltaTime : 0f;
-            }
+            Vector3 velocity = new Vector3(currentVelocity, 0f);
+            float output = Vector3.SmoothDamp(new Vector3(current, 0f), new Vector3(target, 0f), ref velocity, smoothTime).x;
+            currentVelocity = velocity.x;
             return output;
         }
     }
