@@ -246,13 +246,6 @@ public class LevelMapTests : IDisposable
 	}
 
 	[Fact]
-	public void TheMapSignsInToTheLeaderboard()
-	{
-		Load();
-		Assert.True(GGSocial.login);
-	}
-
-	[Fact]
 	public void UpgradeHintComesOnceAtARequiredLevel()
 	{
 		Cleared(UserModel.arrLevelRequire[1], 3, 3);

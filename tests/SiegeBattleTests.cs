@@ -312,4 +312,21 @@ public class SiegeBattleTests : System.IDisposable
         Assert.Equal("11000", Row(Unit.TargetUnit.Troop));
         Assert.Equal("11110", Row(Unit.TargetUnit.TroopBuilding));
     }
+
+    // Issue 12: the buttons, the troops' and towers' blows and the arrows' landings reach the sound pool.
+    [Fact]
+    public void AFightPlaysClickAttackAndHitSounds()
+    {
+        GGSoundManager.onDestroy();
+        Attack(8);
+        for (int i = 0; i < 5; i++)
+        {
+            EngineLoop.Step();
+            EngineLoop.Pointer("tap", 468 + 50 * i, 130);
+        }
+        EngineLoop.Run(20);
+        Transform pool = GameObject.Find("GGSoundManager").transform;
+        foreach (string clip in new[] { "click", "atk_sword", "atk_arrow", "hit_arrow" })
+            Assert.NotNull(pool.FindChild("GGClip_" + clip));
+    }
 }

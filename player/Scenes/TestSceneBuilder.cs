@@ -18,6 +18,8 @@ public static class TestSceneBuilder
     }
 
     static readonly string[] skills = { "Range_Arrow", "Range_Boom", "Rock_hit", "Range_Boom2", "Air_rocket", "Buff_healsolid", "Buff_Gun" };
+    // The sound each flying shot plays when it lands (SkillSound.sound_hit); the buffs have none.
+    static readonly string[] hitSounds = { "hit_arrow", "hit_boom", "hit_rock", "hit_boom", "hit_boom", null, null };
 
     static void Build()
     {
@@ -151,7 +153,7 @@ public static class TestSceneBuilder
         UnitPrefabs.Register();
         for (int i = 0; i < skills.Length; i++)
         {
-            string name = skills[i];
+            string name = skills[i], hit = hitSounds[i];
             Resources.RegisterPrefab("Prefabs/BattleScene/Skill/" + name, () =>
             {
                 GameObject go = new GameObject(name);
@@ -159,6 +161,7 @@ public static class TestSceneBuilder
                 go.AddComponent<Animator>().AddClip("Hit", 0.3f, "done"); // the Hit clip ends by hiding the shot
                 go.AddComponent<GGArrow>();
                 go.AddComponent<GGAnimation>();
+                if (hit != null) go.AddComponent<SkillSound>().sound_hit = hit;
                 return go;
             });
         }

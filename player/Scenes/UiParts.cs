@@ -1,11 +1,13 @@
-// The UI parts every scene builder makes: canvases, rects, labels and buttons. Canvas units are
-// screen pixels (1136 x 640).
+// The UI parts every scene builder makes: canvases, rects, labels and buttons (each with PlaySound,
+// its click playing the click sound). Canvas units are screen pixels (1136 x 640).
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 
 public static class UiParts
 {
+    const string ClickSound = "click";
+
     internal static RectTransform NewCanvas(string name, int order)
     {
         GameObject go = new GameObject(name);
@@ -57,10 +59,12 @@ public static class UiParts
         return go;
     }
 
-    /// <summary>The Button on the object, its click calling onClick.</summary>
+    /// <summary>The Button on the object, its click playing the click sound and calling onClick.</summary>
     internal static Button OnClick(GameObject go, UnityAction onClick)
     {
         Button button = go.AddComponent<Button>();
+        PlaySound sound = go.AddComponent<PlaySound>();
+        button.onClick.AddListener(() => sound.playSound(ClickSound));
         button.onClick.AddListener(onClick);
         return button;
     }

@@ -6,12 +6,22 @@
 // 104 TowerLighting, 105 TowerPrison, 106 TowerSoldier, 107 Trap, 108 poison Trap; 31 is the
 // zombie the Zombie spell summons, 38 the tiny golem a destroyed Golem leaves. Scenery ids: -1 ground, 1 tree, 2 rock, 3 fence (scaled).
 using System;
+using System.Collections.Generic;
 using Spine.Unity;
 using UnityEngine;
 using UnityEngine.Events;
 
 public static class UnitPrefabs
 {
+    /// <summary>The attack sound (Unit.sound_atk, a clip under Sounds/) of each unit and building that strikes.</summary>
+    static readonly Dictionary<int, string> attackSounds = new Dictionary<int, string>
+    {
+        { 2, "atk_sword" }, { 3, "atk_arrow" }, { 9, "atk_catapult" }, { 10, "atk_dragon" }, { 11, "atk_sword" },
+        { 13, "atk_throw" }, { 14, "atk_boom" }, { 24, "atk_throw" }, { 31, "atk_sword" }, { 33, "heal" },
+        { 37, "atk_golem" }, { 38, "atk_golem" }, { 39, "atk_sword" },
+        { 100, "atk_arrow" }, { 101, "atk_arrow" }, { 102, "atk_fire" }, { 104, "atk_lightning" }, { 107, "atk_trap" }, { 108, "atk_trap" }
+    };
+
     public static void Register()
     {
         Resources.RegisterPrefab("Prefabs/BattleScene/HealthBar", () => healthBar("HealthBar"));
@@ -182,6 +192,11 @@ public static class UnitPrefabs
         u.rangeFocus = rangeFocus;
         u.rangeBody = rangeBody;
         u.offsetBody = offsetBody;
+        string sound;
+        if (attackSounds.TryGetValue(id, out sound))
+        {
+            u.sound_atk = sound;
+        }
         return u;
     }
 

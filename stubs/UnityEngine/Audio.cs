@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.AudioSource: keeps clip, volume, mute and loop; nothing is heard, so after
-// Play only a looping clip is still playing (a one-shot sound is over at once).
+// Play only a looping clip is still playing (a one-shot sound is over at once). Play prints
+// "[sound] <clip name>" when it starts a clip.
 namespace UnityEngine
 {
     public sealed class AudioSource : Behaviour
@@ -11,6 +12,10 @@ namespace UnityEngine
         private bool playing;
 
         public bool isPlaying { get { return playing && clip != null && loop; } }
-        public void Play() { playing = true; }
+        public void Play()
+        {
+            playing = true;
+            if (clip != null) Debug.Log("[sound] " + clip.name);
+        }
     }
 }
