@@ -8,6 +8,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using static UiParts;
 
 public static class TestSceneBuilder
 {
@@ -17,6 +18,8 @@ public static class TestSceneBuilder
     }
 
     static readonly string[] skills = { "Range_Arrow", "Range_Boom", "Rock_hit", "Range_Boom2", "Air_rocket", "Buff_healsolid", "Buff_Gun" };
+    // The sound each flying shot plays when it lands (SkillSound.sound_hit); the buffs have none.
+    static readonly string[] hitSounds = { "hit_arrow", "hit_boom", "hit_rock", "hit_boom", "hit_boom", null, null };
 
     static void Build()
     {
@@ -58,7 +61,7 @@ public static class TestSceneBuilder
         game.rangeObj.SetActive(false);
         game.aniTarget = new GameObject("Target").AddComponent<Animator>();
 
-        Transform canvas = LevelSceneBuilder.NewCanvas("CanvasBattle", 0);
+        Transform canvas = NewCanvas("CanvasBattle", 0);
         game.eventObj = Ui("eventObj", canvas, 0, 0, 0, 0, true);
         Raycast(game.eventObj);
         Trigger(game.eventObj, EventTriggerType.PointerDown, game.OnPointerDown, move.OnPointerDown);
@@ -102,7 +105,7 @@ public static class TestSceneBuilder
             GameObject slot = Ui("Slot" + i, game.contentUnitItem.transform, -275 + 110 * i, 0, 100, 100);
             UnitItem item = slot.AddComponent<UnitItem>();
             Raycast(slot);
-            slot.AddComponent<Button>().onClick.AddListener(item.select);
+            OnClick(slot, item.select);
             item.icon = Ui("Icon", slot.transform, 0, 0, 90, 90).AddComponent<Image>();
             item.icon.raycastTarget = false;
             item.labelPoint = Label("Cost" + i, slot.transform, "", 0, -35, 90, 30);
@@ -127,7 +130,7 @@ public static class TestSceneBuilder
         game.tipDesc.rectContent.gameObject.AddComponent<Button>().onClick.AddListener(game.tipDesc.destroy);
         tip.SetActive(false);
 
-        Transform popup = LevelSceneBuilder.NewCanvas("CanvasPopup", 10);
+        Transform popup = NewCanvas("CanvasPopup", 10);
         Ui("Panel", popup, 0, 0, 0, 0, true);
         game.panelBuyPoint = Popup("PopupBuyPoint", popup, "The enemy is nearly down! Buy 15 points?");
         PopupBuyPoint buyPoint = game.panelBuyPoint.AddComponent<PopupBuyPoint>();
@@ -155,7 +158,7 @@ public static class TestSceneBuilder
         UnitPrefabs.Register();
         for (int i = 0; i < skills.Length; i++)
         {
-            string name = skills[i];
+            string name = skills[i], hit = hitSounds[i];
             Resources.RegisterPrefab("Prefabs/BattleScene/Skill/" + name, () =>
             {
                 GameObject go = new GameObject(name);
@@ -163,6 +166,7 @@ public static class TestSceneBuilder
                 go.AddComponent<Animator>().AddClip("Hit", 0.3f, "done"); // the Hit clip ends by hiding the shot
                 go.AddComponent<GGArrow>();
                 go.AddComponent<GGAnimation>();
+                if (hit != null) go.AddComponent<SkillSound>().sound_hit = hit;
                 return go;
             });
         }
@@ -321,46 +325,6 @@ public static class TestSceneBuilder
         grid.gridWorldSize = new Vector2(18, 12);
         grid.nodeRadius = node;
         return grid;
-    }
-
-    /// <summary>A UI object at (x, y) from its parent's centre, or stretched over the parent.</summary>
-    static GameObject Ui(string name, Transform parent, float x, float y, float w, float h, bool stretch = false)
-    {
-        GameObject go = new GameObject(name, typeof(RectTransform));
-        RectTransform rt = (RectTransform)go.transform;
-        if (parent != null) rt.SetParent(parent, false);
-        if (stretch)
-        {
-            rt.anchorMin = Vector2.zero;
-            rt.anchorMax = Vector2.one;
-        }
-        rt.sizeDelta = new Vector2(w, h);
-        rt.anchoredPosition = new Vector2(x, y);
-        return go;
-    }
-
-    /// <summary>A see-through image that takes the pointer (and blocks what lies behind it).</summary>
-    static void Raycast(GameObject go)
-    {
-        go.AddComponent<Image>().color = new Color(0, 0, 0, 0);
-    }
-
-    static Text Label(string name, Transform parent, string text, float x, float y, float w, float h)
-    {
-        Text label = Ui(name, parent, x, y, w, h).AddComponent<Text>();
-        label.text = text;
-        label.raycastTarget = false;
-        return label;
-    }
-
-    static GameObject Button(string name, Transform parent, string caption, float x, float y, float w, float h, UnityAction onClick)
-    {
-        GameObject go = Ui(name, parent, x, y, w, h);
-        Button button = go.AddComponent<Button>();
-        button.targetGraphic = go.AddComponent<Image>();
-        button.onClick.AddListener(onClick);
-        Label(name, go.transform, caption, 0, 0, w, h);
-        return go;
     }
 
     /// <summary>A full-screen popup that blocks the pointer, with its message.</summary>
