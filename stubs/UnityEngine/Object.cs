@@ -66,7 +66,7 @@ namespace UnityEngine
         public static GameObject Clone(GameObject original)
         {
             if (original.builder == null || original.inScene)
-                throw new NotImplementedException("Instantiate copies only the prefab templates the player registered: " + original.name);
+                throw new InvalidOperationException("Instantiate copies only the prefab templates the player registered: " + original.name);
             GameObject copy;
             World.BeginBuild(false);
             try
