@@ -860,10 +860,9 @@ public class BattleGame : ADownload
 		for (int i = 0; i < count; i++)
 		{
 			Unit unit = list[i];
-			// block stops the scan, not just skips: units listed after block are never considered.
 			if (block != null && unit == block)
 			{
-				break;
+				continue;
 			}
 			if (unit.health > 0f && unit.health < unit.maxHp)
 			{
@@ -1776,8 +1775,6 @@ public class BattleGame : ADownload
 					else
 					{
 						// The loss waits 3 seconds of unpaused play so effects can finish first.
-						// tmpTimeLose is never reset, so that time adds up across separate
-						// moments.
 						this.tmpTimeLose += Time.deltaTime;
 						if (this.tmpTimeLose > 3f)
 						{
@@ -1786,6 +1783,10 @@ public class BattleGame : ADownload
 							this.lose();
 						}
 					}
+				}
+				else
+				{
+					this.tmpTimeLose = 0f;
 				}
 			}
 		}

@@ -76,8 +76,7 @@ public class GGSoundManager {
 	
 	public void resumeMusic() {
 		GameObject source = GameObject.Find("GGSoundManager");
-		// Volume is restored only when music is on, while pauseMusic zeroes it either way.
-		if(source != null && isMusicOn == 1)
+		if(source != null)
 			source.GetComponent<GGSoundManagerEditor>().sourceAudio.volume = 1f;
 	}
 

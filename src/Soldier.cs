@@ -99,7 +99,7 @@ public class Soldier : Unit
 
     /// <summary>
     /// Keeps a target in reach until it is gone; otherwise looks again every half second, so a
-    /// walking troop turns to nearer enemies. A healer looks among the troops placed before it.
+    /// walking troop turns to nearer enemies. A healer looks among the other troops.
     /// </summary>
     private void findTarget()
     {

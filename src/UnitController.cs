@@ -236,7 +236,8 @@ public class UnitController : MonoBehaviour {
 		if (healthBar != null) {
 			float currentPercent = currentHp / maxHp;
 			Vector3 posBar = new Vector3(posHpBar.transform.position.x, posHpBar.transform.position.y);
-			healthBar.updateProcessHP(posBar, currentPercent);
+			healthBar.transform.position = posBar;
+			healthBar.updateProcessHP(transform.localScale, currentPercent);
         } 
 	}
 }

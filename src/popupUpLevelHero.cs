@@ -276,8 +276,8 @@ public class PopupUpLevelHero : ADownload
 			labelDesc.transform.parent.gameObject.SetActive(true);
 		}
 		
-		// Value at level L is base * (1 + (L-1) * scaleLv). The Next values use L instead of L-1.
-		// For example, with base 80, level 3 and scaleLv 0.1, this gives 96 now and 104 next.
+		// Value at level L is base * (1 + (L-1) * scaleLv).
+		// For example, with base 80, level 3 and scaleLv 0.1, this gives 96.
 		float health = _health + _health * ((level - 1) * UserModel.scaleLv);
 		float damage = _damage + _damage * ((level - 1) * UserModel.scaleLv);
 		
@@ -302,7 +302,7 @@ public class PopupUpLevelHero : ADownload
 		}
 		else if(unitId == 12)
 		{
-			labelDesc.text = "Total heal " + healthNext*30 + " HP";
+			labelDesc.text = "Total heal " + health*30 + " HP";
 			labelDesc.transform.parent.gameObject.SetActive(true);
 			
 			// heal

@@ -71,7 +71,10 @@ public class LaneBattleTests : System.IDisposable
         EngineLoop.Run(30);
         UnitController warrior = scene.dictHero[3];
         Assert.True(warrior.transform.position.x < 3);
-        Assert.Contains(scene.dictHero.Values, u => u != null && u.currentHp < 2000 && u.healthBar.gameObject.activeSelf);
+        // a hurt hero's bar shows over it at its own size
+        UnitController hurt = scene.dictHero.Values.First(u => u != null && u.currentHp < 2000 && u.healthBar.gameObject.activeSelf);
+        Assert.True(Vector2.Distance(hurt.transform.FindChild("PosHPBar").position, hurt.healthBar.transform.position) < 0.01f);
+        Assert.Equal(1, Mathf.Abs(hurt.healthBar.transform.localScale.x));
         Assert.True(scene.lstPool.ContainsKey(1001)); // arrows flew
         EngineLoop.Run(30);
         Assert.True(scene.endGame);

@@ -123,6 +123,20 @@ public class LevelMapTests : IDisposable
 		Assert.Equal(new[] { "100", "20" }, new[] { Text("labelDiamon"), Text("labelStamina") });
 		Assert.Equal(0, UserModel.levelMap);
 		Assert.Equal("current", GameObject.Find("Level1").GetComponent<LevelItem>().icon.sprite.name);
+
+		// music still off: a lost battle silences the track, and Music on brings it back
+		Click("Level1");
+		EngineLoop.Run(0.2f);
+		Click("btnTroop");
+		SelectUnit(2);
+		Click("btnAttack");
+		Click("btnReset");
+		Click("btnEndHome");
+		EngineLoop.Run(0.2f);
+		Click("btnSetting");
+		Click("btnMusic");
+		AudioSource music = GameObject.Find("GGSoundManager").GetComponent<AudioSource>();
+		Assert.Equal(new[] { 1f, 0f }, new[] { music.volume, music.mute ? 1f : 0f });
 	}
 
 	[Fact]
@@ -299,6 +313,9 @@ public class LevelMapTests : IDisposable
 		Assert.Equal("button_grayscale", GameObject.Find("btnLevelUp").GetComponent<Image>().sprite.name);
 		Click("btnLevelUp");
 		Assert.True(Toasted("Level max"));
+
+		SelectUnit(12);
+		Assert.Equal(new[] { "4", "Total heal 120 HP" }, new[] { Text("labelHealth"), Text("labelDesc") });
 	}
 
 	[Fact]

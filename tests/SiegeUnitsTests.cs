@@ -131,8 +131,9 @@ public class SiegeUnitsTests : System.IDisposable
     public void TroopsAndBuildingsFightOnLevel9()
     {
         BattleGame game = Load(9, 2, 11, 33);
-        for (int k = 0; k < 3; k++) Drop(11, -0.3f + k * 0.3f, -2.3f);
+        // the healers come first: they heal the troops dropped after them
         for (int k = 0; k < 2; k++) Drop(33, -0.2f + k * 0.4f, -2.4f);
+        for (int k = 0; k < 3; k++) Drop(11, -0.3f + k * 0.3f, -2.3f);
         for (int k = 0; k < 10; k++) Drop(2, 2.5f + k * 0.1f, -2.3f);
         for (int k = 0; k < 5; k++) Drop(2, -3.2f + k * 0.1f, -2.3f);
         TowerFire fire = Object.FindObjectOfType<TowerFire>();
@@ -153,7 +154,7 @@ public class SiegeUnitsTests : System.IDisposable
             foreach (Unit u in game.lstUnit1)
             {
                 poison |= u.GetComponentInChildren<SkeletonAnimation>().skeleton.R == 0.6f;
-                heal |= last.TryGetValue(u, out float health) && u.health > health;
+                heal |= u.id != 33 && last.TryGetValue(u, out float health) && u.health > health;
                 last[u] = u.health;
             }
         }

@@ -29,10 +29,9 @@ namespace ggbattle.common.skills
 		}
 		
 		/// <summary>
-		/// This is indexed by the SPECIAL_ ids, but an extra entry moves every name after SILENT
-		/// one slot, for example index 3 gives BLOOD_STEAL and not BLOCK_EFFECT.
+		/// This is indexed by the SPECIAL_ ids.
 		/// </summary>
-		public static readonly string[] SPECIAL_NAME = {string.Empty, "STUN", "SILENT", "BLOOD_STEAL", "BLOCK_EFFECT", "REMOVE_EFFECT", "REVIVE", "SUMMON"};
+		public static readonly string[] SPECIAL_NAME = {string.Empty, "STUN", "SILENT", "BLOCK_EFFECT", "REMOVE_EFFECT", "REVIVE", "SUMMON"};
 		
 		internal int effectId;
 		internal int[] index;
