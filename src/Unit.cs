@@ -333,7 +333,14 @@ public class Unit : MonoBehaviour
 
     private Effect getEffect(Effect.EffectType effectId)
     {
-        return lstEffect.Find(e => e.effectId == effectId);
+        foreach (Effect effect in lstEffect)
+        {
+            if (effect.effectId == effectId)
+            {
+                return effect;
+            }
+        }
+        return null;
     }
 
     private void endRage(Effect.EffectType effectId)

@@ -95,7 +95,14 @@ public class UserModel
 
 	public static UnitModel getUnit(int id)
 	{
-		return lstUnitData.Find(u => u.id == id);
+		foreach (UnitModel unit in lstUnitData)
+		{
+			if (unit.id == id)
+			{
+				return unit;
+			}
+		}
+		return null;
 	}
 
 	/// <summary>1 once the level is cleared, else 0.</summary>

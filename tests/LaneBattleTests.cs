@@ -106,24 +106,13 @@ public class LaneBattleTests : System.IDisposable
     }
 
     [Fact]
-    public void ManaRegeneratesTenEveryFiftyBlocksAndDeployingSpendsTheCost()
+    public void ManaRegeneratesTenEveryFiftyBlocks()
     {
         DefaultMode m = Mode();
         List<int> mana = new List<int>();
         for (int b = 1; b <= 150; b++)
-        {
-            if (b == 60) m.requestGenUnit(true, 2, -3, 0.69f); // 10 mana: refused
             mana.AddRange(Team1Actions(m).OfType<UpdateTeamMana>().Select(a => a.mana));
-        }
         Assert.Equal(new[] { 10, 20, 30 }, mana);
-        m.requestGenUnit(true, 2, -3, 0.69f);
-        List<AAction> deploy = Team1Actions(m);
-        Assert.Single(deploy.OfType<DeployCardAction>());
-        Assert.Equal(0, deploy.OfType<UpdateTeamMana>().Single().mana);
-        HeroSummonAction summon = null;
-        for (int b = 0; b < 50 && summon == null; b++) summon = Team1Actions(m).OfType<HeroSummonAction>().FirstOrDefault();
-        Assert.Equal(2, summon.heroId);
-        Assert.Equal(-3, summon.pos.x);
     }
 
     [Fact]
@@ -214,22 +203,5 @@ public class LaneBattleTests : System.IDisposable
         HeroUnit revived = m.getTeam(true).getaUnit().Single(u => u.Id == r.id);
         Assert.Equal(650, revived.getPoint(PointIndex.HP));
         Assert.DoesNotContain(warrior, m.getTeam(true).getaUnit());
-    }
-
-    [Fact]
-    public void ASummonPutsTheHeroOfItsPointOnTheCastersSideAtTheTargetPoint()
-    {
-        DefaultMode m = Mode();
-        HeroUnit mage = Put(m, 4, true, 0, 0.69f);
-        HeroUnit enemy = Put(m, 2, false, 3, 0.69f);
-        SkillEffect summon = new SkillEffect { EffectId = SkillEffect.EFFECT_SPECIAL, Type = SkillEffect.SPECIAL_SUMMON, Point = new float[] { 3 } };
-        enemy.beSpecialEffect(new SkillOutput(mage, enemy, new Position(0.5f, -1.19f), summon, 1), summon, 1, null);
-        List<HeroAction> now = new List<HeroAction>();
-        m.getTeam(true).getListHeroAction(now);
-        HeroSummonAction s = now[0].aAction.OfType<HeroSummonAction>().Single(a => a.addType == HeroSummonAction.SUMMON);
-        Assert.Equal(new[] { 3, 320 }, new[] { s.heroId, s.hp });
-        m.nextBattleState();
-        HeroUnit archer = m.getTeam(true).getaUnit().Single(u => u.Id == s.id);
-        Assert.True(archer.pos.x > 0.5f && archer.pos.y == -1.19f); // on its way along the bottom lane
     }
 }

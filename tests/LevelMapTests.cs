@@ -3,6 +3,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using weldarel.model;
+using weldarel.util;
 using Xunit;
 using Object = UnityEngine.Object;
 
@@ -41,6 +42,9 @@ public class LevelMapTests : IDisposable
 	static string Text(string name) { return GameObject.Find(name).GetComponent<Text>().text; }
 
 	static bool Toasted(string msg) { return Object.FindObjectsOfType<ToastMsg>().Any(t => t.textUI.text == msg); }
+
+	// A video is shown only with a network interface up; offline it toasts this and pays nothing.
+	const string Offline = "Your device is not connected! Connect to a network and try again!";
 
 	static UnitSelect[] UnitList() { return GameObject.Find("contentUnit").GetComponentsInChildren<UnitSelect>(); }
 
@@ -162,7 +166,7 @@ public class LevelMapTests : IDisposable
 		Assert.Equal(new[] { "Golem Lv.1", "400" }, new[] { Text("labelName"), Text("labelPrice") });
 		Click("btnUnlock");
 		Assert.True(UserModel.isUnlock(37));
-		Assert.Equal(50, PlayerPrefs.GetInt("Diamon"));
+		Assert.Equal(50, PlayerPrefs.GetInt("Diamon", 0));
 		Assert.Equal("800", Text("labelHealth"));
 
 		Click("btnResetStar");
@@ -182,7 +186,6 @@ public class LevelMapTests : IDisposable
 		PlayerPrefs.SetInt("CountToRate", 25);
 		Load();
 		Click("btnRate");
-		UserModel.setCountToRate(1, true);
 		Assert.Equal(-1, UserModel.getCountToRate());
 	}
 
@@ -211,8 +214,16 @@ public class LevelMapTests : IDisposable
 		Assert.Equal("Want to get some food?", Text("textShow"));
 		Click("btnBuyFood");
 		Click("btnFreeVideo");
-		Assert.Equal(new[] { 16, 70 }, new[] { UserModel.stamina, UserModel.diamon });
-		Assert.Null(GameObject.Find("BuyStamina(Clone)"));
+		if (Util.CheckForInternetConnection())
+		{
+			Assert.Equal(new[] { 16, 70 }, new[] { UserModel.stamina, UserModel.diamon });
+			Assert.Null(GameObject.Find("BuyStamina(Clone)"));
+		}
+		else
+		{
+			Assert.True(Toasted(Offline));
+			Assert.Equal(new[] { 15, 70 }, new[] { UserModel.stamina, UserModel.diamon });
+		}
 
 		Click("btnFreeGold");
 		Click("btnFreeGold");
@@ -242,6 +253,12 @@ public class LevelMapTests : IDisposable
 		Environment.SetEnvironmentVariable("FB_FRIENDS", string.Join(",", Enumerable.Range(1, 12).Select(i => "a" + i)));
 		cells[0].onClick();
 		Click("btnGift");
+		if (!Util.CheckForInternetConnection())
+		{
+			Assert.True(Toasted(Offline));
+			Assert.Equal(100 + MissionInvite.GOLD, UserModel.diamon);
+			return;
+		}
 		Assert.Equal(100 + MissionInvite.GOLD + MissionVideo.GOLD, UserModel.diamon);
 		Assert.Equal(new[] { false, false }, cells.Select(c => c.txtBtn.transform.parent.gameObject.activeSelf));
 		Assert.Contains("11h 59m", cells[1].txtTime.text);

@@ -98,20 +98,15 @@ public class SiegeBattleTests : System.IDisposable
     }
 
     [Fact]
-    public void AWinAddsItsScoreToTheLeaderboardTotal()
-    {
-        BattleGame game = Attack(6);
-        GGSocial.loginUser(null);
-        PlayerPrefs.SetInt("pushScore", 100);
-        game.win();
-        // level x seconds left
-        Assert.InRange(PlayerPrefs.GetInt("pushScore"), 100 + 6 * 179, 100 + 6 * 180);
-    }
-
-    [Fact]
     public void DestroyingTheKingWinsWithStarsAndUnlocksTheNextLevel()
     {
+        // signed in to the leaderboard as the level map does it
+        GGSocial.login = false;
+        SceneBuilders.RegisterAll();
+        Application.LoadLevel("LevelScene");
+        EngineLoop.Step();
         BattleGame game = Load(8, 7);
+        PlayerPrefs.SetInt("pushScore", 100);
         Pick(game, 2);
         EngineLoop.Click("btnAttack");
         EngineLoop.Step();
@@ -128,6 +123,8 @@ public class SiegeBattleTests : System.IDisposable
         Assert.Equal(8, UserModel.levelMap);
         Assert.Equal(6, UserModel.newUnit);
         Assert.Equal(115, UserModel.diamon);
+        // the leaderboard total grows by level x seconds left
+        Assert.InRange(PlayerPrefs.GetInt("pushScore", 0), 100 + 8 * 179, 100 + 8 * 180);
 
         EngineLoop.Click("btnEndHome");
         EngineLoop.Step();

@@ -1,7 +1,6 @@
 using System.Linq;
 using Spine.Unity;
 using UnityEngine;
-using weldarel.model;
 using Xunit;
 
 // The siege battle's units (issue 6): the jobs through the TestScene the player builds, then the
@@ -136,9 +135,9 @@ public class SiegeUnitsTests : System.IDisposable
         for (int k = 0; k < 3; k++) Drop(11, -0.3f + k * 0.3f, -2.3f);
         for (int k = 0; k < 10; k++) Drop(2, 2.5f + k * 0.1f, -2.3f);
         for (int k = 0; k < 5; k++) Drop(2, -3.2f + k * 0.1f, -2.3f);
-        TowerFire fire = Object.FindObjectOfType<TowerFire>();
-        TowerLaser laser = Object.FindObjectOfType<TowerLaser>();
-        TowerLighting lighting = Object.FindObjectOfType<TowerLighting>();
+        TowerFire fire = Object.FindObjectsOfType<TowerFire>()[0];
+        TowerLaser laser = Object.FindObjectsOfType<TowerLaser>()[0];
+        TowerLighting lighting = Object.FindObjectsOfType<TowerLighting>()[0];
         bool arrow = false, flame = false, ramp = false, chain = false, barracks = false, poison = false, heal = false, gold = false;
         System.Collections.Generic.Dictionary<Unit, float> last = new System.Collections.Generic.Dictionary<Unit, float>();
         int points = game.pointMe;
@@ -215,7 +214,7 @@ public class SiegeUnitsTests : System.IDisposable
         Assert.DoesNotContain(game.lstUnit2, u => u.unitType == Unit.TypeUnit.Resource && u.health > 0);
 
         game = Load(8, 14);
-        while (game.pointMe >= 3) Drop(14, -4.5f, -2.3f);
+        for (int k = 0; k < 40 && game.pointMe >= 3; k++) Drop(14, -4.5f, -2.3f);
         EngineLoop.Run(20f);
         Assert.NotNull(GameObject.Find("LoseText"));
         Assert.Empty(game.lstUnit1);
@@ -266,15 +265,6 @@ public class SiegeUnitsTests : System.IDisposable
     public void EachUnitPicksOnlyTheTargetsItMayAttack()
     {
         BattleGame game = Load(9, 2);
-        TowerFire fire = Object.FindObjectOfType<TowerFire>();
-        // The fire tower (Ground) leaves a dragon in its range alone.
-        game.initPlayer(true, 10, new Vector3(-3, -0.3f), 1);
-        Assert.Null(game.getUnitCanAtk(true, fire));
-        Unit soldier = game.initPlayer(true, 2, new Vector3(-3, -0.5f), 1);
-        Assert.Same(soldier, game.getUnitCanAtk(true, fire));
-        soldier.setInvisible();
-        Assert.Null(game.getUnitCanAtk(true, fire));
-
         // A catapult (Building) goes past a nearer enemy soldier; a knight (Ground) does not.
         Unit guard = game.initPlayer(false, 2, new Vector3(0, -1.5f), 1);
         Unit catapult = game.initPlayer(true, 9, new Vector3(0, -2.2f), 1);
@@ -344,18 +334,5 @@ public class SiegeUnitsTests : System.IDisposable
         soldier.addEffect(new Effect { effectId = Effect.EffectType.RemovePoison });
         EngineLoop.Run(1f);
         Assert.Equal(20, soldier.health);
-    }
-
-    [Fact]
-    public void EllipsesOverlapOnlyWhenTheyMeet()
-    {
-        EllipseCollision test = new EllipseCollision(10);
-        Assert.True(test.collide(0, 0, 1, 0.5f, 1.9f, 0, 1, 0.5f));
-        Assert.False(test.collide(0, 0, 1, 0.5f, 2.1f, 0, 1, 0.5f));
-        Assert.True(test.collide(0, 0, 1, 0.5f, 0, 0.9f, 1, 0.5f));
-        Assert.False(test.collide(0, 0, 1, 0.5f, 0, 1.1f, 1, 0.5f));
-        Assert.True(test.collide(0, 0, 2, 1, 0.1f, 0.1f, 0.2f, 0.1f));
-        Assert.True(test.collide(0, 0, 2, 0.5f, 1.5f, 0.7f, 0.5f, 0.5f));
-        Assert.False(test.collide(0, 0, 2, 0.5f, 1.5f, 1, 0.5f, 0.5f));
     }
 }

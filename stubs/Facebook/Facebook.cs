@@ -49,7 +49,7 @@ namespace Facebook.Unity
             get
             {
                 string ids = Environment.GetEnvironmentVariable("FB_FRIENDS");
-                return string.IsNullOrEmpty(ids) ? new List<string>() : ids.Split(',').ToList();
+                return string.IsNullOrEmpty(ids) ? new List<string>() : ids.Split(',', StringSplitOptions.RemoveEmptyEntries).ToList();
             }
         }
 

@@ -57,7 +57,6 @@ namespace UnityEngine
             return (Object[])arr;
         }
         public static T[] FindObjectsOfType<T>() where T : Object { return (T[])FindObjectsOfType(typeof(T)); }
-        public static T FindObjectOfType<T>() where T : Object { T[] all = FindObjectsOfType<T>(); return all.Length > 0 ? all[0] : null; }
     }
 
     /// <summary>Instantiate's copy: a registered prefab's builder runs again.</summary>

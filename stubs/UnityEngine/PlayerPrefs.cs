@@ -23,7 +23,6 @@ namespace UnityEngine
             if (File.Exists(path)) store = JsonSerializer.Deserialize<Store>(File.ReadAllText(path)) ?? new Store();
         }
 
-        public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) { return store.Ints.TryGetValue(key, out int v) ? v : defaultValue; }
         public static string GetString(string key, string defaultValue) { return store.Strings.TryGetValue(key, out string v) ? v : defaultValue; }
         public static void SetInt(string key, int value) { store.Strings.Remove(key); store.Ints[key] = value; }

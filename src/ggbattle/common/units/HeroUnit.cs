@@ -11,7 +11,6 @@ namespace ggbattle.common.units
 	using ggbattle.common.skills;
 	using BattleMath = ggbattle.dependence.BattleMath;
 	using HeroEntity = weldarel.domain.HeroEntity;
-	using Resource = weldarel.database.Resource;
 
 	/// <summary>
 	/// A hero: a deck card (template) or, once cloned by shadowClone, a unit on the field. point
@@ -459,9 +458,8 @@ namespace ggbattle.common.units
 		/// <summary>
 		/// Stun, silence and effect block last the effect's duration; remove-effect ends every
 		/// running effect. A hero under effect block ignores the specials of the other side. Revive
-		/// brings a fallen hero back once, as a fresh copy where it fell; summon puts the hero whose
-		/// id is the effect's point for the level on the caster's side at the skill's target point.
-		/// Both join the field once the block's skill outputs have run.
+		/// brings a fallen hero back once, as a fresh copy where it fell; it joins the field once the
+		/// block's skill outputs have run.
 		/// </summary>
 		virtual public void beSpecialEffect(SkillOutput output, SkillEffect effect, int blockTime, float[] @params)
 		{
@@ -487,9 +485,6 @@ namespace ggbattle.common.units
 				break;
 			case SkillEffect.SPECIAL_REMOVE_EFFECT:
 				checkBattleEffect(true, blockTime);
-				break;
-			case SkillEffect.SPECIAL_SUMMON:
-				sim.aSummon.Add(new HeroUnit(Resource.getHeroEntity((int)effect.Point[output.Level]), output.FromHero.level).shadowClone(sim.ranUtil.nextHeroId(), output.TargetPos.x, output.TargetPos.y, output.FromHero.team1, sim, HeroSummonAction.SUMMON));
 				break;
 			}
 			heroAction.addAction(new BeSpecialEffect(effect.Type, effect.HitPrefab, true));
