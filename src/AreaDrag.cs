@@ -48,6 +48,7 @@ public class AreaDrag : MonoBehaviour, UnityEngine.EventSystems.IDragHandler, Un
                 // inactive object.
                 clone.SetActive(false);
                 clone = null;
+                gameController.requestUnit(i.x, i.y);
             } else
             {
                 clone.SetActive(false);

@@ -755,7 +755,7 @@ public class BattleGame : ADownload
 				}
 				else if (x > 5.3f)
 				{
-					x = 5.3f;
+					x = 5.5f;
 					flag = true;
 				}
 				else if (y < -1.8f)
@@ -954,7 +954,7 @@ public class BattleGame : ADownload
 
 	/// <summary>
 	/// On release, an aimed spell is cast at the pointer. Otherwise a tap lands a drop only if the
-	/// pointer moved less than 0.1 world units since press.
+	/// pointer moved less than 0.1 world units since press, within a second of it.
 	/// </summary>
 	public void OnPointerUp(BaseEventData eventData)
 	{
@@ -985,7 +985,7 @@ public class BattleGame : ADownload
 				this.clone.SetActive(false);
 				this.clone = null;
 			}
-			else if (this.pointerId == pointerEventData.pointerId && Time.deltaTime - this.timeTouch <= 1f)
+			else if (this.pointerId == pointerEventData.pointerId && Time.time - this.timeTouch <= 1f)
 			{
 				Vector3 vector2 = Input.mousePosition;
 				vector2 = Camera.main.ScreenToWorldPoint(vector2);
@@ -1016,7 +1016,7 @@ public class BattleGame : ADownload
 		this.pointerId = pointerEventData.pointerId;
 		if (this.currentUnit != -1)
 		{
-			this.timeTouch = Time.deltaTime;
+			this.timeTouch = Time.time;
 			this.timeMouse = 0f;
 			Vector3 mousePosition = Input.mousePosition;
 			this.lastPosMouse = Camera.main.ScreenToWorldPoint(mousePosition);

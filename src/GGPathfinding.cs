@@ -223,11 +223,10 @@ public class GGPathfinding : MonoBehaviour {
 
         List<Node> pathFalse = new List<Node>();
        
-        float timeRun = 0;
+        float timeRun = Time.realtimeSinceStartup;
         while (openSet.Count > 0)
         {
-            timeRun += Time.deltaTime;
-            if (timeRun > 5) {
+            if (Time.realtimeSinceStartup - timeRun > 5) {
                 return pathFalse;
             }
             Node node = openSet[0];

@@ -47,7 +47,8 @@ public class GridMap : MonoBehaviour
     }
 
     /// <summary>
-    /// Rebuilt every frame. It reclassifies every cell and regenerates the whole mesh.
+    /// Rebuilt every frame. It reclassifies every cell and regenerates the whole mesh, replacing the
+    /// previous one.
     /// </summary>
     private void updateGrid()
     {
@@ -58,12 +59,18 @@ public class GridMap : MonoBehaviour
                                                                     new Vector2(n.worldPosition.x + nodeRadius / 2, n.worldPosition.y + nodeRadius / 2),
                                                                     unwalkableMask);
             n.walkable = 0;
-            // An overlap with two or more colliders means the unit overlaps a wall. The flag
-            // recolours every drawn cell.
+            // A cell under two or more colliders is marked 2. When the unit is one of them, it
+            // overlaps a wall, and the flag recolours every drawn cell.
             if (tmpColliders.Length > 1)
             {
                 n.walkable = 2;
-                unitInWall = true;
+                for (int i = 0; i < tmpColliders.Length; i++)
+                {
+                    if (tmpColliders[i].gameObject == mUnit.gameObject)
+                    {
+                        unitInWall = true;
+                    }
+                }
             }
             else
             {
@@ -131,6 +138,8 @@ public class GridMap : MonoBehaviour
         mesh.SetVertices(lvertices);
         mesh.SetTriangles(ltriangles, 0);
         mesh.SetUVs(0, luvs);
+        // The previous frame's mesh is destroyed, as Unity does not collect meshes.
+        Destroy(meshFill.mesh);
         meshFill.mesh = mesh;
     }
 

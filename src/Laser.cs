@@ -20,7 +20,7 @@ public class Laser : MonoBehaviour {
 		end.transform.position = to;
 		float length = Vector3.Distance (Vector3.zero,end.transform.localPosition);
 		mid.transform.localRotation = Util.getRotation(mid.transform,Vector3.zero,end.transform.localPosition);
-		mid.transform.localScale = new Vector3 (mid.transform.localScale.x * length, 1);
+		mid.transform.localScale = new Vector3 (length, 1);
 	}
 
 	public void endLight ()

@@ -11,8 +11,8 @@ public class Lighting : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// mid runs from the local origin to end. Its x scale is multiplied by that distance, so a
-	/// distance of 3 triples the current width.
+	/// mid runs from the local origin to end. Its x scale is set to that distance, so a distance
+	/// of 3 gives a width of 3 however often the beam is reused.
 	/// </summary>
 	public void initTarget(Vector3 to, float time)
 	{
@@ -24,7 +24,7 @@ public class Lighting : MonoBehaviour {
 		end.transform.position = to;
 		float preX = Vector3.Distance (Vector3.zero, end.transform.localPosition);
 		mid.transform.localRotation = Util.getRotation(mid.transform, Vector3.zero, end.transform.localPosition);
-		mid.transform.localScale = new Vector3(mid.transform.localScale.x*preX, 1);
+		mid.transform.localScale = new Vector3(preX, 1);
 
 		timeHidden = time;
 		tHidden = 0;

@@ -136,13 +136,15 @@ public class PinchZoom {
             Camera.main.orthographicSize = nextOrtoSize;
 
         }
-		// The scroll wheel changes the size one unit per notch, clamped to the same limits.
+		// The scroll wheel changes the size one unit per notch, clamped to the same limits, and the
+		// smoothing target follows it.
 		if (Input.GetAxis ("Mouse ScrollWheel") > 0f ) {
 			Camera.main.orthographicSize++;
 			if(Camera.main.orthographicSize > maxOrthoSize)
 			{
 				Camera.main.orthographicSize = maxOrthoSize;
 			}
+			orthoSizeRunTo = Camera.main.orthographicSize;
 		}
 		if (Input.GetAxis ("Mouse ScrollWheel") < 0f ) {
 			Camera.main.orthographicSize--;
@@ -150,6 +152,7 @@ public class PinchZoom {
 			{
 				Camera.main.orthographicSize = minOrthoSize;
 			}
+			orthoSizeRunTo = Camera.main.orthographicSize;
 		}
     }
 }

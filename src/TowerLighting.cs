@@ -55,8 +55,8 @@ public class TowerLighting : Tower
             for (int i = 0; i < lstUnit.Length; i++)
             {
                 // Each jump is measured from the last unit hit, not from the first target, so the
-                // chain can spread outward step by step.
-                if (lstUnit[i] != tmpUnit)
+                // chain can spread outward step by step. The first target, already hit, is skipped.
+                if (lstUnit[i] != unitNear)
                 {
                     float length = Vector3.Distance(tmpUnit.transform.position, lstUnit[i].transform.position);
                     if (length <= disLink)

@@ -67,6 +67,7 @@ public class Trap : Unit
         transform.FindChild("Building_destroyed").gameObject.SetActive(false);
         isDone = false;
         t = 0;
+        tmpReat = 0;
     }
 
     private void HandleComplete(Spine.AnimationState state, int trackIndex, int loopCount)

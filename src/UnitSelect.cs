@@ -27,7 +27,7 @@ public class UnitSelect : MonoBehaviour
 		// another init. Level-locked and lstUnitBlock slots stay locked here.
 		if (blockUnit == true) {
 				UnlockType unlock = unit.unlock;
-				if (unlock.mType == UnlockType.TYPE.DIAMON && UserModel.isUnlock (unit.id)) {
+				if (unlock.mType == UnlockType.TYPE.DIAMON && UserModel.isUnlock (unit.id) && !UserModel.lstUnitBlock.Contains (unit.id)) {
 						this.imgLock.gameObject.SetActive (false);
 						blockUnit = false;
 				}

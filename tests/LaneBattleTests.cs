@@ -106,13 +106,18 @@ public class LaneBattleTests : System.IDisposable
     }
 
     [Fact]
-    public void ManaRegeneratesTenEveryFiftyBlocks()
+    public void ManaRegeneratesTenEveryFiftyBlocksAndPaysOneDeployAtATime()
     {
         DefaultMode m = Mode();
         List<int> mana = new List<int>();
         for (int b = 1; b <= 150; b++)
             mana.AddRange(Team1Actions(m).OfType<UpdateTeamMana>().Select(a => a.mana));
         Assert.Equal(new[] { 10, 20, 30 }, mana);
+        // two warriors asked for in one block both fit the 30 mana, but only the first is paid and deployed
+        m.requestGenUnit(true, 2, -3, 0.69f);
+        m.requestGenUnit(true, 2, -3, -1.19f);
+        Assert.Equal(new[] { 0 }, Team1Actions(m).OfType<UpdateTeamMana>().Select(a => a.mana));
+        Assert.Single(m.getTeam(true).genReq);
     }
 
     [Fact]
@@ -163,7 +168,7 @@ public class LaneBattleTests : System.IDisposable
         warrior.beAttack(archer, 0, 1000, HeroUnit.DAMAGE_MAGIC, new float[] { 0 }, 0, 1);
         Assert.Equal(0, warrior.getPoint(PointIndex.HP));
         IList<HeroAction> block = m.nextBattleState();
-        Assert.Contains(block.First(h => h.id == -2).aAction.OfType<HeroSummonAction>(), s => !s.add && s.id == warrior.Id);
+        Assert.Contains(block.First(h => h.id == -2).aAction.OfType<HeroSummonAction>(), s => !s.add && s.id == warrior.Id && s.ToString().EndsWith("moveSpeed=0"));
         Assert.DoesNotContain(warrior, m.getTeam(false).getaUnit());
     }
 
@@ -176,8 +181,10 @@ public class LaneBattleTests : System.IDisposable
         HeroUnit second = Put(m, 3, false, 2.5f, 0.69f);
         HeroUnit outside = Put(m, 3, false, 2f, -1f);
         mage.updateTarget(1);
-        for (int b = 1; b <= 30; b++)
+        for (int b = 1; b <= 31; b++)
         {
+            // at attack speed 0.8 the cast of block 1 waits 15 / 0.8 blocks, then 10 / 0.8: it lands at 31
+            Assert.Empty(first.HeroAction.aAction.OfType<BeAttackAction>());
             mage.move(b);
             mage.checkHeroOutputSkill(b);
         }

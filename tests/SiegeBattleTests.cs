@@ -214,7 +214,7 @@ public class SiegeBattleTests : System.IDisposable
         EngineLoop.Pointer("tap", 88, 320);
         Assert.Equal(-5.5f, game.lstUnit1.Last().transform.position.x);
         EngineLoop.Pointer("tap", 1048, 320);
-        Assert.Equal(5.3f, game.lstUnit1.Last().transform.position.x);
+        Assert.Equal(5.5f, game.lstUnit1.Last().transform.position.x);
         EngineLoop.Pointer("tap", 568, 151.2f);
         Assert.Equal(-2f, game.lstUnit1.Last().transform.position.y);
         EngineLoop.Pointer("tap", 568, 408.9f);

@@ -107,9 +107,18 @@ public class SiegeUnitsTests : System.IDisposable
         Assert.True(Camera.main.transform.position.y < -0.5f);
         Assert.Equal(63, game.pointMe);
 
+        // A release on the drop area, shown while a card is selected, places the unit there.
+        AreaDrag area = game.areaDrag.GetComponent<AreaDrag>();
+        EngineLoop.Click("Slot0");
+        EngineLoop.Pointer("move", Screen(2, -2.3f).x, Screen(2, -2.3f).y);
+        area.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null));
+        area.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(null));
+        Assert.Equal(2, game.lstUnit1.Count(u => u.gameObject.activeSelf));
+        Assert.True(Near(game.lstUnit1.Last().transform.position, 2, -2.3f));
+
         game.pointMe = 1;
         Drop(2, 0, -2.3f);
-        Assert.Single(game.lstUnit1);
+        Assert.Equal(2, game.lstUnit1.Count);
         Assert.Equal(1, game.pointMe);
         Assert.Equal("ToastGold", game.toastGold.state);
     }
@@ -158,6 +167,9 @@ public class SiegeUnitsTests : System.IDisposable
             }
         }
         Assert.True(arrow && flame && ramp && chain && barracks && poison && heal && gold);
+        // however often a beam is reused, it is as long as its last shot
+        foreach (GameObject[] beam in new[] { new[] { laser.laser.mid, laser.laser.end }, new[] { lighting.laser[0].mid, lighting.laser[0].end } })
+            Assert.Equal(Vector3.Distance(Vector3.zero, beam[1].transform.localPosition), beam[0].transform.localScale.x, 3);
         Assert.True(lighting.health == 0 && lighting.transform.FindChild("Building_destroyed").gameObject.activeSelf);
         Assert.False(lighting.ani.gameObject.activeSelf);
         Assert.True(game.pointMe > points);
@@ -221,6 +233,35 @@ public class SiegeUnitsTests : System.IDisposable
     }
 
     [Fact]
+    public void AChainStrikesEachEnemyOnceAndAReusedTrapWaitsForEnemies()
+    {
+        BattleGame game = Load(9, 2);
+        TowerLighting lighting = Find<TowerLighting>(104);
+        Trap trap = Find<Trap>(108);
+        foreach (Unit u in game.lstUnit2) u.freeze = u != lighting && u != trap;
+        // the tower keeps its first target when a nearer enemy comes within a jump of it
+        Unit first = game.initPlayer(true, 2, new Vector3(3, -1.4f), 1);
+        first.run = false;
+        while (first.health == first.maxHp) EngineLoop.Step();
+        float health = first.health;
+        Unit second = game.initPlayer(true, 2, new Vector3(3, -0.6f), 1);
+        second.run = false;
+        EngineLoop.Run(2);
+        Assert.True(second.health < second.maxHp);
+        Assert.Equal(second.maxHp - second.health, health - first.health);
+
+        // a trap killed after its first strike starts its strikes afresh when it is readied again
+        Unit soldier = game.initPlayer(true, 2, new Vector3(0, -0.9f), 1);
+        soldier.run = false;
+        while (soldier.health == soldier.maxHp) EngineLoop.Step();
+        trap.hit(trap.health);
+        soldier.hit(soldier.health);
+        game.initPlayerEnemy(trap, 2);
+        EngineLoop.Run(8);
+        Assert.True(trap.health > 0);
+    }
+
+    [Fact]
     public void ADestroyedGolemLeavesTwoTinyGolemsThatFightOn()
     {
         BattleGame game = Load(6, 37);
@@ -259,6 +300,8 @@ public class SiegeUnitsTests : System.IDisposable
         Assert.True(dragonIn);
         Assert.True(soldier.transform.position.y > box.max.y);
         Assert.True(tower.health < tower.maxHp);
+        // a search round the wall takes more steps than a path is long, and still finds its way
+        Assert.NotEmpty(game.GetComponent<GGPathfinding>().FindPath(game.gridMap, new Vector3(-3, -1.5f), new Vector3(-3, 0.3f)));
     }
 
     [Fact]

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Time, Input and Screen: frame time advanced by the engine loop at its fixed
-// step, pointer and key state set by the player, and a 1136x640 screen.
+// step (and the real clock), pointer and key state set by the player, and a 1136x640 screen.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -10,6 +10,9 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
+        static readonly System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+        /// <summary>Real seconds since the program started, whatever the frame step.</summary>
+        public static float realtimeSinceStartup { get { return (float)clock.Elapsed.TotalSeconds; } }
 
         internal static void Advance(float step)
         {

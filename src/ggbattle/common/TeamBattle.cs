@@ -130,7 +130,8 @@ namespace ggbattle.common
 
 		/// <summary>
 		/// A request goes through two stages. When it is due and still waiting, mana is spent, the
-		/// card rotates and a deploy delay starts. When it is due again, a clone is put on the
+		/// card rotates and a deploy delay starts; if mana no longer covers the cost, the request
+		/// is dropped. When it is due again, a clone is put on the
 		/// field and the request is removed.
 		/// </summary>
 		virtual public void checkGenerateReq(int blockTime)
@@ -145,6 +146,11 @@ namespace ggbattle.common
 					if (req.Status == GenerateRequest.WAIT_DEPLOY)
 					{
 						HeroUnit u = mUnit[req.UnitId];
+						if (u.getPoint(0) > mana)
+						{
+							genReq.RemoveAt(i);
+							continue;
+						}
 						updateMana(blockTime, (int)-u.getPoint(0), false);
 						// The deployed card moves to the back of genUnit. genUnit[4] is then
 						// reported as the next card, so the deck must hold at least five cards.
@@ -319,8 +325,8 @@ namespace ggbattle.common
 			}
 		}
 		/// <summary>
-		/// A request is only queued if the cost (point 0) is within the current mana. Mana is taken
-		/// later, when the request is due.
+		/// A request is only queued if the cost (point 0) is within the current mana. Mana is checked
+		/// again and taken later, when the request is due.
 		/// </summary>
 		virtual public void requestGenUnit(int blockTime, int unitId, float posX, float posY)
 		{

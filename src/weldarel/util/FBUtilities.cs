@@ -24,7 +24,7 @@ namespace weldarel.util
 		/// <summary>
 		/// Initializes the Facebook SDK and logs in if needed.
 		/// </summary>
-		/// <param name="isLoggedInCB">Called after a successful login.</param>
+		/// <param name="isLoggedInCB">Called after a successful login, or at once with null when already logged in.</param>
 		public void DoInitFB(CallBack isLoggedInCB = null)
 		{
 			// Each Do* call overwrites this, so only the most recently requested action runs when
@@ -43,6 +43,8 @@ namespace weldarel.util
 				//still needs to login
 				if (!FB.IsLoggedIn) 
 					FBLoginWithReadPermissions();
+				else if (isLoggedInCB != null)
+					isLoggedInCB(null);
 			}
 		}
 
@@ -140,6 +142,8 @@ namespace weldarel.util
 				
 				if (!FB.IsLoggedIn) {
 					FBLoginWithReadPermissions();
+				} else if (mIsloggedInCB != null) {
+					mIsloggedInCB(null);
 				}
 				
 			} else {

@@ -23,7 +23,7 @@ namespace ggbattle.common.objects
 		public int inputType;
 
 		/// <summary>
-		/// Removal record. add is false and pos is null, so ToString would throw on it.
+		/// Removal record. add is false and pos is null, so ToString leaves out the position.
 		/// </summary>
 		public HeroSummonAction(int id, bool team1)
 		{
@@ -60,7 +60,7 @@ namespace ggbattle.common.objects
 		public override string ToString()
 		{
 			// addType must be 0 to 2 to index addName.
-			return "summon: team=" + team1 + ", addType=" + addName[addType] + ",heroId=" + heroId + ", hp=" + hp + ", moveSpeed=" + moveSpeed + ", x=" + pos.x + ", y=" + pos.y;
+			return "summon: team=" + team1 + ", addType=" + addName[addType] + ",heroId=" + heroId + ", hp=" + hp + ", moveSpeed=" + moveSpeed + (pos == null ? "" : ", x=" + pos.x + ", y=" + pos.y);
 		}
 	}
 }

@@ -64,8 +64,8 @@ namespace ggbattle.common.skills
 
 			speed = skill.speed;
 			
-			// Timings are scaled by speed here, but the first delay on the next line uses the
-			// unscaled prefab time.
+			// Timings are scaled by speed here, and the first delay below uses the scaled prefab
+			// time.
 			time = skill.Time.clone(skill.speed);
 			
 			aEffect = skill.getaEffect();
@@ -74,7 +74,7 @@ namespace ggbattle.common.skills
 			
 			animationIndex = skill.AnimationIndex;
 			
-			nextBlockTime = blockTime + skill.Time.AddPrefab;
+			nextBlockTime = blockTime + time.AddPrefab;
 
 			level = skill.Level;
 

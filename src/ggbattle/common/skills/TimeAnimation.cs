@@ -51,17 +51,16 @@ namespace ggbattle.common.skills
 		
 		public virtual TimeAnimation clone()
 		{
-			// This passes the already-relative end back through the constructor, which subtracts
-			// addPrefab again. Example: a stored 15 with addPrefab 5 becomes 10.
-			return new TimeAnimation(addPrefab, addEffect, endAnimation);
+			// The constructor takes the absolute end, so addPrefab is added back to the stored one.
+			return new TimeAnimation(addPrefab, addEffect, addPrefab + endAnimation);
 		}
 
 		public virtual TimeAnimation clone(float speed)
 		{
 			// A value of -1 marks travel-time delay and is kept as it is. Every other value is
-			// divided by speed and truncated.
+			// divided by speed and truncated; the end is scaled as an absolute time.
 			int newAdd = addEffect == -1 ? -1 : (int)(addEffect / speed);
-			return new TimeAnimation((int)(addPrefab / speed), newAdd, (int)(endAnimation / speed));
+			return new TimeAnimation((int)(addPrefab / speed), newAdd, (int)((addPrefab + endAnimation) / speed));
 		}
 	}
 }
