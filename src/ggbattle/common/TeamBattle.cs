@@ -131,8 +131,7 @@ namespace ggbattle.common
 		/// <summary>
 		/// A request goes through two stages. When it is due and still waiting, mana is spent, the
 		/// card rotates and a deploy delay starts; if mana no longer covers the cost, the request
-		/// is dropped. When it is due again, a clone is put on the
-		/// field and the request is removed.
+		/// is dropped. When it is due again, a clone is put on the field and the request is removed.
 		/// </summary>
 		virtual public void checkGenerateReq(int blockTime)
 		{
