@@ -9,7 +9,7 @@ using UnityEngine.UI;
 using weldarel.database;
 using Xunit;
 
-// The lane battle (issue 7): the jobs through the BattleScene the player builds, then the rules of
+// The lane battle: the jobs through the BattleScene the player builds, then the rules of
 // the simulation they rest on.
 public class LaneBattleTests : System.IDisposable
 {

@@ -7,7 +7,7 @@ using weldarel.util;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// The level map (issue 4): the jobs through the LevelScene the player builds, then the rules of the
+// The level map: the jobs through the LevelScene the player builds, then the rules of the
 // saved game state they rest on (food refill, upgrade price and requirement, unlock gating).
 public class LevelMapTests : IDisposable
 {

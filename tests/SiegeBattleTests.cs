@@ -4,7 +4,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-// The siege battle's scene (issue 5): the jobs through the TestScene the player builds, then the
+// The siege battle's scene: the jobs through the TestScene the player builds, then the
 // rules they rest on. Levels 6 and 8 have no tutorials.
 public class SiegeBattleTests : System.IDisposable
 {
@@ -328,7 +328,7 @@ public class SiegeBattleTests : System.IDisposable
         Assert.Equal("11110", Row(Unit.TargetUnit.TroopBuilding));
     }
 
-    // Issue 12: the buttons, the troops' and towers' blows and the arrows' landings reach the sound pool.
+    // The buttons, the troops' and towers' blows and the arrows' landings reach the sound pool.
     [Fact]
     public void AFightPlaysClickAttackAndHitSounds()
     {

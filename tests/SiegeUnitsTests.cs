@@ -3,7 +3,7 @@ using Spine.Unity;
 using UnityEngine;
 using Xunit;
 
-// The siege battle's units (issue 6): the jobs through the TestScene the player builds, then the
+// The siege battle's units: the jobs through the TestScene the player builds, then the
 // rules they rest on. Levels 6 to 10 have no tutorials in the way.
 public class SiegeUnitsTests : System.IDisposable
 {
