@@ -135,7 +135,7 @@ public class BattleScene : ADownload
     /// </summary>
     public void processBattle()
     {
-        timeGame -= 0.02f;
+        timeGame -= BattleConfig.blockInSecond;
         txtPoint.text = "" + pointMe;
         
         List<HeroAction> lstActions = (List<HeroAction>)mode.nextBattleState();
@@ -160,7 +160,7 @@ public class BattleScene : ADownload
                 {
                     // Action 9 replaces the played card with the next one. Remove takes the first
                     // matching card id, so duplicates keep their slot order otherwise.
-                    case 9:
+                    case AAction.DEPLOY_CARD:
                     {
                         if(!tmpBool) break; // the other side's cards are not in this hand
                         DeployCardAction deployCardAction = (DeployCardAction)action;
@@ -170,7 +170,7 @@ public class BattleScene : ADownload
                     }
                     break;
                     
-                    case 0:
+                    case AAction.UPDATE_TEAM_MANA:
                     {   
                         if(tmpBool)
                         {
@@ -180,7 +180,7 @@ public class BattleScene : ADownload
                     }
                     break;
                     
-                    case 1:
+                    case AAction.SUMMON:
                     {                        
                         
                         HeroSummonAction hsa = (HeroSummonAction)action;
@@ -195,43 +195,43 @@ public class BattleScene : ADownload
                         }
                         break;
                     }
-                    case 2:
+                    case AAction.MOVE:
                     {                        
                         MoveAction ma = (MoveAction)action;
                         dictHero[heroId].moveTo(ma);
                         break;
                     }
-                    case 4:
+                    case AAction.BE_ATTACK:
                     {                        
                         BeAttackAction baa = (BeAttackAction)action;
                         dictHero[heroId].hit(baa);
                         break;
                     }
-                    case 3:
+                    case AAction.SKILL:
                     {                        
                         SkillAction sa = (SkillAction)action;
                         dictHero[heroId].doAction(sa);
                         break;
                     }
-                    case 5:
+                    case AAction.BE_BUFF_POINT:
                     {                        
                         BuffPointAction bp = (BuffPointAction)action;
                         dictHero[heroId].buffPoint(bp);
                         break;
                     }
-                    case 6:
+                    case AAction.ADD_SKILL_EFFECT:
                     {                        
                         AddSkillPrefabAction asia = (AddSkillPrefabAction)action;
                         dictHero[heroId].addSkill(asia);
                         break;
                     }
                     
-                    case 8:
+                    case AAction.UPDATE_SKILL:
                     {                        
                         UpdateSkillAction usa = (UpdateSkillAction)action;
                         break;
                     }                    
-                    case 7:
+                    case AAction.BE_EFFECT:
                     {                        
                         BeSpecialEffect sp = (BeSpecialEffect)action;
                         break;
