@@ -60,7 +60,7 @@ public class BattleScene : ADownload
         StartCoroutine(addObjPool(1, 2));
         for (int i = 2; i < 6; i++)
         {
-            HeroEntity hero1 = Resource.getHeroEntity(i);
+            HeroEntity hero = Resource.getHeroEntity(i);
             StartCoroutine(addObjPool(i,3));
             totalRes += 3;
         }
@@ -147,11 +147,11 @@ public class BattleScene : ADownload
         {
             HeroAction ha = lstActions[i];
             int heroId = ha.id;
-            bool tmpBool = true;
+            bool ownSide = true;
             // Hero id -2 marks actions for the other side. Mana updates from it are ignored.
             if (heroId == -2)
             {
-                tmpBool = false;
+                ownSide = false;
             }
             for (int j = 0; j < ha.aAction.Count; j++)
             {                
@@ -162,7 +162,7 @@ public class BattleScene : ADownload
                     // matching card id, so duplicates keep their slot order otherwise.
                     case AAction.DEPLOY_CARD:
                     {
-                        if(!tmpBool) break; // the other side's cards are not in this hand
+                        if(!ownSide) break; // the other side's cards are not in this hand
                         DeployCardAction deployCardAction = (DeployCardAction)action;
                         lstCard.Remove(deployCardAction.unitId);
                         lstCard.Add(deployCardAction.nextUnitId);
@@ -172,7 +172,7 @@ public class BattleScene : ADownload
                     
                     case AAction.UPDATE_TEAM_MANA:
                     {   
-                        if(tmpBool)
+                        if(ownSide)
                         {
                             pointMe = ((UpdateTeamMana)action).mana;
                             
@@ -186,7 +186,7 @@ public class BattleScene : ADownload
                         HeroSummonAction hsa = (HeroSummonAction)action;
                         if(hsa.add)
                         {
-                            addHero(tmpBool, hsa);
+                            addHero(ownSide, hsa);
                         } else
                         {                            
                             // Throws KeyNotFoundException if the hero was never summoned. The same
@@ -251,8 +251,8 @@ public class BattleScene : ADownload
     {
         for (int i = 0; i < btnUnit.Length; i++)
         {
-            HeroEntity hero1 = Resource.getHeroEntity(lstCard[i].Value);
-            btnUnit[i].GetComponentInChildren<Text>().text = "" + hero1.point[0];
+            HeroEntity hero = Resource.getHeroEntity(lstCard[i].Value);
+            btnUnit[i].GetComponentInChildren<Text>().text = "" + hero.point[0];
             btnUnit[i].GetComponent<Image>().sprite = Util.createSpriteIconHero(lstCard[i].Value);
         }
     }
@@ -319,7 +319,7 @@ public class BattleScene : ADownload
     public GameObject getObjPool(int key)
     {
         GameObject go = null;
-        string prefabs = getPrefabName(key);
+        string prefabPath = getPrefabName(key);
         List<GameObject> lstPoolTmp = null;
         if (!lstPool.ContainsKey(key))
         {
@@ -343,7 +343,7 @@ public class BattleScene : ADownload
         {
             // If the prefab path is empty or missing, Resources.Load returns null and Instantiate
             // throws.
-            Object asset = Resources.Load(prefabs);
+            Object asset = Resources.Load(prefabPath);
             go = Instantiate(asset) as GameObject;
             go.transform.localScale = Vector3.one;
             lstPoolTmp.Add(go);
@@ -358,10 +358,10 @@ public class BattleScene : ADownload
     /// </summary>
     public string getPrefabName(int key)
     {
-        string prefabs = string.Empty;
+        string prefabPath = string.Empty;
         if (key < 1000)
         {
-            prefabs = "Prefabs/Unit/Unit" + key;
+            prefabPath = "Prefabs/Unit/Unit" + key;
 
         }
         else
@@ -369,10 +369,10 @@ public class BattleScene : ADownload
             key -= 1000;
             if (Database.dictPrefabID.ContainsKey(key))
             {
-                prefabs = "Prefabs/BattleScene/Skill/" + Database.dictPrefabID[key];
+                prefabPath = "Prefabs/BattleScene/Skill/" + Database.dictPrefabID[key];
             }
         }
-        return prefabs;
+        return prefabPath;
     }
 
     public IEnumerator addObjPool(int key, int count)
@@ -381,7 +381,7 @@ public class BattleScene : ADownload
         // current frame.
         yield return new WaitForSeconds(Time.deltaTime);
         List<GameObject> lstPoolTmp = null;
-        string prefabs = getPrefabName(key);
+        string prefabPath = getPrefabName(key);
 
         if (!lstPool.ContainsKey(key))
         {
@@ -393,7 +393,7 @@ public class BattleScene : ADownload
             lstPoolTmp = lstPool[key];
         }
 
-        Object asset = Resources.Load(prefabs);
+        Object asset = Resources.Load(prefabPath);
         for (int i = 0; i < count; i++)
         {
             GameObject go = Instantiate(asset) as GameObject;
