@@ -9,6 +9,7 @@ namespace ggbattle.common
 	using HeroSummonAction = ggbattle.common.objects.HeroSummonAction;
 	using UpdateTeamMana = ggbattle.common.objects.UpdateTeamMana;
 	using GenerateRequest = ggbattle.common.request.GenerateRequest;
+	using ActiveRequire = ggbattle.common.skills.ActiveRequire;
 	using SkillEffect = ggbattle.common.skills.SkillEffect;
 	using SkillOutput = ggbattle.common.skills.SkillOutput;
 	using HeroUnit = ggbattle.common.units.HeroUnit;
@@ -71,7 +72,7 @@ namespace ggbattle.common
 		{
 			// The team action id is passed as the move speed argument, so the king's summon record
 			// carries -1 or -2 there.
-			teamAction.addAction(new ggbattle.common.objects.HeroSummonAction(theKing.Id, theKing.HeroId, theKing.getCurrentPoint(1), theKing.getCurrentPoint(1), (float) teamAction.id, theKing.pos.clone(), team1, HeroSummonAction.DEPLOY));
+			teamAction.addAction(new ggbattle.common.objects.HeroSummonAction(theKing.Id, theKing.HeroId, theKing.getCurrentPoint(PointIndex.HP), theKing.getCurrentPoint(PointIndex.HP), (float) teamAction.id, theKing.pos.clone(), team1, HeroSummonAction.DEPLOY));
 		}
 
 		virtual public void getListHeroAction(IList<HeroAction> hAction)
@@ -98,7 +99,7 @@ namespace ggbattle.common
 		/// </summary>
 		virtual public void doYourTurn(int blockTime)
 		{
-			doSkill(10, blockTime);
+			doSkill(ActiveRequire.TYPE_TIME_COUNTDOWN, blockTime);
 			foreach (HeroUnit u in aUnit)
 			{
 				u.move(blockTime);
@@ -122,7 +123,7 @@ namespace ggbattle.common
 			while (aHeroSummon.Count > 0)
 			{
 				HeroUnit u = mUnit[aHeroSummon[0]];
-				u.doSkill(1, blockTime);
+				u.doSkill(ActiveRequire.TYPE_SUMMON, blockTime);
 				// Remove drops the first matching value, which is the head of the queue here.
 				aHeroSummon.Remove(aHeroSummon[0]);
 			}
@@ -184,7 +185,7 @@ namespace ggbattle.common
 				HeroUnit u = aUnit[i];
 				// A unit with point 1 at zero or below is removed, and a summon action with add
 				// false is recorded.
-				if (u.getPoint(1) <= 0)
+				if (u.getPoint(PointIndex.HP) <= 0)
 				{
 					aUnit.RemoveAt(i);
 					this.teamAction.addAction(new ggbattle.common.objects.HeroSummonAction(u.Id, u.Team1));
@@ -366,7 +367,7 @@ namespace ggbattle.common
 			{
 				// A new target is picked when there is none, when the target has point 1 at zero
 				// or below, or when it is further away than point 7.
-				if (u.atkUnit == null || u.atkUnit.getPoint(1) <= 0 || BattleMath.distance(u.pos, u.atkUnit.pos) > u.getPoint(7))
+				if (u.atkUnit == null || u.atkUnit.getPoint(PointIndex.HP) <= 0 || BattleMath.distance(u.pos, u.atkUnit.pos) > u.getPoint(PointIndex.ATK_RANGE))
 				{
 					u.updateTarget(blockTime);
 				}
