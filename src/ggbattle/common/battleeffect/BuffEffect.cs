@@ -10,7 +10,7 @@ namespace ggbattle.common.battleeffect
 
 		public BuffEffect(int pointIndex, float point, int hitPrefab, int endBlock)
 		{
-			this.effectId = 2;
+			this.effectId = skills.SkillEffect.EFFECT_POINT;
 			this.point = point;
 			this.pointIndex = pointIndex;
 			this.endBlock = endBlock;

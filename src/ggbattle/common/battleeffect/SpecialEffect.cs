@@ -10,7 +10,7 @@ namespace ggbattle.common.battleeffect
 
 		public SpecialEffect(int type, int hitPrefab, int endBlock)
 		{
-			this.effectId = 3;
+			this.effectId = skills.SkillEffect.EFFECT_SPECIAL;
 			this.type = type;
 			this.hitPrefab = hitPrefab;
 			this.endBlock = endBlock;
