@@ -134,19 +134,19 @@ namespace ggbattle.common.skills
 		/// </summary>
 		public virtual IList<SkillOutput> listCreateEffect(SkillEffect effect)
 		{
-			IList<SkillOutput> l = new List<SkillOutput>();
+			IList<SkillOutput> ticks = new List<SkillOutput>();
 			if (stepId == STEP_ADD_EFFECT && effect.Duration[level] > 0)
 			{
 				// This assumes blockInSecond is the length of a block in seconds. For example, 0.1
 				// gives a step of 10, and a duration of 35 then gives 3 ticks.
 				int blockStep = (int)(1.0f / BattleConfig.blockInSecond);
-				int number = effect.Duration[level] / blockStep;
-				for (int i = 1; i <= number; i++)
+				int tickCount = effect.Duration[level] / blockStep;
+				for (int i = 1; i <= tickCount; i++)
 				{
-					l.Add(new SkillOutput(fromHero, toHero, targetPos, effect, nextBlockTime + blockStep * i));
+					ticks.Add(new SkillOutput(fromHero, toHero, targetPos, effect, nextBlockTime + blockStep * i));
 				}
 			}
-			return l;
+			return ticks;
 		}
 		
 		public virtual float getEffectValue(SkillEffect effect)
