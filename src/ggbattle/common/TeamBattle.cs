@@ -210,11 +210,11 @@ namespace ggbattle.common
 			Position p = output.TargetPos;
 			// The radius is point 2 of the attacker, not the effect area.
 			float damage = output.getEffectValue(effect);
-			foreach (HeroUnit aU in aUnit)
+			foreach (HeroUnit target in aUnit)
 			{
-				if (BattleMath.distance(p, aU.pos) <= u.getPoint(2))
+				if (BattleMath.distance(p, target.pos) <= u.getPoint(2))
 				{
-					aU.beAttack(output.FromHero, output.SkillIndex, damage, effect.Type, effect.BloodSteal, effect.HitPrefab, blockTime);
+					target.beAttack(output.FromHero, output.SkillIndex, damage, effect.Type, effect.BloodSteal, effect.HitPrefab, blockTime);
 				}
 			}
 		}
