@@ -183,7 +183,7 @@ namespace ggbattle.common
 			while (i < size)
 			{
 				HeroUnit u = aUnit[i];
-				// A unit with point 1 at zero or below is removed, and a summon action with add
+				// A unit with HP at zero or below is removed, and a summon action with add
 				// false is recorded.
 				if (u.getPoint(PointIndex.HP) <= 0)
 				{
@@ -365,8 +365,8 @@ namespace ggbattle.common
 		{
 			foreach (HeroUnit u in aUnit)
 			{
-				// A new target is picked when there is none, when the target has point 1 at zero
-				// or below, or when it is further away than point 7.
+				// A new target is picked when there is none, when the target has HP at zero
+				// or below, or when it is further away than the unit's ATK_RANGE.
 				if (u.atkUnit == null || u.atkUnit.getPoint(PointIndex.HP) <= 0 || BattleMath.distance(u.pos, u.atkUnit.pos) > u.getPoint(PointIndex.ATK_RANGE))
 				{
 					u.updateTarget(blockTime);
