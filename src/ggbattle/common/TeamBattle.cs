@@ -317,7 +317,7 @@ namespace ggbattle.common
 			}
 		}
 
-		virtual public List<GenerateRequest> GenUnit
+		virtual public List<GenerateRequest> GenReq
 		{
 			set
 			{
