@@ -189,24 +189,24 @@ public class Tower : Unit
         {
             if (minRange > 0)
             {
-                var isOut = weldarel.util.Util.checkCollider(
+                var tooClose = weldarel.util.Util.checkCollider(
                             unitNear.transform.position + unitNear.offsetBody,
                             unitNear.rangeBody,
                             transform.position + offsetBody,
                             minRange);
-                if (isOut)
+                if (tooClose)
                 {
                     unitNear = null;
                 }
             }
             if (unitNear != null)
             {
-                var isOut = weldarel.util.Util.checkCollider(
+                var inRange = weldarel.util.Util.checkCollider(
                             unitNear.transform.position + unitNear.offsetBody,
                             unitNear.rangeBody,
                             transform.position + offsetBody,
                             rangeFocus);
-                if (!isOut)
+                if (!inRange)
                 {
                     unitNear = null;
                 }
