@@ -49,16 +49,16 @@ public class Grid : MonoBehaviour
                 
                 if (nodeNew.walkable)
                 {
-                    bool alpha3 = false;
+                    bool locked = false;
                     foreach (Node item in lockNode)
                     {
                         if (nodeNew.gridX == item.gridX && nodeNew.gridY == item.gridY)
                         {
-                            alpha3 = true;
+                            locked = true;
                             break;
                         }
                     }
-                    if (!alpha3)
+                    if (!locked)
                     {
                         return nodeNew;
                     }
@@ -76,16 +76,16 @@ public class Grid : MonoBehaviour
                 }
                 if (nodeNew.walkable)
                 {
-                    bool alpha3 = false;
+                    bool locked = false;
                     foreach (Node item in lockNode)
                     {
                         if (nodeNew.gridX == item.gridX && nodeNew.gridY == item.gridY)
                         {
-                            alpha3 = true;
+                            locked = true;
                             break;
                         }
                     }
-                    if (!alpha3)
+                    if (!locked)
                     {
                         return nodeNew;
                     }
@@ -114,16 +114,16 @@ public class Grid : MonoBehaviour
 
                 if (nodeNew.walkable)
                 {
-                    bool alpha3 = false;
+                    bool locked = false;
                     foreach (Node item in lockNode)
                     {
                         if (nodeNew.gridX == item.gridX && nodeNew.gridY == item.gridY)
                         {
-                            alpha3 = true;
+                            locked = true;
                             break;
                         }
                     }
-                    if (!alpha3)
+                    if (!locked)
                     {
                         return nodeNew;
                     }
@@ -141,16 +141,16 @@ public class Grid : MonoBehaviour
                 }
                 if (nodeNew.walkable)
                 {
-                    bool alpha3 = false;
+                    bool locked = false;
                     foreach (Node item in lockNode)
                     {
                         if (nodeNew.gridX == item.gridX && nodeNew.gridY == item.gridY)
                         {
-                            alpha3 = true;
+                            locked = true;
                             break;
                         }
                     }
-                    if (!alpha3)
+                    if (!locked)
                     {
                         return nodeNew;
                     }
@@ -195,16 +195,16 @@ public class Grid : MonoBehaviour
                     nextRow = true;
                 }
                 if(nodeNew.walkable) {
-                    bool alpha3 = false;
+                    bool locked = false;
                     foreach (Node item in lockNode)
                     {
                         if (nodeNew.gridX == item.gridX && nodeNew.gridY == item.gridY)
                         {
-                            alpha3 = true;
+                            locked = true;
                             break;
                         }
                     }
-                    if (!alpha3)
+                    if (!locked)
                     {
                         return nodeNew;
                     }
@@ -227,16 +227,16 @@ public class Grid : MonoBehaviour
                 }
                 if (nodeNew.walkable)
                 {
-                    bool alpha3 = false;
+                    bool locked = false;
                     foreach (Node item in lockNode)
                     {
                         if (nodeNew.gridX == item.gridX && nodeNew.gridY == item.gridY)
                         {
-                            alpha3 = true;
+                            locked = true;
                             break;
                         }
                     }
-                    if (!alpha3)
+                    if (!locked)
                     {
                         return nodeNew;
                     }
@@ -308,16 +308,16 @@ public class Grid : MonoBehaviour
             {
 
 
-                bool alpha3 = false;
+                bool locked = false;
                 foreach (Node item in lockNode)
                 {
                     if (grid[gridX, gridY].gridX == item.gridX && grid[gridX, gridY].gridY == item.gridY)
                     {
-                        alpha3 = true;
+                        locked = true;
                         break;
                     }
                 }
-                if (!alpha3)
+                if (!locked)
                 {
                     return grid[gridX, gridY];
                 }
