@@ -155,8 +155,7 @@ public class GGPathfinding : MonoBehaviour {
         {
             foreach (BoxCollider2D box in lstCollider)
             {
-                bool alpha = InLineOfSight(box, lines[i].pos1, lines[i].pos2);
-                if (alpha)
+                if (InLineOfSight(box, lines[i].pos1, lines[i].pos2))
                 {
                     Line line = new Line();
                     lines.Add(line);
