@@ -88,10 +88,9 @@ public class UnitController : MonoBehaviour {
 
     public void doAction(SkillAction skill) {
 
-        int anim = skill.animationIndex;
         
         // A negative index plays nothing. Index 0 plays Attack and n plays Skill_n.
-        if (anim < 0)
+        if (skill.animationIndex < 0)
             return;
 
         rotationHero(skill.pos.x);
@@ -175,22 +174,22 @@ public class UnitController : MonoBehaviour {
         this.moveSpeed = summon.moveSpeed;
 		// maxHp equals the starting hp, so the bar starts full.
 		this.maxHp = currentHp;
-        var obj = Resources.Load("Prefabs/BattleScene/HealthBar", typeof(Object));
-		GameObject item = (GameObject)GameObject.Instantiate (obj);
-        item.transform.SetParent(canvas_popup);
+        var prefab = Resources.Load("Prefabs/BattleScene/HealthBar", typeof(Object));
+		GameObject bar = (GameObject)GameObject.Instantiate (prefab);
+        bar.transform.SetParent(canvas_popup);
         
-        item.transform.localScale = Vector3.one;
-		item.name = "Health_" + summon.id;
-		healthBar = item.GetComponent<HealthBar>();
+        bar.transform.localScale = Vector3.one;
+		bar.name = "Health_" + summon.id;
+		healthBar = bar.GetComponent<HealthBar>();
 		healthBar.initData(summon.team1);
         gameObject.transform.position = new Vector3(summon.pos.x, summon.pos.y);
 
-        PolygonCollider2D col = transform.FindChild("RangeAtk").GetComponent<PolygonCollider2D>();
+        PolygonCollider2D rangeCollider = transform.FindChild("RangeAtk").GetComponent<PolygonCollider2D>();
         Debug.Log(Resource.getHeroEntity(summon.heroId).point[7]);
         // The attack range comes from point[7] of the hero entity. The body uses a fixed 0.4.
-        initCollider(col, Resource.getHeroEntity(summon.heroId).point[7]);
-        PolygonCollider2D col2 = transform.FindChild("Body").GetComponent<PolygonCollider2D>();
-        initCollider(col2, .4f);
+        initCollider(rangeCollider, Resource.getHeroEntity(summon.heroId).point[7]);
+        PolygonCollider2D bodyCollider = transform.FindChild("Body").GetComponent<PolygonCollider2D>();
+        initCollider(bodyCollider, .4f);
         
 	}
 
