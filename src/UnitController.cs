@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using ggbattle.dependence;
+using ggbattle.common;
 using ggbattle.common.objects;
 using weldarel.database;
 
@@ -108,10 +109,10 @@ public class UnitController : MonoBehaviour {
         }
         // Only index 1 (hp) and 8 (move speed) change state. Other indexes can still show a hit
         // prefab.
-        if (buffPoint.pointIndex == 1) {
+        if (buffPoint.pointIndex == PointIndex.HP) {
             currentHp = buffPoint.currentPoint;
         }
-        else if (buffPoint.pointIndex == 8) {
+        else if (buffPoint.pointIndex == PointIndex.MOVE_SPEED) {
             moveSpeed = buffPoint.currentPoint;
         }
         if (buffPoint.hitPrefab != 0) {
@@ -185,9 +186,9 @@ public class UnitController : MonoBehaviour {
         gameObject.transform.position = new Vector3(summon.pos.x, summon.pos.y);
 
         PolygonCollider2D rangeCollider = transform.FindChild("RangeAtk").GetComponent<PolygonCollider2D>();
-        Debug.Log(Resource.getHeroEntity(summon.heroId).point[7]);
+        Debug.Log(Resource.getHeroEntity(summon.heroId).point[PointIndex.ATK_RANGE]);
         // The attack range comes from point[7] of the hero entity. The body uses a fixed 0.4.
-        initCollider(rangeCollider, Resource.getHeroEntity(summon.heroId).point[7]);
+        initCollider(rangeCollider, Resource.getHeroEntity(summon.heroId).point[PointIndex.ATK_RANGE]);
         PolygonCollider2D bodyCollider = transform.FindChild("Body").GetComponent<PolygonCollider2D>();
         initCollider(bodyCollider, .4f);
         
