@@ -193,8 +193,7 @@ public class CameraMove : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        float mDeltaTIme = Time.deltaTime;
-        mPinchZoom.Update(mDeltaTIme);
+        mPinchZoom.Update(Time.deltaTime);
     }
     void LateUpdate()
     {

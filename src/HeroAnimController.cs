@@ -112,8 +112,7 @@ public class HeroAnimController : MonoBehaviour {
 
     public Bone getBoneRange()
     {
-        Bone bn = skeletonAnim.skeleton.FindBone("AttackRange");
-        return bn;
+        return skeletonAnim.skeleton.FindBone("AttackRange");
     }
     public float Alpha
     {
