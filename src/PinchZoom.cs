@@ -98,8 +98,8 @@ public class PinchZoom {
 
             // Fingers moving apart shrink the size (zoom in); for example 200 px growing to 400 px
             // halves 4.0 to 2.0.
-            float min = mDistBeginZoom / mDistAfterZoom;
-            float goal = min * orthoSizeBeforeZoom;
+            float scale = mDistBeginZoom / mDistAfterZoom;
+            float goal = scale * orthoSizeBeforeZoom;
 
             if (goal > maxOrthoSize)
             {
@@ -130,10 +130,8 @@ public class PinchZoom {
         if (Camera.main.orthographicSize != orthoSizeRunTo)
         {
             float currentOrtoSize = Camera.main.orthographicSize;
-            float nextOrtoSize = 0;
-            nextOrtoSize = Mathf.SmoothDamp(currentOrtoSize, orthoSizeRunTo, ref velocity, smoothTime);
 
-            Camera.main.orthographicSize = nextOrtoSize;
+            Camera.main.orthographicSize = Mathf.SmoothDamp(currentOrtoSize, orthoSizeRunTo, ref velocity, smoothTime);
 
         }
 		// The scroll wheel changes the size one unit per notch, clamped to the same limits, and the
