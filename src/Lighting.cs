@@ -22,9 +22,9 @@ public class Lighting : MonoBehaviour {
 		end.SetActive (true);
 
 		end.transform.position = to;
-		float preX = Vector3.Distance (Vector3.zero, end.transform.localPosition);
+		float length = Vector3.Distance (Vector3.zero, end.transform.localPosition);
 		mid.transform.localRotation = Util.getRotation(mid.transform, Vector3.zero, end.transform.localPosition);
-		mid.transform.localScale = new Vector3(preX, 1);
+		mid.transform.localScale = new Vector3(length, 1);
 
 		timeHidden = time;
 		tHidden = 0;
