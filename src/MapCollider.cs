@@ -59,15 +59,15 @@ public class MapCollider : MonoBehaviour {
 				// scaled or rotated boxes.
 				Rect rect = new Rect( 0, 0, bSize.x, bSize.y );
 				rect.center = new Vector2( center.x, center.y );
-				Vector3[] array = new Vector3[] {
+				Vector3[] corners = new Vector3[] {
 					new Vector3( rect.xMin, rect.yMax, 0 ),
 					new Vector3( rect.xMax, rect.yMax, 0 ),
 					new Vector3( rect.xMin, rect.yMin, 0 ),
 					new Vector3( rect.xMax, rect.yMin, 0 )
 				};
-				for(int ii = 0; ii < array.Length; ii++)
+				for(int ii = 0; ii < corners.Length; ii++)
 				{
-					Gizmos.DrawCube( array[ii], Vector3.one*0.1f );
+					Gizmos.DrawCube( corners[ii], Vector3.one*0.1f );
 				}
 			}
 		}
