@@ -16,10 +16,10 @@ public class EventGoldHit : MonoBehaviour {
         }
         // Each share is maxHp / point. For example, 100 / 4 is 25, so damage beyond 25 moves the
         // mark.
-        float h = mUnit.maxHp / point;
+        float share = mUnit.maxHp / point;
         float damage = lastHealth - mUnit.health;
-        if (damage > h) {
-            Debug.Log("" + (damage/h));
+        if (damage > share) {
+            Debug.Log("" + (damage/share));
             lastHealth = mUnit.health;
         }
     }
