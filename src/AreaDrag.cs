@@ -39,16 +39,16 @@ public class AreaDrag : MonoBehaviour, UnityEngine.EventSystems.IDragHandler, Un
         {
             if(gameController.canDropUnit())
             {
-                Vector3 i = Input.mousePosition;
-                i = Camera.main.ScreenToWorldPoint(i);
-                i.z = 0;
+                Vector3 pointerPos = Input.mousePosition;
+                pointerPos = Camera.main.ScreenToWorldPoint(pointerPos);
+                pointerPos.z = 0;
                 int unitId = gameController.currentUnit;            
                 
                 // Deactivating the clone returns it to the pool, because getObjPool reuses any
                 // inactive object.
                 clone.SetActive(false);
                 clone = null;
-                gameController.requestUnit(i.x, i.y);
+                gameController.requestUnit(pointerPos.x, pointerPos.y);
             } else
             {
                 clone.SetActive(false);
@@ -70,18 +70,18 @@ public class AreaDrag : MonoBehaviour, UnityEngine.EventSystems.IDragHandler, Un
         {
             if (gameController.canDropUnit())
             {
-                Vector3 i = Input.mousePosition;
+                Vector3 pointerPos = Input.mousePosition;
                 // z is zeroed so the clone sits on the 2D battle plane, not at the camera's depth.
-                i = Camera.main.ScreenToWorldPoint(i);
-                i.z = 0;
+                pointerPos = Camera.main.ScreenToWorldPoint(pointerPos);
+                pointerPos.z = 0;
                 int unitId = gameController.currentUnit;
                 clone = gameController.getCurrentUnit();
-                clone.transform.position = i;
+                clone.transform.position = pointerPos;
                 // Spells are never reset or assigned to a team here; they only show their range.
                 if (clone.tag.Equals("Spell"))
                 {                    
                     Unit unit = clone.GetComponent<Unit>();                    
-                    gameController.showRange(i, unit);
+                    gameController.showRange(pointerPos, unit);
                 }
                 else
                 {
@@ -89,7 +89,7 @@ public class AreaDrag : MonoBehaviour, UnityEngine.EventSystems.IDragHandler, Un
                     unit.reset();
                     if (clone.tag.Equals("Building"))
                     {
-                        gameController.showRange(i, unit);
+                        gameController.showRange(pointerPos, unit);
                     }
                     // The clone is marked team1 and kept still (run false) while it is being
                     // dragged.
@@ -106,23 +106,23 @@ public class AreaDrag : MonoBehaviour, UnityEngine.EventSystems.IDragHandler, Un
         
         if(gameController.currentUnit!=-1 && clone!=null)
         {
-            Vector3 i = Input.mousePosition;
+            Vector3 pointerPos = Input.mousePosition;
             // TH END DROP
-            if(i.y<=100f)
+            if(pointerPos.y<=100f)
             {                
                 gameController.endDrop();
             } else
             {
-                i = Camera.main.ScreenToWorldPoint(i);
-                i.z = 0;
+                pointerPos = Camera.main.ScreenToWorldPoint(pointerPos);
+                pointerPos.z = 0;
 
                 // The range marker is moved only for spells and buildings, since only those
                 // activated it.
                 if (gameController.rangeObj.activeSelf)
                 {
-                    gameController.rangeObj.transform.position = i;
+                    gameController.rangeObj.transform.position = pointerPos;
                 }
-                clone.transform.position = i;
+                clone.transform.position = pointerPos;
             }            
         }
     }
