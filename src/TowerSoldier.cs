@@ -37,16 +37,16 @@ public class TowerSoldier : Tower
     {
         for (int i = 0; i < defPos.Length; i++)
         {
-            bool isOk = false;
+            bool taken = false;
             for (int j = 0; j < listUnit.Count; j++)
             {
                 if (defPos[i].position == listUnit[j].posDefense)
                 {
-                    isOk = true;
+                    taken = true;
                     break;
                 }
             }
-            if (!isOk)
+            if (!taken)
             {
                 return defPos[i];
             }
@@ -128,10 +128,10 @@ public class TowerSoldier : Tower
                         // Refills every empty slot at once, e.g. count 3 with 1 alive spawns 2.
                         for (int i = listUnit.Count; i < count; i++)
                         {
-                            Transform UnitRange = getDefPos();
+                            Transform defPoint = getDefPos();
                             var unit = (Soldier)gameControll.initPlayer(team1, heroId, summonPos.position, level);
                             unit.defensePos = true;
-                            unit.posDefense = UnitRange.position;
+                            unit.posDefense = defPoint.position;
                             listUnit.Add(unit);
                         }
                         time = timeDeployed;
