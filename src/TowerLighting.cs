@@ -36,7 +36,7 @@ public class TowerLighting : Tower
             // Enemies are sorted by distance from this tower, nearest first, so jumps go to closer
             // units before farther ones.
             Unit[] lstUnit = gameControll.getUnit(!team1);
-            Unit tmpUnit = unitNear;
+            Unit lastHit = unitNear;
             for (int i = 0; i < lstUnit.Length - 1; i++)
             {
                 for (int j = i + 1; j < lstUnit.Length; j++)
@@ -58,19 +58,19 @@ public class TowerLighting : Tower
                 // chain can spread outward step by step. The first target, already hit, is skipped.
                 if (lstUnit[i] != unitNear)
                 {
-                    float length = Vector3.Distance(tmpUnit.transform.position, lstUnit[i].transform.position);
+                    float length = Vector3.Distance(lastHit.transform.position, lstUnit[i].transform.position);
                     if (length <= disLink)
                     {
                         // The number of hits is capped at laser.Length; count keeps rising past
                         // the cap, but no further damage is queued.
                         if (count < laser.Length)
                         {
-                            laser[count].transform.position = tmpUnit.getHitPos().transform.position;
+                            laser[count].transform.position = lastHit.getHitPos().transform.position;
                             laser[count].initTarget(lstUnit[i].getHitPos().transform.position, 0.2f);
-                            tmpUnit = lstUnit[i];
+                            lastHit = lstUnit[i];
                             var action1 = new GGDamageTarget();
                             action1.damage = damage;
-                            action1.data = tmpUnit;
+                            action1.data = lastHit;
                             action1.time = 0;
                             gameControll.lstAction.Add(action1);
                         }
