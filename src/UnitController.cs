@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using ggbattle.dependence;
+using ggbattle.common;
 using ggbattle.common.objects;
 using weldarel.database;
 
@@ -88,10 +89,9 @@ public class UnitController : MonoBehaviour {
 
     public void doAction(SkillAction skill) {
 
-        int anim = skill.animationIndex;
         
         // A negative index plays nothing. Index 0 plays Attack and n plays Skill_n.
-        if (anim < 0)
+        if (skill.animationIndex < 0)
             return;
 
         rotationHero(skill.pos.x);
@@ -109,10 +109,10 @@ public class UnitController : MonoBehaviour {
         }
         // Only index 1 (hp) and 8 (move speed) change state. Other indexes can still show a hit
         // prefab.
-        if (buffPoint.pointIndex == 1) {
+        if (buffPoint.pointIndex == PointIndex.HP) {
             currentHp = buffPoint.currentPoint;
         }
-        else if (buffPoint.pointIndex == 8) {
+        else if (buffPoint.pointIndex == PointIndex.MOVE_SPEED) {
             moveSpeed = buffPoint.currentPoint;
         }
         if (buffPoint.hitPrefab != 0) {
@@ -175,22 +175,22 @@ public class UnitController : MonoBehaviour {
         this.moveSpeed = summon.moveSpeed;
 		// maxHp equals the starting hp, so the bar starts full.
 		this.maxHp = currentHp;
-        var obj = Resources.Load("Prefabs/BattleScene/HealthBar", typeof(Object));
-		GameObject item = (GameObject)GameObject.Instantiate (obj);
-        item.transform.SetParent(canvas_popup);
+        var prefab = Resources.Load("Prefabs/BattleScene/HealthBar", typeof(Object));
+		GameObject bar = (GameObject)GameObject.Instantiate (prefab);
+        bar.transform.SetParent(canvas_popup);
         
-        item.transform.localScale = Vector3.one;
-		item.name = "Health_" + summon.id;
-		healthBar = item.GetComponent<HealthBar>();
+        bar.transform.localScale = Vector3.one;
+		bar.name = "Health_" + summon.id;
+		healthBar = bar.GetComponent<HealthBar>();
 		healthBar.initData(summon.team1);
         gameObject.transform.position = new Vector3(summon.pos.x, summon.pos.y);
 
-        PolygonCollider2D col = transform.FindChild("RangeAtk").GetComponent<PolygonCollider2D>();
-        Debug.Log(Resource.getHeroEntity(summon.heroId).point[7]);
+        PolygonCollider2D rangeCollider = transform.FindChild("RangeAtk").GetComponent<PolygonCollider2D>();
+        Debug.Log(Resource.getHeroEntity(summon.heroId).point[PointIndex.ATK_RANGE]);
         // The attack range comes from point[7] of the hero entity. The body uses a fixed 0.4.
-        initCollider(col, Resource.getHeroEntity(summon.heroId).point[7]);
-        PolygonCollider2D col2 = transform.FindChild("Body").GetComponent<PolygonCollider2D>();
-        initCollider(col2, .4f);
+        initCollider(rangeCollider, Resource.getHeroEntity(summon.heroId).point[PointIndex.ATK_RANGE]);
+        PolygonCollider2D bodyCollider = transform.FindChild("Body").GetComponent<PolygonCollider2D>();
+        initCollider(bodyCollider, .4f);
         
 	}
 
