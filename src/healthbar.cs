@@ -8,9 +8,9 @@ public class HealthBar : MonoBehaviour {
 
     public SpriteRenderer processHpUI;
 
-    public void initData(bool teamId)
+    public void initData(bool team1)
     {
-        if(teamId)
+        if(team1)
         {
             processHpUI.sprite = Util.createSprite("Images/BattleScene/health");
         } else
@@ -18,7 +18,7 @@ public class HealthBar : MonoBehaviour {
             processHpUI.sprite = Util.createSprite("Images/BattleScene/health1");
         }
     }
-    public void updateProcessHP(Vector3 worldPoint, float percentHp = 1)
+    public void updateProcessHP(Vector3 ownerScale, float percentHp = 1)
     {
         // Shown only while damaged but alive. It is hidden at 0, and at full hp its visibility is
         // left unchanged.
@@ -29,9 +29,9 @@ public class HealthBar : MonoBehaviour {
         {
             gameObject.SetActive(false);
         }
-        // worldPoint.x is used as a sign to mirror the bar with its owner. Only -1 or 1 keep the
+        // ownerScale.x is used as a sign to mirror the bar with its owner. Only -1 or 1 keep the
         // size.
-        transform.localScale = new Vector3(worldPoint.x * Mathf.Abs(transform.localScale.x), 1, 1);        
+        transform.localScale = new Vector3(ownerScale.x * Mathf.Abs(transform.localScale.x), 1, 1);        
         processHpUI.transform.localScale = new Vector3(percentHp, 1, 1);
     }
 
