@@ -142,109 +142,109 @@ public class BattleGame : ADownload
 		GGSoundManager.getInstance().resumeMusic();
 		UserModel.loadData();
 		preLoadResources();
-		// Units locked by level or by diamonds are held back in list and added after the unlocked
-		// ones, so locked items come last in the picker.
-		List<int> list = new List<int>();
+		// Units locked by level or by diamonds are held back in lockedIndexes and added after the
+		// unlocked ones, so locked items come last in the picker.
+		List<int> lockedIndexes = new List<int>();
 		for (int i = 0; i < UserModel.lstUnitData.Count; i++)
 		{
 			UnlockType unlockType = UserModel.lstUnitData[i].unlock;
 			if (unlockType.mType == UnlockType.TYPE.LEVEL)
 			{
-				int data = unlockType.data;
-				if (data > UserModel.levelMap)
+				int unlockLevel = unlockType.data;
+				if (unlockLevel > UserModel.levelMap)
 				{
-					list.Add(i);
+					lockedIndexes.Add(i);
 				}
 				else
 				{
-					UnityEngine.Object @object = Resources.Load("Prefabs/LevelScene/UnitItem");
-					GameObject gameObject = UnityEngine.Object.Instantiate(@object) as GameObject;
-					gameObject.transform.parent = this.contentUnit.transform;
-					gameObject.transform.localScale = Vector3.one;
-					gameObject.GetComponent<UnitSelect>().init(UserModel.lstUnitData[i]);
-					gameObject.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
+					UnityEngine.Object itemPrefab = Resources.Load("Prefabs/LevelScene/UnitItem");
+					GameObject item = UnityEngine.Object.Instantiate(itemPrefab) as GameObject;
+					item.transform.parent = this.contentUnit.transform;
+					item.transform.localScale = Vector3.one;
+					item.GetComponent<UnitSelect>().init(UserModel.lstUnitData[i]);
+					item.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
 				}
 			}
 			else if (unlockType.mType == UnlockType.TYPE.DIAMON)
 			{
 				if (!UserModel.isUnlock(UserModel.lstUnitData[i].id))
 				{
-					list.Add(i);
+					lockedIndexes.Add(i);
 				}
 				else
 				{
-					UnityEngine.Object object2 = Resources.Load("Prefabs/LevelScene/UnitItem");
-					GameObject gameObject2 = UnityEngine.Object.Instantiate(object2) as GameObject;
-					gameObject2.transform.parent = this.contentUnit.transform;
-					gameObject2.transform.localScale = Vector3.one;
-					gameObject2.GetComponent<UnitSelect>().init(UserModel.lstUnitData[i]);
-					gameObject2.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
+					UnityEngine.Object itemPrefab = Resources.Load("Prefabs/LevelScene/UnitItem");
+					GameObject item = UnityEngine.Object.Instantiate(itemPrefab) as GameObject;
+					item.transform.parent = this.contentUnit.transform;
+					item.transform.localScale = Vector3.one;
+					item.GetComponent<UnitSelect>().init(UserModel.lstUnitData[i]);
+					item.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
 				}
 			}
 		}
-		for (int j = 0; j < list.Count; j++)
+		for (int j = 0; j < lockedIndexes.Count; j++)
 		{
-			UnityEngine.Object object3 = Resources.Load("Prefabs/LevelScene/UnitItem");
-			GameObject gameObject3 = UnityEngine.Object.Instantiate(object3) as GameObject;
-			gameObject3.transform.parent = this.contentUnit.transform;
-			gameObject3.transform.localScale = Vector3.one;
-			gameObject3.GetComponent<UnitSelect>().init(UserModel.lstUnitData[list[j]]);
-			gameObject3.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
+			UnityEngine.Object itemPrefab = Resources.Load("Prefabs/LevelScene/UnitItem");
+			GameObject item = UnityEngine.Object.Instantiate(itemPrefab) as GameObject;
+			item.transform.parent = this.contentUnit.transform;
+			item.transform.localScale = Vector3.one;
+			item.GetComponent<UnitSelect>().init(UserModel.lstUnitData[lockedIndexes[j]]);
+			item.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
 		}
 		this.tipDesc.destroyCB = new CallFunc(new CallFunc.CallBack2(this.hideDesc), string.Empty);
 		// Objects whose id is -1 are parented to this Ground child. All other scenery goes under
 		// mapGen.
-		Transform transform = this.areaEnemy.transform.FindChild("Ground");
+		Transform groundParent = this.areaEnemy.transform.FindChild("Ground");
 		// Map data comes from Resources/Database/Map/<currentLevel>, a JSON file. Level 0 or below
 		// loads no map, so totalHpEnemy stays 0.
 		if (UserModel.currentLevel > 0)
 		{
 			TextAsset textAsset = Resources.Load("Database/Map/" + UserModel.currentLevel) as TextAsset;
-			SimpleJSON.JSONNode jSONNode = SimpleJSON.JSON.Parse(textAsset.text);
-			SimpleJSON.JSONArray asArray = jSONNode["Objects"].AsArray;
-			string value = jSONNode["background"].Value;
-			GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = Util.createSprite("Images/BattleScene/Background/" + value);
-			this.pointTotal = jSONNode["point"].AsInt;
-			this.mission = (MissionType)jSONNode["mission"].AsInt;
-			SimpleJSON.JSONArray asArray2 = jSONNode["blockUnit"].AsArray;
-			for (int k = 0; k < asArray2.Count; k++)
+			SimpleJSON.JSONNode mapData = SimpleJSON.JSON.Parse(textAsset.text);
+			SimpleJSON.JSONArray objects = mapData["Objects"].AsArray;
+			string backgroundName = mapData["background"].Value;
+			GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = Util.createSprite("Images/BattleScene/Background/" + backgroundName);
+			this.pointTotal = mapData["point"].AsInt;
+			this.mission = (MissionType)mapData["mission"].AsInt;
+			SimpleJSON.JSONArray blockUnits = mapData["blockUnit"].AsArray;
+			for (int k = 0; k < blockUnits.Count; k++)
 			{
-				UserModel.lstUnitBlock.Add(asArray2[k].AsInt);
+				UserModel.lstUnitBlock.Add(blockUnits[k].AsInt);
 			}
-			for (int l = 0; l < asArray.Count; l++)
+			for (int l = 0; l < objects.Count; l++)
 			{
-				int asInt = asArray[l]["id"].AsInt;
-				float asFloat = asArray[l]["posX"].AsFloat;
-				float asFloat2 = asArray[l]["posY"].AsFloat;
-				int asInt2 = asArray[l]["level"].AsInt;
+				int objectId = objects[l]["id"].AsInt;
+				float posX = objects[l]["posX"].AsFloat;
+				float posY = objects[l]["posY"].AsFloat;
+				int level = objects[l]["level"].AsInt;
 				// level -1 marks a scenery object. Any other level places an enemy unit, whose
 				// maxHp adds to totalHpEnemy for the percentage check.
-				if (asInt2 == -1)
+				if (level == -1)
 				{
-					UnityEngine.Object object4 = Resources.Load("Prefabs/Object/Object" + asInt);
-					GameObject gameObject4 = UnityEngine.Object.Instantiate(object4) as GameObject;
-					gameObject4.transform.localScale = Vector3.one;
-					if (asInt == -1)
+					UnityEngine.Object objectPrefab = Resources.Load("Prefabs/Object/Object" + objectId);
+					GameObject sceneryObject = UnityEngine.Object.Instantiate(objectPrefab) as GameObject;
+					sceneryObject.transform.localScale = Vector3.one;
+					if (objectId == -1)
 					{
-						gameObject4.transform.parent = transform;
+						sceneryObject.transform.parent = groundParent;
 					}
 					else
 					{
-						gameObject4.transform.parent = this.mapGen.transform;
+						sceneryObject.transform.parent = this.mapGen.transform;
 					}
-					gameObject4.transform.position = new Vector3(asFloat, asFloat2);
-					float asFloat3 = asArray[l]["scaleX"].AsFloat;
-					float asFloat4 = asArray[l]["scaleY"].AsFloat;
-					gameObject4.transform.localScale = new Vector3(asFloat3, asFloat4, 1f);
-					ObjectBlock component = gameObject4.GetComponent<ObjectBlock>();
-					if (component != null)
+					sceneryObject.transform.position = new Vector3(posX, posY);
+					float scaleX = objects[l]["scaleX"].AsFloat;
+					float scaleY = objects[l]["scaleY"].AsFloat;
+					sceneryObject.transform.localScale = new Vector3(scaleX, scaleY, 1f);
+					ObjectBlock block = sceneryObject.GetComponent<ObjectBlock>();
+					if (block != null)
 					{
-						component.createColider();
+						block.createColider();
 					}
 				}
 				else
 				{
-					Unit unit = this.initPlayer(false, asInt, new Vector3(asFloat, asFloat2), asInt2);
+					Unit unit = this.initPlayer(false, objectId, new Vector3(posX, posY), level);
 					if (unit != null)
 					{
 						this.totalHpEnemy += unit.maxHp;
