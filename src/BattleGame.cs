@@ -279,12 +279,12 @@ public class BattleGame : ADownload
 	/// </summary>
 	public float percentDestroyHp()
 	{
-		float num = 0f;
+		float hpLeft = 0f;
 		for (int i = 0; i < this.lstUnit2.Count; i++)
 		{
-			num += this.lstUnit2[i].health;
+			hpLeft += this.lstUnit2[i].health;
 		}
-		return num / this.totalHpEnemy * 100f;
+		return hpLeft / this.totalHpEnemy * 100f;
 	}
 
 	public void pauseGame()
@@ -353,22 +353,22 @@ public class BattleGame : ADownload
 		{
 			long lastTick = UserModel.getLastTick();
 			DateTime beginDate = new DateTime(lastTick);
-			long num = Util.calculatingTimePass(beginDate);
-			// num2 is the total after regen. Past MAX_STAMINA it is clamped to the maximum;
+			long secondsPassed = Util.calculatingTimePass(beginDate);
+			// staminaToAdd is the total after regen. Past MAX_STAMINA it is clamped to the maximum;
 			// otherwise it becomes just the number of points regenerated. Either way it is passed
 			// to addStaminaTime.
-			int num2 = (int)num / UserModel.STAMINA_CD + UserModel.stamina;
-			if (num2 > UserModel.MAX_STAMINA)
+			int staminaToAdd = (int)secondsPassed / UserModel.STAMINA_CD + UserModel.stamina;
+			if (staminaToAdd > UserModel.MAX_STAMINA)
 			{
-				num2 = UserModel.MAX_STAMINA;
+				staminaToAdd = UserModel.MAX_STAMINA;
 			}
 			else
 			{
-				num2 = (int)num / UserModel.STAMINA_CD;
+				staminaToAdd = (int)secondsPassed / UserModel.STAMINA_CD;
 			}
-			if (num2 > 0)
+			if (staminaToAdd > 0)
 			{
-				UserModel.addStaminaTime(num2, true);
+				UserModel.addStaminaTime(staminaToAdd, true);
 			}
 		}
 		this.hideRange();
@@ -406,33 +406,33 @@ public class BattleGame : ADownload
 	public void choseUnit()
 	{
 		TutorialManager.choseTroop(this);
-		int num = this.btnUnit.Length;
+		int slotsToClear = this.btnUnit.Length;
 		if (!UserModel.slotAdd)
 		{
-			num--;
+			slotsToClear--;
 		}
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < slotsToClear; i++)
 		{
 			this.btnUnit[i].GetComponent<UnitItem>().init(0, null);
 		}
-		int num2 = 0;
+		int chosenIndex = 0;
 		for (int j = 0; j < this.btnUnit.Length; j++)
 		{
-			if (num2 == UserModel.lstUnit.Count)
+			if (chosenIndex == UserModel.lstUnit.Count)
 			{
 				break;
 			}
 			UnitModel dataShow = null;
 			for (int k = 0; k < UserModel.lstUnitData.Count; k++)
 			{
-				if (UserModel.lstUnitData[k].id == UserModel.lstUnit[num2])
+				if (UserModel.lstUnitData[k].id == UserModel.lstUnit[chosenIndex])
 				{
 					dataShow = UserModel.lstUnitData[k];
 					break;
 				}
 			}
 			this.btnUnit[j].GetComponent<UnitItem>().init(j, dataShow);
-			num2++;
+			chosenIndex++;
 		}
 	}
 
@@ -504,11 +504,11 @@ public class BattleGame : ADownload
 			// Stores the cheapest chosen card's cost, used as the "out of points" threshold in the
 			// Update loss check. Card costs rise with use, but this value doesn't.
 			this.minPointLose = UserModel.getUnit(UserModel.lstUnit[0]).pointUnit;
-			for (int num = 0; num < UserModel.lstUnit.Count; num++)
+			for (int i = 0; i < UserModel.lstUnit.Count; i++)
 			{
-				if (this.minPointLose > UserModel.getUnit(UserModel.lstUnit[num]).pointUnit)
+				if (this.minPointLose > UserModel.getUnit(UserModel.lstUnit[i]).pointUnit)
 				{
-					this.minPointLose = UserModel.getUnit(UserModel.lstUnit[num]).pointUnit;
+					this.minPointLose = UserModel.getUnit(UserModel.lstUnit[i]).pointUnit;
 				}
 			}
 			GameObject.Find("Main Camera").GetComponent<CameraMove>().zoomin();
