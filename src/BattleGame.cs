@@ -605,14 +605,14 @@ public class BattleGame : ADownload
 
 	public void win()
 	{
-		UnityEngine.Object @object = Resources.Load("Prefabs/BattleScene/PanelEndGame");
-		GameObject gameObject = UnityEngine.Object.Instantiate(@object) as GameObject;
-		gameObject.transform.SetParent(GameObject.Find("CanvasPopup").transform);
-		gameObject.transform.localScale = Vector3.one;
-		gameObject.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
-		gameObject.GetComponent<RectTransform>().offsetMax = Vector2.zero;
-		gameObject.GetComponent<RectTransform>().offsetMin = Vector2.zero;
-		gameObject.GetComponent<PopupEndGame>().win(this.timeGame);
+		UnityEngine.Object panelPrefab = Resources.Load("Prefabs/BattleScene/PanelEndGame");
+		GameObject panel = UnityEngine.Object.Instantiate(panelPrefab) as GameObject;
+		panel.transform.SetParent(GameObject.Find("CanvasPopup").transform);
+		panel.transform.localScale = Vector3.one;
+		panel.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
+		panel.GetComponent<RectTransform>().offsetMax = Vector2.zero;
+		panel.GetComponent<RectTransform>().offsetMin = Vector2.zero;
+		panel.GetComponent<PopupEndGame>().win(this.timeGame);
 		UserModel.addStaminaTime(1, true);
 		// The score pushed is level × seconds left. Example: level 5 with 42.7 s left pushes 213.
 		GGSocial.pushScore((int)((float)UserModel.currentLevel * this.timeGame), this);
@@ -626,8 +626,8 @@ public class BattleGame : ADownload
 				UnlockType unlockType = UserModel.lstUnitData[i].unlock;
 				if (unlockType.mType == UnlockType.TYPE.LEVEL)
 				{
-					int data = unlockType.data;
-					if (data == UserModel.levelMap)
+					int unlockLevel = unlockType.data;
+					if (unlockLevel == UserModel.levelMap)
 					{
 						UserModel.newUnit = UserModel.lstUnitData[i].id;
 						break;
@@ -654,42 +654,42 @@ public class BattleGame : ADownload
 	{
 		GGSoundManager.getInstance().pauseMusic();
 		GGSoundManager.getInstance().playSFX("lose_new");
-		UnityEngine.Object @object = Resources.Load("Prefabs/BattleScene/PanelEndGame");
-		GameObject gameObject = UnityEngine.Object.Instantiate(@object) as GameObject;
-		gameObject.transform.SetParent(GameObject.Find("CanvasPopup").transform);
-		gameObject.transform.localScale = Vector3.one;
-		gameObject.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
-		gameObject.GetComponent<RectTransform>().offsetMax = Vector2.zero;
-		gameObject.GetComponent<RectTransform>().offsetMin = Vector2.zero;
-		gameObject.GetComponent<PopupEndGame>().lose();
+		UnityEngine.Object panelPrefab = Resources.Load("Prefabs/BattleScene/PanelEndGame");
+		GameObject panel = UnityEngine.Object.Instantiate(panelPrefab) as GameObject;
+		panel.transform.SetParent(GameObject.Find("CanvasPopup").transform);
+		panel.transform.localScale = Vector3.one;
+		panel.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
+		panel.GetComponent<RectTransform>().offsetMax = Vector2.zero;
+		panel.GetComponent<RectTransform>().offsetMin = Vector2.zero;
+		panel.GetComponent<PopupEndGame>().lose();
 		if (UserModel.showAd())
 		{
 			this.ShowAd();
 		}
 	}
 
-	public void showDesc(Vector3 position, Unit dataTest)
+	public void showDesc(Vector3 position, Unit unit)
 	{
 		this.tipDesc.transform.parent.gameObject.SetActive(true);
 		this.tipDesc.initPos(position);
-		UnitDesc component = this.tipDesc.GetComponent<UnitDesc>();
-		component.labelName.text = string.Empty;
-		component.labelLevel.text = dataTest.UnitName + " Lvl." + dataTest.level;
-		if (dataTest.maxHp > 0f)
+		UnitDesc desc = this.tipDesc.GetComponent<UnitDesc>();
+		desc.labelName.text = string.Empty;
+		desc.labelLevel.text = unit.UnitName + " Lvl." + unit.level;
+		if (unit.maxHp > 0f)
 		{
-			component.labelHealth.text = "Health: " + dataTest.maxHp;
+			desc.labelHealth.text = "Health: " + unit.maxHp;
 		}
 		else
 		{
-			component.labelHealth.text = string.Empty;
+			desc.labelHealth.text = string.Empty;
 		}
-		if (dataTest.damage > 0f)
+		if (unit.damage > 0f)
 		{
-			component.labelDamage.text = "Damage: " + dataTest.damage;
+			desc.labelDamage.text = "Damage: " + unit.damage;
 		}
 		else
 		{
-			component.labelDamage.text = string.Empty;
+			desc.labelDamage.text = string.Empty;
 		}
 		TutorialManager.viewEnemy(this);
 	}
@@ -716,19 +716,18 @@ public class BattleGame : ADownload
 		}
 		if (this.lstCard[currentUnit].fly)
 		{
-			Node node = this.gridMapFly.NodeFromWorldPoint(new Vector3(x, y));
-			return node.walkable;
+			return this.gridMapFly.NodeFromWorldPoint(new Vector3(x, y)).walkable;
 		}
-		Node node2 = null;
+		Node node = null;
 		if (this.lstCard[currentUnit].sizeUnit == 1)
 		{
-			node2 = this.gridMap.NodeFromWorldPoint(new Vector3(x, y));
+			node = this.gridMap.NodeFromWorldPoint(new Vector3(x, y));
 		}
 		else
 		{
-			node2 = this.gridMapGround2.NodeFromWorldPoint(new Vector3(x, y));
+			node = this.gridMapGround2.NodeFromWorldPoint(new Vector3(x, y));
 		}
-		return node2.walkable;
+		return node.walkable;
 	}
 
 	/// <summary>
@@ -741,35 +740,33 @@ public class BattleGame : ADownload
 		{
 			return;
 		}
-		bool flag = true;
+		bool canPlace = true;
 		if (this.isUnit(this.currentUnit))
 		{
-			BoxCollider2D component = this.areaEnemy.GetComponent<BoxCollider2D>();
-			Bounds bounds = component.bounds;
-			if (bounds.Contains(new Vector3(x, y)))
+			if (this.areaEnemy.GetComponent<BoxCollider2D>().bounds.Contains(new Vector3(x, y)))
 			{
 				if (x < -5.3f)
 				{
 					x = -5.5f;
-					flag = true;
+					canPlace = true;
 				}
 				else if (x > 5.3f)
 				{
 					x = 5.5f;
-					flag = true;
+					canPlace = true;
 				}
 				else if (y < -1.8f)
 				{
 					y = -2f;
-					flag = true;
+					canPlace = true;
 				}
 				else
 				{
-					flag = false;
+					canPlace = false;
 				}
 			}
 		}
-		if (flag)
+		if (canPlace)
 		{
 			if (this.isBlankNode(this.currentUnit, x, y))
 			{
