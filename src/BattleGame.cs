@@ -852,7 +852,7 @@ public class BattleGame : ADownload
 			list = this.lstUnit2;
 		}
 		Unit result = null;
-		float num = 9999f;
+		float nearestDistance = 9999f;
 		int count = list.Count;
 		for (int i = 0; i < count; i++)
 		{
@@ -863,14 +863,13 @@ public class BattleGame : ADownload
 			}
 			if (unit.health > 0f && unit.health < unit.maxHp)
 			{
-				bool flag = this.checkTarget(unitAtk.unitTarget, unit.unitType);
-				if (flag)
+				if (this.checkTarget(unitAtk.unitTarget, unit.unitType))
 				{
-					float num2 = Vector3.Distance(unitAtk.transform.position, unit.transform.position) - unit.rangeBody;
-					if (num2 < num && flag)
+					float distance = Vector3.Distance(unitAtk.transform.position, unit.transform.position) - unit.rangeBody;
+					if (distance < nearestDistance)
 					{
 						result = unit;
-						num = num2;
+						nearestDistance = distance;
 					}
 				}
 			}
@@ -879,21 +878,20 @@ public class BattleGame : ADownload
 		{
 			for (int j = 0; j < count; j++)
 			{
-				Unit unit2 = list[j];
-				if (block != null && unit2 == block)
+				Unit unit = list[j];
+				if (block != null && unit == block)
 				{
 					break;
 				}
-				if (unit2.health > 0f)
+				if (unit.health > 0f)
 				{
-					bool flag2 = this.checkTarget(unitAtk.unitTarget, unit2.unitType);
-					if (flag2)
+					if (this.checkTarget(unitAtk.unitTarget, unit.unitType))
 					{
-						float num3 = Vector3.Distance(unitAtk.transform.position, unit2.transform.position) - unit2.rangeBody;
-						if (num3 < num && flag2)
+						float distance = Vector3.Distance(unitAtk.transform.position, unit.transform.position) - unit.rangeBody;
+						if (distance < nearestDistance)
 						{
-							result = unit2;
-							num = num3;
+							result = unit;
+							nearestDistance = distance;
 						}
 					}
 				}
@@ -910,7 +908,7 @@ public class BattleGame : ADownload
 			list = this.lstUnit2;
 		}
 		Unit result = null;
-		float num = 9999f;
+		float nearestDistance = 9999f;
 		int count = list.Count;
 		for (int i = 0; i < count; i++)
 		{
@@ -921,26 +919,25 @@ public class BattleGame : ADownload
 			}
 			if (this.canAtk(unit))
 			{
-				bool flag = this.checkTarget(unitAtk.unitTarget, unit.unitType);
-				if (flag)
+				bool canTarget = this.checkTarget(unitAtk.unitTarget, unit.unitType);
+				if (canTarget)
 				{
-					float num2 = Vector3.Distance(unitAtk.transform.position, unit.transform.position) - unit.rangeBody;
-					if (num2 < num)
+					float distance = Vector3.Distance(unitAtk.transform.position, unit.transform.position) - unit.rangeBody;
+					if (distance < nearestDistance)
 					{
 						// Units inside the attacker's minRange are skipped, so ranged units won't
 						// choose targets that are too close.
 						if (unitAtk.minRange > 0f)
 						{
-							bool flag2 = Util.checkCollider(unit.transform.position + unit.offsetBody, unit.rangeBody, unitAtk.transform.position + unitAtk.offsetBody, unitAtk.minRange);
-							if (flag2)
+							if (Util.checkCollider(unit.transform.position + unit.offsetBody, unit.rangeBody, unitAtk.transform.position + unitAtk.offsetBody, unitAtk.minRange))
 							{
-								flag = false;
+								canTarget = false;
 							}
 						}
-						if (flag)
+						if (canTarget)
 						{
 							result = unit;
-							num = num2;
+							nearestDistance = distance;
 						}
 					}
 				}
@@ -969,10 +966,10 @@ public class BattleGame : ADownload
 				}
 				if (this.canDropUnit())
 				{
-					Vector3 vector = Input.mousePosition;
-					vector = Camera.main.ScreenToWorldPoint(vector);
-					vector.z = 0f;
-					this.requestUnit(vector.x, vector.y);
+					Vector3 pointerPos = Input.mousePosition;
+					pointerPos = Camera.main.ScreenToWorldPoint(pointerPos);
+					pointerPos.z = 0f;
+					this.requestUnit(pointerPos.x, pointerPos.y);
 				}
 				else
 				{
@@ -984,14 +981,14 @@ public class BattleGame : ADownload
 			}
 			else if (this.pointerId == pointerEventData.pointerId && Time.time - this.timeTouch <= 1f)
 			{
-				Vector3 vector2 = Input.mousePosition;
-				vector2 = Camera.main.ScreenToWorldPoint(vector2);
-				vector2.z = 0f;
-				if (Vector3.Distance(this.lastPosMouse, vector2) < 0.1f)
+				Vector3 pointerPos = Input.mousePosition;
+				pointerPos = Camera.main.ScreenToWorldPoint(pointerPos);
+				pointerPos.z = 0f;
+				if (Vector3.Distance(this.lastPosMouse, pointerPos) < 0.1f)
 				{
 					if (this.canDropUnit())
 					{
-						this.requestUnit(vector2.x, vector2.y);
+						this.requestUnit(pointerPos.x, pointerPos.y);
 					}
 					else
 					{
