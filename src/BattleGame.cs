@@ -1071,8 +1071,7 @@ public class BattleGame : ADownload
 
 	public GameObject getCurrentUnit()
 	{
-		GameObject objPool = this.getObjPool(this.lstCard[this.currentUnit].id);
-		return objPool;
+		return this.getObjPool(this.lstCard[this.currentUnit].id);
 	}
 
 	public void endDrop()
@@ -1140,12 +1139,12 @@ public class BattleGame : ADownload
 
 	public Unit[] getUnit(bool team1)
 	{
-		Unit[] array = this.lstUnit1.ToArray();
+		Unit[] units = this.lstUnit1.ToArray();
 		if (!team1)
 		{
-			array = this.lstUnit2.ToArray();
+			units = this.lstUnit2.ToArray();
 		}
-		return array;
+		return units;
 	}
 
 	public void pingTarget(Vector3 pos)
@@ -1163,49 +1162,45 @@ public class BattleGame : ADownload
 	/// </summary>
 	public Unit getUnitCanAtk(bool team1, Unit unitAtk)
 	{
-		Unit[] array = this.lstUnit1.ToArray();
+		Unit[] units = this.lstUnit1.ToArray();
 		if (!team1)
 		{
-			array = this.lstUnit2.ToArray();
+			units = this.lstUnit2.ToArray();
 		}
-		for (int i = 0; i < array.Length - 1; i++)
+		for (int i = 0; i < units.Length - 1; i++)
 		{
-			for (int j = i + 1; j < array.Length; j++)
+			for (int j = i + 1; j < units.Length; j++)
 			{
-				float num = Vector3.Distance(unitAtk.transform.position, array[i].transform.position);
-				float num2 = Vector3.Distance(unitAtk.transform.position, array[j].transform.position);
-				if (num > num2)
+				float distanceI = Vector3.Distance(unitAtk.transform.position, units[i].transform.position);
+				float distanceJ = Vector3.Distance(unitAtk.transform.position, units[j].transform.position);
+				if (distanceI > distanceJ)
 				{
-					Unit unit = array[i];
-					array[i] = array[j];
-					array[j] = unit;
+					Unit swap = units[i];
+					units[i] = units[j];
+					units[j] = swap;
 				}
 			}
 		}
-		for (int k = 0; k < array.Length; k++)
+		for (int k = 0; k < units.Length; k++)
 		{
-			Unit unit2 = array[k];
-			if (this.canAtk(unit2))
+			Unit unit = units[k];
+			if (this.canAtk(unit))
 			{
-				float num3 = Vector3.Distance(array[k].transform.position, unitAtk.transform.position);
-				bool flag = this.checkTarget(unitAtk.unitTarget, unit2.unitType);
-				if (flag && num3 <= unitAtk.rangeFocus)
+				float distance = Vector3.Distance(units[k].transform.position, unitAtk.transform.position);
+				if (this.checkTarget(unitAtk.unitTarget, unit.unitType) && distance <= unitAtk.rangeFocus)
 				{
-					bool flag2 = Util.checkCollider(unit2.transform.position + unit2.offsetBody, unit2.rangeBody, unitAtk.transform.position + unitAtk.offsetBody, unitAtk.rangeFocus);
-					if (flag2)
+					if (Util.checkCollider(unit.transform.position + unit.offsetBody, unit.rangeBody, unitAtk.transform.position + unitAtk.offsetBody, unitAtk.rangeFocus))
 					{
-						float minRange = unitAtk.minRange;
-						if (minRange > 0f)
+						if (unitAtk.minRange > 0f)
 						{
-							bool flag3 = Util.checkCollider(unit2.transform.position + unit2.offsetBody, unit2.rangeBody, unitAtk.transform.position + unitAtk.offsetBody, unitAtk.minRange);
-							if (!flag3)
+							if (!Util.checkCollider(unit.transform.position + unit.offsetBody, unit.rangeBody, unitAtk.transform.position + unitAtk.offsetBody, unitAtk.minRange))
 							{
-								return unit2;
+								return unit;
 							}
 						}
 						else
 						{
-							return unit2;
+							return unit;
 						}
 					}
 				}
@@ -1216,27 +1211,27 @@ public class BattleGame : ADownload
 
 	public List<Unit> getUnitsInbound(bool team1, float x, float y, float range, Unit.TargetUnit unitTarget)
 	{
-		Unit[] array = this.lstUnit1.ToArray();
+		Unit[] units = this.lstUnit1.ToArray();
 		if (!team1)
 		{
-			array = this.lstUnit2.ToArray();
+			units = this.lstUnit2.ToArray();
 		}
-		List<Unit> list = new List<Unit>();
-		for (int i = 0; i < array.Length; i++)
+		List<Unit> result = new List<Unit>();
+		for (int i = 0; i < units.Length; i++)
 		{
-			Unit unit = array[i];
-			bool flag = this.checkTarget(unitTarget, unit.unitType);
+			Unit unit = units[i];
+			bool canTarget = this.checkTarget(unitTarget, unit.unitType);
 			if (unitTarget == Unit.TargetUnit.Building && unit.unitType == Unit.TypeUnit.Ground)
 			{
-				flag = true;
+				canTarget = true;
 			}
-			bool flag2 = Util.checkCollider(new Vector3(x, y), range, unit.transform.position + unit.offsetBody, unit.rangeBody);
-			if (flag && flag2 && this.canAtk(array[i]))
+			bool inRange = Util.checkCollider(new Vector3(x, y), range, unit.transform.position + unit.offsetBody, unit.rangeBody);
+			if (canTarget && inRange && this.canAtk(units[i]))
 			{
-				list.Add(unit);
+				result.Add(unit);
 			}
 		}
-		return list;
+		return result;
 	}
 
 	public void runBattle()
