@@ -1062,11 +1062,10 @@ public class BattleGame : ADownload
 		gameObject.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
 		gameObject.GetComponent<RectTransform>().offsetMin = Vector2.zero;
 		gameObject.GetComponent<RectTransform>().offsetMax = Vector2.zero;
-		ToolTipChild componentInChildren = gameObject.GetComponentInChildren<ToolTipChild>();
-		componentInChildren.initPos(pos);
-		gameObject.GetComponent<ManaFly>().move(componentInChildren.GetComponent<RectTransform>().anchoredPosition, new Vector2(4f, 93f), 0.3f);
-		UnitDesc componentInChildren2 = gameObject.GetComponentInChildren<UnitDesc>();
-		componentInChildren2.labelName.text = string.Empty;
+		ToolTipChild tooltip = gameObject.GetComponentInChildren<ToolTipChild>();
+		tooltip.initPos(pos);
+		gameObject.GetComponent<ManaFly>().move(tooltip.GetComponent<RectTransform>().anchoredPosition, new Vector2(4f, 93f), 0.3f);
+		gameObject.GetComponentInChildren<UnitDesc>().labelName.text = string.Empty;
 	}
 
 	public GameObject getCurrentUnit()
@@ -1236,19 +1235,19 @@ public class BattleGame : ADownload
 
 	public void runBattle()
 	{
-		GameObject gameObject = this.tempEnemy;
-		for (int i = 0; i < gameObject.transform.childCount; i++)
+		GameObject enemyRoot = this.tempEnemy;
+		for (int i = 0; i < enemyRoot.transform.childCount; i++)
 		{
-			if (gameObject.transform.GetChild(i).GetComponent<Unit>() != null)
+			if (enemyRoot.transform.GetChild(i).GetComponent<Unit>() != null)
 			{
-				this.initPlayerEnemy(gameObject.transform.GetChild(i).GetComponent<Unit>(), gameObject.transform.GetChild(i).GetComponent<GGSorting>().level);
+				this.initPlayerEnemy(enemyRoot.transform.GetChild(i).GetComponent<Unit>(), enemyRoot.transform.GetChild(i).GetComponent<GGSorting>().level);
 			}
 			else
 			{
-				ObjectBlock component = gameObject.transform.GetChild(i).GetComponent<ObjectBlock>();
-				if (component != null)
+				ObjectBlock block = enemyRoot.transform.GetChild(i).GetComponent<ObjectBlock>();
+				if (block != null)
 				{
-					component.createColider();
+					block.createColider();
 				}
 			}
 		}
@@ -1297,34 +1296,34 @@ public class BattleGame : ADownload
 	/// </summary>
 	public GameObject getObjPool(int key)
 	{
-		GameObject gameObject = null;
+		GameObject newObject = null;
 		string prefabs = this.getPrefabName(key);
-		List<GameObject> list = null;
+		List<GameObject> pool = null;
 		if (!this.lstPool.ContainsKey(key))
 		{
-			list = new List<GameObject>();
-			this.lstPool.Add(key, list);
+			pool = new List<GameObject>();
+			this.lstPool.Add(key, pool);
 		}
 		else
 		{
-			list = this.lstPool[key];
+			pool = this.lstPool[key];
 		}
-		for (int i = 0; i < list.Count; i++)
+		for (int i = 0; i < pool.Count; i++)
 		{
-			if (!list[i].activeSelf)
+			if (!pool[i].activeSelf)
 			{
-				list[i].SetActive(true);
-				return list[i];
+				pool[i].SetActive(true);
+				return pool[i];
 			}
 		}
-		if (gameObject == null)
+		if (newObject == null)
 		{
-			UnityEngine.Object @object = Resources.Load(prefabs);
-			gameObject = (UnityEngine.Object.Instantiate(@object) as GameObject);
-			gameObject.transform.localScale = Vector3.one;
-			list.Add(gameObject);
+			UnityEngine.Object prefab = Resources.Load(prefabs);
+			newObject = (UnityEngine.Object.Instantiate(prefab) as GameObject);
+			newObject.transform.localScale = Vector3.one;
+			pool.Add(newObject);
 		}
-		return gameObject;
+		return newObject;
 	}
 
 	/// <summary>
