@@ -1378,19 +1378,19 @@ public class BattleGame : ADownload
 	/// </summary>
 	public void preLoadResources()
 	{
-		int num = 12;
+		int totalRes = 12;
 		base.StartCoroutine(this.addObjPool(1001, 4));
 		base.StartCoroutine(this.addObjPool(1002, 4));
 		base.StartCoroutine(this.addObjPool(1003, 4));
 		base.StartCoroutine(this.addObjPool(2, 5));
-		num += 5;
+		totalRes += 5;
 		base.StartCoroutine(this.addObjPool(3, 5));
-		num += 5;
+		totalRes += 5;
 		base.StartCoroutine(this.addObjPool(9, 5));
-		num += 5;
+		totalRes += 5;
 		base.StartCoroutine(this.addObjPool(6, 3));
-		num += 3;
-		this.loadingBattle.totalRes = num;
+		totalRes += 3;
+		this.loadingBattle.totalRes = totalRes;
 	}
 
 	public void initPlayerEnemy(Unit unit, int level)
@@ -1554,10 +1554,9 @@ public class BattleGame : ADownload
 					this.rangeObj.transform.position = mousePosition;
 					this.showFocus();
 				}
-				Vector3 mousePosition2 = Input.mousePosition;
 				// Dragging the aim into the bottom 50 screen pixels cancels the spell and returns
 				// the preview clone to its pool by deactivating it.
-				if (mousePosition2.y <= 50f)
+				if (Input.mousePosition.y <= 50f)
 				{
 					for (int i = 0; i < this.lstUnitFocus.Count; i++)
 					{
@@ -1623,16 +1622,16 @@ public class BattleGame : ADownload
 		}
 		else
 		{
-			// flag starts as "mission met" and any living enemy that still blocks the goal clears
+			// missionMet starts true and any living enemy that still blocks the goal clears
 			// it. An empty lstUnit2 therefore counts as a win.
-			bool flag = true;
+			bool missionMet = true;
 			if (this.mission == MissionType.Clear_All)
 			{
 				for (int j = 0; j < this.lstUnit2.Count; j++)
 				{
 					if (this.lstUnit2[j].health > 0f)
 					{
-						flag = false;
+						missionMet = false;
 						break;
 					}
 				}
@@ -1643,7 +1642,7 @@ public class BattleGame : ADownload
 				{
 					if (this.lstUnit2[k].health > 0f && this.lstUnit2[k].unitType == Unit.TypeUnit.Resource)
 					{
-						flag = false;
+						missionMet = false;
 						break;
 					}
 				}
@@ -1654,12 +1653,12 @@ public class BattleGame : ADownload
 				{
 					if (this.lstUnit2[l].id == (int)this.mission && this.lstUnit2[l].health > 0f)
 					{
-						flag = false;
+						missionMet = false;
 						break;
 					}
 				}
 			}
-			if (flag)
+			if (missionMet)
 			{
 				this.endGame = true;
 				this.pauseAll();
@@ -1719,22 +1718,22 @@ public class BattleGame : ADownload
 						else if (gGActionGame is GGDamageRadius)
 						{
 							GGDamageRadius gGDamageRadius = (GGDamageRadius)gGActionGame;
-							Vector3 vector = gGDamageRadius.pos;
+							Vector3 center = gGDamageRadius.pos;
 							if (gGDamageRadius.target != null)
 							{
-								vector = gGDamageRadius.target.transform.position;
+								center = gGDamageRadius.target.transform.position;
 							}
-							List<Unit> unitsInbound = this.getUnitsInbound(!gGDamageRadius.team1, vector.x, vector.y, gGDamageRadius.damgeRadius, gGDamageRadius.unitTarget);
+							List<Unit> unitsInbound = this.getUnitsInbound(!gGDamageRadius.team1, center.x, center.y, gGDamageRadius.damgeRadius, gGDamageRadius.unitTarget);
 							for (int n = 0; n < unitsInbound.Count; n++)
 							{
-								bool flag2 = this.checkTarget(gGDamageRadius.unitTarget, unitsInbound[n].unitType);
+								bool canTarget = this.checkTarget(gGDamageRadius.unitTarget, unitsInbound[n].unitType);
 								// Building-targeting area damage also hits Ground units here,
 								// overriding checkTarget, to match getUnitsInbound.
 								if (gGDamageRadius.unitTarget == Unit.TargetUnit.Building && unitsInbound[n].unitType == Unit.TypeUnit.Ground)
 								{
-									flag2 = true;
+									canTarget = true;
 								}
-								if (this.canAtk(unitsInbound[n]) && flag2)
+								if (this.canAtk(unitsInbound[n]) && canTarget)
 								{
 									unitsInbound[n].hit(gGDamageRadius.damage);
 									if (gGDamageRadius.effect.effectId != Effect.EffectType.None)
