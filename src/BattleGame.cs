@@ -142,109 +142,109 @@ public class BattleGame : ADownload
 		GGSoundManager.getInstance().resumeMusic();
 		UserModel.loadData();
 		preLoadResources();
-		// Units locked by level or by diamonds are held back in list and added after the unlocked
-		// ones, so locked items come last in the picker.
-		List<int> list = new List<int>();
+		// Units locked by level or by diamonds are held back in lockedIndexes and added after the
+		// unlocked ones, so locked items come last in the picker.
+		List<int> lockedIndexes = new List<int>();
 		for (int i = 0; i < UserModel.lstUnitData.Count; i++)
 		{
 			UnlockType unlockType = UserModel.lstUnitData[i].unlock;
 			if (unlockType.mType == UnlockType.TYPE.LEVEL)
 			{
-				int data = unlockType.data;
-				if (data > UserModel.levelMap)
+				int unlockLevel = unlockType.data;
+				if (unlockLevel > UserModel.levelMap)
 				{
-					list.Add(i);
+					lockedIndexes.Add(i);
 				}
 				else
 				{
-					UnityEngine.Object @object = Resources.Load("Prefabs/LevelScene/UnitItem");
-					GameObject gameObject = UnityEngine.Object.Instantiate(@object) as GameObject;
-					gameObject.transform.parent = this.contentUnit.transform;
-					gameObject.transform.localScale = Vector3.one;
-					gameObject.GetComponent<UnitSelect>().init(UserModel.lstUnitData[i]);
-					gameObject.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
+					UnityEngine.Object itemPrefab = Resources.Load("Prefabs/LevelScene/UnitItem");
+					GameObject item = UnityEngine.Object.Instantiate(itemPrefab) as GameObject;
+					item.transform.parent = this.contentUnit.transform;
+					item.transform.localScale = Vector3.one;
+					item.GetComponent<UnitSelect>().init(UserModel.lstUnitData[i]);
+					item.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
 				}
 			}
 			else if (unlockType.mType == UnlockType.TYPE.DIAMON)
 			{
 				if (!UserModel.isUnlock(UserModel.lstUnitData[i].id))
 				{
-					list.Add(i);
+					lockedIndexes.Add(i);
 				}
 				else
 				{
-					UnityEngine.Object object2 = Resources.Load("Prefabs/LevelScene/UnitItem");
-					GameObject gameObject2 = UnityEngine.Object.Instantiate(object2) as GameObject;
-					gameObject2.transform.parent = this.contentUnit.transform;
-					gameObject2.transform.localScale = Vector3.one;
-					gameObject2.GetComponent<UnitSelect>().init(UserModel.lstUnitData[i]);
-					gameObject2.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
+					UnityEngine.Object itemPrefab = Resources.Load("Prefabs/LevelScene/UnitItem");
+					GameObject item = UnityEngine.Object.Instantiate(itemPrefab) as GameObject;
+					item.transform.parent = this.contentUnit.transform;
+					item.transform.localScale = Vector3.one;
+					item.GetComponent<UnitSelect>().init(UserModel.lstUnitData[i]);
+					item.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
 				}
 			}
 		}
-		for (int j = 0; j < list.Count; j++)
+		for (int j = 0; j < lockedIndexes.Count; j++)
 		{
-			UnityEngine.Object object3 = Resources.Load("Prefabs/LevelScene/UnitItem");
-			GameObject gameObject3 = UnityEngine.Object.Instantiate(object3) as GameObject;
-			gameObject3.transform.parent = this.contentUnit.transform;
-			gameObject3.transform.localScale = Vector3.one;
-			gameObject3.GetComponent<UnitSelect>().init(UserModel.lstUnitData[list[j]]);
-			gameObject3.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
+			UnityEngine.Object itemPrefab = Resources.Load("Prefabs/LevelScene/UnitItem");
+			GameObject item = UnityEngine.Object.Instantiate(itemPrefab) as GameObject;
+			item.transform.parent = this.contentUnit.transform;
+			item.transform.localScale = Vector3.one;
+			item.GetComponent<UnitSelect>().init(UserModel.lstUnitData[lockedIndexes[j]]);
+			item.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
 		}
 		this.tipDesc.destroyCB = new CallFunc(new CallFunc.CallBack2(this.hideDesc), string.Empty);
 		// Objects whose id is -1 are parented to this Ground child. All other scenery goes under
 		// mapGen.
-		Transform transform = this.areaEnemy.transform.FindChild("Ground");
+		Transform groundParent = this.areaEnemy.transform.FindChild("Ground");
 		// Map data comes from Resources/Database/Map/<currentLevel>, a JSON file. Level 0 or below
 		// loads no map, so totalHpEnemy stays 0.
 		if (UserModel.currentLevel > 0)
 		{
 			TextAsset textAsset = Resources.Load("Database/Map/" + UserModel.currentLevel) as TextAsset;
-			SimpleJSON.JSONNode jSONNode = SimpleJSON.JSON.Parse(textAsset.text);
-			SimpleJSON.JSONArray asArray = jSONNode["Objects"].AsArray;
-			string value = jSONNode["background"].Value;
-			GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = Util.createSprite("Images/BattleScene/Background/" + value);
-			this.pointTotal = jSONNode["point"].AsInt;
-			this.mission = (MissionType)jSONNode["mission"].AsInt;
-			SimpleJSON.JSONArray asArray2 = jSONNode["blockUnit"].AsArray;
-			for (int k = 0; k < asArray2.Count; k++)
+			SimpleJSON.JSONNode mapData = SimpleJSON.JSON.Parse(textAsset.text);
+			SimpleJSON.JSONArray objects = mapData["Objects"].AsArray;
+			string backgroundName = mapData["background"].Value;
+			GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = Util.createSprite("Images/BattleScene/Background/" + backgroundName);
+			this.pointTotal = mapData["point"].AsInt;
+			this.mission = (MissionType)mapData["mission"].AsInt;
+			SimpleJSON.JSONArray blockUnits = mapData["blockUnit"].AsArray;
+			for (int k = 0; k < blockUnits.Count; k++)
 			{
-				UserModel.lstUnitBlock.Add(asArray2[k].AsInt);
+				UserModel.lstUnitBlock.Add(blockUnits[k].AsInt);
 			}
-			for (int l = 0; l < asArray.Count; l++)
+			for (int l = 0; l < objects.Count; l++)
 			{
-				int asInt = asArray[l]["id"].AsInt;
-				float asFloat = asArray[l]["posX"].AsFloat;
-				float asFloat2 = asArray[l]["posY"].AsFloat;
-				int asInt2 = asArray[l]["level"].AsInt;
+				int objectId = objects[l]["id"].AsInt;
+				float posX = objects[l]["posX"].AsFloat;
+				float posY = objects[l]["posY"].AsFloat;
+				int level = objects[l]["level"].AsInt;
 				// level -1 marks a scenery object. Any other level places an enemy unit, whose
 				// maxHp adds to totalHpEnemy for the percentage check.
-				if (asInt2 == -1)
+				if (level == -1)
 				{
-					UnityEngine.Object object4 = Resources.Load("Prefabs/Object/Object" + asInt);
-					GameObject gameObject4 = UnityEngine.Object.Instantiate(object4) as GameObject;
-					gameObject4.transform.localScale = Vector3.one;
-					if (asInt == -1)
+					UnityEngine.Object objectPrefab = Resources.Load("Prefabs/Object/Object" + objectId);
+					GameObject sceneryObject = UnityEngine.Object.Instantiate(objectPrefab) as GameObject;
+					sceneryObject.transform.localScale = Vector3.one;
+					if (objectId == -1)
 					{
-						gameObject4.transform.parent = transform;
+						sceneryObject.transform.parent = groundParent;
 					}
 					else
 					{
-						gameObject4.transform.parent = this.mapGen.transform;
+						sceneryObject.transform.parent = this.mapGen.transform;
 					}
-					gameObject4.transform.position = new Vector3(asFloat, asFloat2);
-					float asFloat3 = asArray[l]["scaleX"].AsFloat;
-					float asFloat4 = asArray[l]["scaleY"].AsFloat;
-					gameObject4.transform.localScale = new Vector3(asFloat3, asFloat4, 1f);
-					ObjectBlock component = gameObject4.GetComponent<ObjectBlock>();
-					if (component != null)
+					sceneryObject.transform.position = new Vector3(posX, posY);
+					float scaleX = objects[l]["scaleX"].AsFloat;
+					float scaleY = objects[l]["scaleY"].AsFloat;
+					sceneryObject.transform.localScale = new Vector3(scaleX, scaleY, 1f);
+					ObjectBlock block = sceneryObject.GetComponent<ObjectBlock>();
+					if (block != null)
 					{
-						component.createColider();
+						block.createColider();
 					}
 				}
 				else
 				{
-					Unit unit = this.initPlayer(false, asInt, new Vector3(asFloat, asFloat2), asInt2);
+					Unit unit = this.initPlayer(false, objectId, new Vector3(posX, posY), level);
 					if (unit != null)
 					{
 						this.totalHpEnemy += unit.maxHp;
@@ -279,12 +279,12 @@ public class BattleGame : ADownload
 	/// </summary>
 	public float percentDestroyHp()
 	{
-		float num = 0f;
+		float hpLeft = 0f;
 		for (int i = 0; i < this.lstUnit2.Count; i++)
 		{
-			num += this.lstUnit2[i].health;
+			hpLeft += this.lstUnit2[i].health;
 		}
-		return num / this.totalHpEnemy * 100f;
+		return hpLeft / this.totalHpEnemy * 100f;
 	}
 
 	public void pauseGame()
@@ -353,22 +353,22 @@ public class BattleGame : ADownload
 		{
 			long lastTick = UserModel.getLastTick();
 			DateTime beginDate = new DateTime(lastTick);
-			long num = Util.calculatingTimePass(beginDate);
-			// num2 is the total after regen. Past MAX_STAMINA it is clamped to the maximum;
+			long secondsPassed = Util.calculatingTimePass(beginDate);
+			// staminaToAdd is the total after regen. Past MAX_STAMINA it is clamped to the maximum;
 			// otherwise it becomes just the number of points regenerated. Either way it is passed
 			// to addStaminaTime.
-			int num2 = (int)num / UserModel.STAMINA_CD + UserModel.stamina;
-			if (num2 > UserModel.MAX_STAMINA)
+			int staminaToAdd = (int)secondsPassed / UserModel.STAMINA_CD + UserModel.stamina;
+			if (staminaToAdd > UserModel.MAX_STAMINA)
 			{
-				num2 = UserModel.MAX_STAMINA;
+				staminaToAdd = UserModel.MAX_STAMINA;
 			}
 			else
 			{
-				num2 = (int)num / UserModel.STAMINA_CD;
+				staminaToAdd = (int)secondsPassed / UserModel.STAMINA_CD;
 			}
-			if (num2 > 0)
+			if (staminaToAdd > 0)
 			{
-				UserModel.addStaminaTime(num2, true);
+				UserModel.addStaminaTime(staminaToAdd, true);
 			}
 		}
 		this.hideRange();
@@ -406,33 +406,33 @@ public class BattleGame : ADownload
 	public void choseUnit()
 	{
 		TutorialManager.choseTroop(this);
-		int num = this.btnUnit.Length;
+		int slotsToClear = this.btnUnit.Length;
 		if (!UserModel.slotAdd)
 		{
-			num--;
+			slotsToClear--;
 		}
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < slotsToClear; i++)
 		{
 			this.btnUnit[i].GetComponent<UnitItem>().init(0, null);
 		}
-		int num2 = 0;
+		int chosenIndex = 0;
 		for (int j = 0; j < this.btnUnit.Length; j++)
 		{
-			if (num2 == UserModel.lstUnit.Count)
+			if (chosenIndex == UserModel.lstUnit.Count)
 			{
 				break;
 			}
 			UnitModel dataShow = null;
 			for (int k = 0; k < UserModel.lstUnitData.Count; k++)
 			{
-				if (UserModel.lstUnitData[k].id == UserModel.lstUnit[num2])
+				if (UserModel.lstUnitData[k].id == UserModel.lstUnit[chosenIndex])
 				{
 					dataShow = UserModel.lstUnitData[k];
 					break;
 				}
 			}
 			this.btnUnit[j].GetComponent<UnitItem>().init(j, dataShow);
-			num2++;
+			chosenIndex++;
 		}
 	}
 
@@ -504,11 +504,11 @@ public class BattleGame : ADownload
 			// Stores the cheapest chosen card's cost, used as the "out of points" threshold in the
 			// Update loss check. Card costs rise with use, but this value doesn't.
 			this.minPointLose = UserModel.getUnit(UserModel.lstUnit[0]).pointUnit;
-			for (int num = 0; num < UserModel.lstUnit.Count; num++)
+			for (int i = 0; i < UserModel.lstUnit.Count; i++)
 			{
-				if (this.minPointLose > UserModel.getUnit(UserModel.lstUnit[num]).pointUnit)
+				if (this.minPointLose > UserModel.getUnit(UserModel.lstUnit[i]).pointUnit)
 				{
-					this.minPointLose = UserModel.getUnit(UserModel.lstUnit[num]).pointUnit;
+					this.minPointLose = UserModel.getUnit(UserModel.lstUnit[i]).pointUnit;
 				}
 			}
 			GameObject.Find("Main Camera").GetComponent<CameraMove>().zoomin();
@@ -605,14 +605,14 @@ public class BattleGame : ADownload
 
 	public void win()
 	{
-		UnityEngine.Object @object = Resources.Load("Prefabs/BattleScene/PanelEndGame");
-		GameObject gameObject = UnityEngine.Object.Instantiate(@object) as GameObject;
-		gameObject.transform.SetParent(GameObject.Find("CanvasPopup").transform);
-		gameObject.transform.localScale = Vector3.one;
-		gameObject.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
-		gameObject.GetComponent<RectTransform>().offsetMax = Vector2.zero;
-		gameObject.GetComponent<RectTransform>().offsetMin = Vector2.zero;
-		gameObject.GetComponent<PopupEndGame>().win(this.timeGame);
+		UnityEngine.Object panelPrefab = Resources.Load("Prefabs/BattleScene/PanelEndGame");
+		GameObject panel = UnityEngine.Object.Instantiate(panelPrefab) as GameObject;
+		panel.transform.SetParent(GameObject.Find("CanvasPopup").transform);
+		panel.transform.localScale = Vector3.one;
+		panel.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
+		panel.GetComponent<RectTransform>().offsetMax = Vector2.zero;
+		panel.GetComponent<RectTransform>().offsetMin = Vector2.zero;
+		panel.GetComponent<PopupEndGame>().win(this.timeGame);
 		UserModel.addStaminaTime(1, true);
 		// The score pushed is level × seconds left. Example: level 5 with 42.7 s left pushes 213.
 		GGSocial.pushScore((int)((float)UserModel.currentLevel * this.timeGame), this);
@@ -626,8 +626,8 @@ public class BattleGame : ADownload
 				UnlockType unlockType = UserModel.lstUnitData[i].unlock;
 				if (unlockType.mType == UnlockType.TYPE.LEVEL)
 				{
-					int data = unlockType.data;
-					if (data == UserModel.levelMap)
+					int unlockLevel = unlockType.data;
+					if (unlockLevel == UserModel.levelMap)
 					{
 						UserModel.newUnit = UserModel.lstUnitData[i].id;
 						break;
@@ -654,42 +654,42 @@ public class BattleGame : ADownload
 	{
 		GGSoundManager.getInstance().pauseMusic();
 		GGSoundManager.getInstance().playSFX("lose_new");
-		UnityEngine.Object @object = Resources.Load("Prefabs/BattleScene/PanelEndGame");
-		GameObject gameObject = UnityEngine.Object.Instantiate(@object) as GameObject;
-		gameObject.transform.SetParent(GameObject.Find("CanvasPopup").transform);
-		gameObject.transform.localScale = Vector3.one;
-		gameObject.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
-		gameObject.GetComponent<RectTransform>().offsetMax = Vector2.zero;
-		gameObject.GetComponent<RectTransform>().offsetMin = Vector2.zero;
-		gameObject.GetComponent<PopupEndGame>().lose();
+		UnityEngine.Object panelPrefab = Resources.Load("Prefabs/BattleScene/PanelEndGame");
+		GameObject panel = UnityEngine.Object.Instantiate(panelPrefab) as GameObject;
+		panel.transform.SetParent(GameObject.Find("CanvasPopup").transform);
+		panel.transform.localScale = Vector3.one;
+		panel.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
+		panel.GetComponent<RectTransform>().offsetMax = Vector2.zero;
+		panel.GetComponent<RectTransform>().offsetMin = Vector2.zero;
+		panel.GetComponent<PopupEndGame>().lose();
 		if (UserModel.showAd())
 		{
 			this.ShowAd();
 		}
 	}
 
-	public void showDesc(Vector3 position, Unit dataTest)
+	public void showDesc(Vector3 position, Unit unit)
 	{
 		this.tipDesc.transform.parent.gameObject.SetActive(true);
 		this.tipDesc.initPos(position);
-		UnitDesc component = this.tipDesc.GetComponent<UnitDesc>();
-		component.labelName.text = string.Empty;
-		component.labelLevel.text = dataTest.UnitName + " Lvl." + dataTest.level;
-		if (dataTest.maxHp > 0f)
+		UnitDesc desc = this.tipDesc.GetComponent<UnitDesc>();
+		desc.labelName.text = string.Empty;
+		desc.labelLevel.text = unit.UnitName + " Lvl." + unit.level;
+		if (unit.maxHp > 0f)
 		{
-			component.labelHealth.text = "Health: " + dataTest.maxHp;
+			desc.labelHealth.text = "Health: " + unit.maxHp;
 		}
 		else
 		{
-			component.labelHealth.text = string.Empty;
+			desc.labelHealth.text = string.Empty;
 		}
-		if (dataTest.damage > 0f)
+		if (unit.damage > 0f)
 		{
-			component.labelDamage.text = "Damage: " + dataTest.damage;
+			desc.labelDamage.text = "Damage: " + unit.damage;
 		}
 		else
 		{
-			component.labelDamage.text = string.Empty;
+			desc.labelDamage.text = string.Empty;
 		}
 		TutorialManager.viewEnemy(this);
 	}
@@ -716,19 +716,18 @@ public class BattleGame : ADownload
 		}
 		if (this.lstCard[currentUnit].fly)
 		{
-			Node node = this.gridMapFly.NodeFromWorldPoint(new Vector3(x, y));
-			return node.walkable;
+			return this.gridMapFly.NodeFromWorldPoint(new Vector3(x, y)).walkable;
 		}
-		Node node2 = null;
+		Node node = null;
 		if (this.lstCard[currentUnit].sizeUnit == 1)
 		{
-			node2 = this.gridMap.NodeFromWorldPoint(new Vector3(x, y));
+			node = this.gridMap.NodeFromWorldPoint(new Vector3(x, y));
 		}
 		else
 		{
-			node2 = this.gridMapGround2.NodeFromWorldPoint(new Vector3(x, y));
+			node = this.gridMapGround2.NodeFromWorldPoint(new Vector3(x, y));
 		}
-		return node2.walkable;
+		return node.walkable;
 	}
 
 	/// <summary>
@@ -741,35 +740,33 @@ public class BattleGame : ADownload
 		{
 			return;
 		}
-		bool flag = true;
+		bool canPlace = true;
 		if (this.isUnit(this.currentUnit))
 		{
-			BoxCollider2D component = this.areaEnemy.GetComponent<BoxCollider2D>();
-			Bounds bounds = component.bounds;
-			if (bounds.Contains(new Vector3(x, y)))
+			if (this.areaEnemy.GetComponent<BoxCollider2D>().bounds.Contains(new Vector3(x, y)))
 			{
 				if (x < -5.3f)
 				{
 					x = -5.5f;
-					flag = true;
+					canPlace = true;
 				}
 				else if (x > 5.3f)
 				{
 					x = 5.5f;
-					flag = true;
+					canPlace = true;
 				}
 				else if (y < -1.8f)
 				{
 					y = -2f;
-					flag = true;
+					canPlace = true;
 				}
 				else
 				{
-					flag = false;
+					canPlace = false;
 				}
 			}
 		}
-		if (flag)
+		if (canPlace)
 		{
 			if (this.isBlankNode(this.currentUnit, x, y))
 			{
@@ -855,7 +852,7 @@ public class BattleGame : ADownload
 			list = this.lstUnit2;
 		}
 		Unit result = null;
-		float num = 9999f;
+		float nearestDistance = 9999f;
 		int count = list.Count;
 		for (int i = 0; i < count; i++)
 		{
@@ -866,14 +863,13 @@ public class BattleGame : ADownload
 			}
 			if (unit.health > 0f && unit.health < unit.maxHp)
 			{
-				bool flag = this.checkTarget(unitAtk.unitTarget, unit.unitType);
-				if (flag)
+				if (this.checkTarget(unitAtk.unitTarget, unit.unitType))
 				{
-					float num2 = Vector3.Distance(unitAtk.transform.position, unit.transform.position) - unit.rangeBody;
-					if (num2 < num && flag)
+					float distance = Vector3.Distance(unitAtk.transform.position, unit.transform.position) - unit.rangeBody;
+					if (distance < nearestDistance)
 					{
 						result = unit;
-						num = num2;
+						nearestDistance = distance;
 					}
 				}
 			}
@@ -882,21 +878,20 @@ public class BattleGame : ADownload
 		{
 			for (int j = 0; j < count; j++)
 			{
-				Unit unit2 = list[j];
-				if (block != null && unit2 == block)
+				Unit unit = list[j];
+				if (block != null && unit == block)
 				{
 					break;
 				}
-				if (unit2.health > 0f)
+				if (unit.health > 0f)
 				{
-					bool flag2 = this.checkTarget(unitAtk.unitTarget, unit2.unitType);
-					if (flag2)
+					if (this.checkTarget(unitAtk.unitTarget, unit.unitType))
 					{
-						float num3 = Vector3.Distance(unitAtk.transform.position, unit2.transform.position) - unit2.rangeBody;
-						if (num3 < num && flag2)
+						float distance = Vector3.Distance(unitAtk.transform.position, unit.transform.position) - unit.rangeBody;
+						if (distance < nearestDistance)
 						{
-							result = unit2;
-							num = num3;
+							result = unit;
+							nearestDistance = distance;
 						}
 					}
 				}
@@ -913,7 +908,7 @@ public class BattleGame : ADownload
 			list = this.lstUnit2;
 		}
 		Unit result = null;
-		float num = 9999f;
+		float nearestDistance = 9999f;
 		int count = list.Count;
 		for (int i = 0; i < count; i++)
 		{
@@ -924,26 +919,25 @@ public class BattleGame : ADownload
 			}
 			if (this.canAtk(unit))
 			{
-				bool flag = this.checkTarget(unitAtk.unitTarget, unit.unitType);
-				if (flag)
+				bool canTarget = this.checkTarget(unitAtk.unitTarget, unit.unitType);
+				if (canTarget)
 				{
-					float num2 = Vector3.Distance(unitAtk.transform.position, unit.transform.position) - unit.rangeBody;
-					if (num2 < num)
+					float distance = Vector3.Distance(unitAtk.transform.position, unit.transform.position) - unit.rangeBody;
+					if (distance < nearestDistance)
 					{
 						// Units inside the attacker's minRange are skipped, so ranged units won't
 						// choose targets that are too close.
 						if (unitAtk.minRange > 0f)
 						{
-							bool flag2 = Util.checkCollider(unit.transform.position + unit.offsetBody, unit.rangeBody, unitAtk.transform.position + unitAtk.offsetBody, unitAtk.minRange);
-							if (flag2)
+							if (Util.checkCollider(unit.transform.position + unit.offsetBody, unit.rangeBody, unitAtk.transform.position + unitAtk.offsetBody, unitAtk.minRange))
 							{
-								flag = false;
+								canTarget = false;
 							}
 						}
-						if (flag)
+						if (canTarget)
 						{
 							result = unit;
-							num = num2;
+							nearestDistance = distance;
 						}
 					}
 				}
@@ -972,10 +966,10 @@ public class BattleGame : ADownload
 				}
 				if (this.canDropUnit())
 				{
-					Vector3 vector = Input.mousePosition;
-					vector = Camera.main.ScreenToWorldPoint(vector);
-					vector.z = 0f;
-					this.requestUnit(vector.x, vector.y);
+					Vector3 pointerPos = Input.mousePosition;
+					pointerPos = Camera.main.ScreenToWorldPoint(pointerPos);
+					pointerPos.z = 0f;
+					this.requestUnit(pointerPos.x, pointerPos.y);
 				}
 				else
 				{
@@ -987,14 +981,14 @@ public class BattleGame : ADownload
 			}
 			else if (this.pointerId == pointerEventData.pointerId && Time.time - this.timeTouch <= 1f)
 			{
-				Vector3 vector2 = Input.mousePosition;
-				vector2 = Camera.main.ScreenToWorldPoint(vector2);
-				vector2.z = 0f;
-				if (Vector3.Distance(this.lastPosMouse, vector2) < 0.1f)
+				Vector3 pointerPos = Input.mousePosition;
+				pointerPos = Camera.main.ScreenToWorldPoint(pointerPos);
+				pointerPos.z = 0f;
+				if (Vector3.Distance(this.lastPosMouse, pointerPos) < 0.1f)
 				{
 					if (this.canDropUnit())
 					{
-						this.requestUnit(vector2.x, vector2.y);
+						this.requestUnit(pointerPos.x, pointerPos.y);
 					}
 					else
 					{
@@ -1068,17 +1062,15 @@ public class BattleGame : ADownload
 		gameObject.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
 		gameObject.GetComponent<RectTransform>().offsetMin = Vector2.zero;
 		gameObject.GetComponent<RectTransform>().offsetMax = Vector2.zero;
-		ToolTipChild componentInChildren = gameObject.GetComponentInChildren<ToolTipChild>();
-		componentInChildren.initPos(pos);
-		gameObject.GetComponent<ManaFly>().move(componentInChildren.GetComponent<RectTransform>().anchoredPosition, new Vector2(4f, 93f), 0.3f);
-		UnitDesc componentInChildren2 = gameObject.GetComponentInChildren<UnitDesc>();
-		componentInChildren2.labelName.text = string.Empty;
+		ToolTipChild tooltip = gameObject.GetComponentInChildren<ToolTipChild>();
+		tooltip.initPos(pos);
+		gameObject.GetComponent<ManaFly>().move(tooltip.GetComponent<RectTransform>().anchoredPosition, new Vector2(4f, 93f), 0.3f);
+		gameObject.GetComponentInChildren<UnitDesc>().labelName.text = string.Empty;
 	}
 
 	public GameObject getCurrentUnit()
 	{
-		GameObject objPool = this.getObjPool(this.lstCard[this.currentUnit].id);
-		return objPool;
+		return this.getObjPool(this.lstCard[this.currentUnit].id);
 	}
 
 	public void endDrop()
@@ -1146,12 +1138,12 @@ public class BattleGame : ADownload
 
 	public Unit[] getUnit(bool team1)
 	{
-		Unit[] array = this.lstUnit1.ToArray();
+		Unit[] units = this.lstUnit1.ToArray();
 		if (!team1)
 		{
-			array = this.lstUnit2.ToArray();
+			units = this.lstUnit2.ToArray();
 		}
-		return array;
+		return units;
 	}
 
 	public void pingTarget(Vector3 pos)
@@ -1169,49 +1161,45 @@ public class BattleGame : ADownload
 	/// </summary>
 	public Unit getUnitCanAtk(bool team1, Unit unitAtk)
 	{
-		Unit[] array = this.lstUnit1.ToArray();
+		Unit[] units = this.lstUnit1.ToArray();
 		if (!team1)
 		{
-			array = this.lstUnit2.ToArray();
+			units = this.lstUnit2.ToArray();
 		}
-		for (int i = 0; i < array.Length - 1; i++)
+		for (int i = 0; i < units.Length - 1; i++)
 		{
-			for (int j = i + 1; j < array.Length; j++)
+			for (int j = i + 1; j < units.Length; j++)
 			{
-				float num = Vector3.Distance(unitAtk.transform.position, array[i].transform.position);
-				float num2 = Vector3.Distance(unitAtk.transform.position, array[j].transform.position);
-				if (num > num2)
+				float distanceI = Vector3.Distance(unitAtk.transform.position, units[i].transform.position);
+				float distanceJ = Vector3.Distance(unitAtk.transform.position, units[j].transform.position);
+				if (distanceI > distanceJ)
 				{
-					Unit unit = array[i];
-					array[i] = array[j];
-					array[j] = unit;
+					Unit swap = units[i];
+					units[i] = units[j];
+					units[j] = swap;
 				}
 			}
 		}
-		for (int k = 0; k < array.Length; k++)
+		for (int k = 0; k < units.Length; k++)
 		{
-			Unit unit2 = array[k];
-			if (this.canAtk(unit2))
+			Unit unit = units[k];
+			if (this.canAtk(unit))
 			{
-				float num3 = Vector3.Distance(array[k].transform.position, unitAtk.transform.position);
-				bool flag = this.checkTarget(unitAtk.unitTarget, unit2.unitType);
-				if (flag && num3 <= unitAtk.rangeFocus)
+				float distance = Vector3.Distance(units[k].transform.position, unitAtk.transform.position);
+				if (this.checkTarget(unitAtk.unitTarget, unit.unitType) && distance <= unitAtk.rangeFocus)
 				{
-					bool flag2 = Util.checkCollider(unit2.transform.position + unit2.offsetBody, unit2.rangeBody, unitAtk.transform.position + unitAtk.offsetBody, unitAtk.rangeFocus);
-					if (flag2)
+					if (Util.checkCollider(unit.transform.position + unit.offsetBody, unit.rangeBody, unitAtk.transform.position + unitAtk.offsetBody, unitAtk.rangeFocus))
 					{
-						float minRange = unitAtk.minRange;
-						if (minRange > 0f)
+						if (unitAtk.minRange > 0f)
 						{
-							bool flag3 = Util.checkCollider(unit2.transform.position + unit2.offsetBody, unit2.rangeBody, unitAtk.transform.position + unitAtk.offsetBody, unitAtk.minRange);
-							if (!flag3)
+							if (!Util.checkCollider(unit.transform.position + unit.offsetBody, unit.rangeBody, unitAtk.transform.position + unitAtk.offsetBody, unitAtk.minRange))
 							{
-								return unit2;
+								return unit;
 							}
 						}
 						else
 						{
-							return unit2;
+							return unit;
 						}
 					}
 				}
@@ -1222,44 +1210,44 @@ public class BattleGame : ADownload
 
 	public List<Unit> getUnitsInbound(bool team1, float x, float y, float range, Unit.TargetUnit unitTarget)
 	{
-		Unit[] array = this.lstUnit1.ToArray();
+		Unit[] units = this.lstUnit1.ToArray();
 		if (!team1)
 		{
-			array = this.lstUnit2.ToArray();
+			units = this.lstUnit2.ToArray();
 		}
-		List<Unit> list = new List<Unit>();
-		for (int i = 0; i < array.Length; i++)
+		List<Unit> result = new List<Unit>();
+		for (int i = 0; i < units.Length; i++)
 		{
-			Unit unit = array[i];
-			bool flag = this.checkTarget(unitTarget, unit.unitType);
+			Unit unit = units[i];
+			bool canTarget = this.checkTarget(unitTarget, unit.unitType);
 			if (unitTarget == Unit.TargetUnit.Building && unit.unitType == Unit.TypeUnit.Ground)
 			{
-				flag = true;
+				canTarget = true;
 			}
-			bool flag2 = Util.checkCollider(new Vector3(x, y), range, unit.transform.position + unit.offsetBody, unit.rangeBody);
-			if (flag && flag2 && this.canAtk(array[i]))
+			bool inRange = Util.checkCollider(new Vector3(x, y), range, unit.transform.position + unit.offsetBody, unit.rangeBody);
+			if (canTarget && inRange && this.canAtk(units[i]))
 			{
-				list.Add(unit);
+				result.Add(unit);
 			}
 		}
-		return list;
+		return result;
 	}
 
 	public void runBattle()
 	{
-		GameObject gameObject = this.tempEnemy;
-		for (int i = 0; i < gameObject.transform.childCount; i++)
+		GameObject enemyRoot = this.tempEnemy;
+		for (int i = 0; i < enemyRoot.transform.childCount; i++)
 		{
-			if (gameObject.transform.GetChild(i).GetComponent<Unit>() != null)
+			if (enemyRoot.transform.GetChild(i).GetComponent<Unit>() != null)
 			{
-				this.initPlayerEnemy(gameObject.transform.GetChild(i).GetComponent<Unit>(), gameObject.transform.GetChild(i).GetComponent<GGSorting>().level);
+				this.initPlayerEnemy(enemyRoot.transform.GetChild(i).GetComponent<Unit>(), enemyRoot.transform.GetChild(i).GetComponent<GGSorting>().level);
 			}
 			else
 			{
-				ObjectBlock component = gameObject.transform.GetChild(i).GetComponent<ObjectBlock>();
-				if (component != null)
+				ObjectBlock block = enemyRoot.transform.GetChild(i).GetComponent<ObjectBlock>();
+				if (block != null)
 				{
-					component.createColider();
+					block.createColider();
 				}
 			}
 		}
@@ -1308,34 +1296,34 @@ public class BattleGame : ADownload
 	/// </summary>
 	public GameObject getObjPool(int key)
 	{
-		GameObject gameObject = null;
+		GameObject newObject = null;
 		string prefabs = this.getPrefabName(key);
-		List<GameObject> list = null;
+		List<GameObject> pool = null;
 		if (!this.lstPool.ContainsKey(key))
 		{
-			list = new List<GameObject>();
-			this.lstPool.Add(key, list);
+			pool = new List<GameObject>();
+			this.lstPool.Add(key, pool);
 		}
 		else
 		{
-			list = this.lstPool[key];
+			pool = this.lstPool[key];
 		}
-		for (int i = 0; i < list.Count; i++)
+		for (int i = 0; i < pool.Count; i++)
 		{
-			if (!list[i].activeSelf)
+			if (!pool[i].activeSelf)
 			{
-				list[i].SetActive(true);
-				return list[i];
+				pool[i].SetActive(true);
+				return pool[i];
 			}
 		}
-		if (gameObject == null)
+		if (newObject == null)
 		{
-			UnityEngine.Object @object = Resources.Load(prefabs);
-			gameObject = (UnityEngine.Object.Instantiate(@object) as GameObject);
-			gameObject.transform.localScale = Vector3.one;
-			list.Add(gameObject);
+			UnityEngine.Object prefab = Resources.Load(prefabs);
+			newObject = (UnityEngine.Object.Instantiate(prefab) as GameObject);
+			newObject.transform.localScale = Vector3.one;
+			pool.Add(newObject);
 		}
-		return gameObject;
+		return newObject;
 	}
 
 	/// <summary>
@@ -1390,19 +1378,19 @@ public class BattleGame : ADownload
 	/// </summary>
 	public void preLoadResources()
 	{
-		int num = 12;
+		int totalRes = 12;
 		base.StartCoroutine(this.addObjPool(1001, 4));
 		base.StartCoroutine(this.addObjPool(1002, 4));
 		base.StartCoroutine(this.addObjPool(1003, 4));
 		base.StartCoroutine(this.addObjPool(2, 5));
-		num += 5;
+		totalRes += 5;
 		base.StartCoroutine(this.addObjPool(3, 5));
-		num += 5;
+		totalRes += 5;
 		base.StartCoroutine(this.addObjPool(9, 5));
-		num += 5;
+		totalRes += 5;
 		base.StartCoroutine(this.addObjPool(6, 3));
-		num += 3;
-		this.loadingBattle.totalRes = num;
+		totalRes += 3;
+		this.loadingBattle.totalRes = totalRes;
 	}
 
 	public void initPlayerEnemy(Unit unit, int level)
@@ -1566,10 +1554,9 @@ public class BattleGame : ADownload
 					this.rangeObj.transform.position = mousePosition;
 					this.showFocus();
 				}
-				Vector3 mousePosition2 = Input.mousePosition;
 				// Dragging the aim into the bottom 50 screen pixels cancels the spell and returns
 				// the preview clone to its pool by deactivating it.
-				if (mousePosition2.y <= 50f)
+				if (Input.mousePosition.y <= 50f)
 				{
 					for (int i = 0; i < this.lstUnitFocus.Count; i++)
 					{
@@ -1635,16 +1622,16 @@ public class BattleGame : ADownload
 		}
 		else
 		{
-			// flag starts as "mission met" and any living enemy that still blocks the goal clears
+			// missionMet starts true and any living enemy that still blocks the goal clears
 			// it. An empty lstUnit2 therefore counts as a win.
-			bool flag = true;
+			bool missionMet = true;
 			if (this.mission == MissionType.Clear_All)
 			{
 				for (int j = 0; j < this.lstUnit2.Count; j++)
 				{
 					if (this.lstUnit2[j].health > 0f)
 					{
-						flag = false;
+						missionMet = false;
 						break;
 					}
 				}
@@ -1655,7 +1642,7 @@ public class BattleGame : ADownload
 				{
 					if (this.lstUnit2[k].health > 0f && this.lstUnit2[k].unitType == Unit.TypeUnit.Resource)
 					{
-						flag = false;
+						missionMet = false;
 						break;
 					}
 				}
@@ -1666,12 +1653,12 @@ public class BattleGame : ADownload
 				{
 					if (this.lstUnit2[l].id == (int)this.mission && this.lstUnit2[l].health > 0f)
 					{
-						flag = false;
+						missionMet = false;
 						break;
 					}
 				}
 			}
-			if (flag)
+			if (missionMet)
 			{
 				this.endGame = true;
 				this.pauseAll();
@@ -1731,22 +1718,22 @@ public class BattleGame : ADownload
 						else if (gGActionGame is GGDamageRadius)
 						{
 							GGDamageRadius gGDamageRadius = (GGDamageRadius)gGActionGame;
-							Vector3 vector = gGDamageRadius.pos;
+							Vector3 center = gGDamageRadius.pos;
 							if (gGDamageRadius.target != null)
 							{
-								vector = gGDamageRadius.target.transform.position;
+								center = gGDamageRadius.target.transform.position;
 							}
-							List<Unit> unitsInbound = this.getUnitsInbound(!gGDamageRadius.team1, vector.x, vector.y, gGDamageRadius.damgeRadius, gGDamageRadius.unitTarget);
+							List<Unit> unitsInbound = this.getUnitsInbound(!gGDamageRadius.team1, center.x, center.y, gGDamageRadius.damgeRadius, gGDamageRadius.unitTarget);
 							for (int n = 0; n < unitsInbound.Count; n++)
 							{
-								bool flag2 = this.checkTarget(gGDamageRadius.unitTarget, unitsInbound[n].unitType);
+								bool canTarget = this.checkTarget(gGDamageRadius.unitTarget, unitsInbound[n].unitType);
 								// Building-targeting area damage also hits Ground units here,
 								// overriding checkTarget, to match getUnitsInbound.
 								if (gGDamageRadius.unitTarget == Unit.TargetUnit.Building && unitsInbound[n].unitType == Unit.TypeUnit.Ground)
 								{
-									flag2 = true;
+									canTarget = true;
 								}
-								if (this.canAtk(unitsInbound[n]) && flag2)
+								if (this.canAtk(unitsInbound[n]) && canTarget)
 								{
 									unitsInbound[n].hit(gGDamageRadius.damage);
 									if (gGDamageRadius.effect.effectId != Effect.EffectType.None)
