@@ -301,27 +301,27 @@ public class BattleGame : ADownload
 
 	public void removeTeam(bool team1, List<Unit> lstUnitRemove)
 	{
-		List<Unit> list = this.lstUnit1;
+		List<Unit> team = this.lstUnit1;
 		if (!team1)
 		{
-			list = this.lstUnit2;
+			team = this.lstUnit2;
 		}
 		for (int i = 0; i < lstUnitRemove.Count; i++)
 		{
-			list.Remove(lstUnitRemove[i]);
+			team.Remove(lstUnitRemove[i]);
 		}
 	}
 
 	public void addTeam(bool team1, List<Unit> lstUnitAdd)
 	{
-		List<Unit> list = this.lstUnit1;
+		List<Unit> team = this.lstUnit1;
 		if (!team1)
 		{
-			list = this.lstUnit2;
+			team = this.lstUnit2;
 		}
 		for (int i = 0; i < lstUnitAdd.Count; i++)
 		{
-			list.Add(lstUnitAdd[i]);
+			team.Add(lstUnitAdd[i]);
 		}
 	}
 
@@ -708,18 +708,18 @@ public class BattleGame : ADownload
 	/// Spells can always be dropped. A unit checks walkability on the grid for its kind: the flying
 	/// grid, the size-1 ground grid, or the large-unit grid.
 	/// </summary>
-	private bool isBlankNode(int currentUnit, float x, float y)
+	private bool isBlankNode(int cardIndex, float x, float y)
 	{
-		if (!this.lstCard[currentUnit].isUnit)
+		if (!this.lstCard[cardIndex].isUnit)
 		{
 			return true;
 		}
-		if (this.lstCard[currentUnit].fly)
+		if (this.lstCard[cardIndex].fly)
 		{
 			return this.gridMapFly.NodeFromWorldPoint(new Vector3(x, y)).walkable;
 		}
 		Node node = null;
-		if (this.lstCard[currentUnit].sizeUnit == 1)
+		if (this.lstCard[cardIndex].sizeUnit == 1)
 		{
 			node = this.gridMap.NodeFromWorldPoint(new Vector3(x, y));
 		}
@@ -820,14 +820,14 @@ public class BattleGame : ADownload
 
 	public bool hasEnemy(bool team1)
 	{
-		List<Unit> list = this.lstUnit1;
+		List<Unit> team = this.lstUnit1;
 		if (!team1)
 		{
-			list = this.lstUnit2;
+			team = this.lstUnit2;
 		}
-		for (int i = 0; i < list.Count; i++)
+		for (int i = 0; i < team.Count; i++)
 		{
-			if (list[i].health > 0f)
+			if (team[i].health > 0f)
 			{
 				return true;
 			}
@@ -846,17 +846,17 @@ public class BattleGame : ADownload
 	/// </summary>
 	public Unit getUnitNearestHealer(bool team1, Unit unitAtk, Unit block = null)
 	{
-		List<Unit> list = this.lstUnit1;
+		List<Unit> team = this.lstUnit1;
 		if (!team1)
 		{
-			list = this.lstUnit2;
+			team = this.lstUnit2;
 		}
 		Unit result = null;
 		float nearestDistance = 9999f;
-		int count = list.Count;
+		int count = team.Count;
 		for (int i = 0; i < count; i++)
 		{
-			Unit unit = list[i];
+			Unit unit = team[i];
 			if (block != null && unit == block)
 			{
 				continue;
@@ -878,7 +878,7 @@ public class BattleGame : ADownload
 		{
 			for (int j = 0; j < count; j++)
 			{
-				Unit unit = list[j];
+				Unit unit = team[j];
 				if (block != null && unit == block)
 				{
 					break;
@@ -902,17 +902,17 @@ public class BattleGame : ADownload
 
 	public Unit getUnitNearest(bool team1, Unit unitAtk, Unit block = null)
 	{
-		List<Unit> list = this.lstUnit1;
+		List<Unit> team = this.lstUnit1;
 		if (!team1)
 		{
-			list = this.lstUnit2;
+			team = this.lstUnit2;
 		}
 		Unit result = null;
 		float nearestDistance = 9999f;
-		int count = list.Count;
+		int count = team.Count;
 		for (int i = 0; i < count; i++)
 		{
-			Unit unit = list[i];
+			Unit unit = team[i];
 			if (block != null && unit == block)
 			{
 				break;
@@ -1055,17 +1055,17 @@ public class BattleGame : ADownload
 	public void showGold(int point, Vector3 pos)
 	{
 		this.pointMe += point;
-		UnityEngine.Object @object = Resources.Load("Prefabs/BattleScene/TipGold");
-		GameObject gameObject = UnityEngine.Object.Instantiate(@object) as GameObject;
-		gameObject.transform.SetParent(GameObject.Find("CanvasPopup").transform.FindChild("Panel"));
-		gameObject.transform.localScale = Vector3.one;
-		gameObject.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
-		gameObject.GetComponent<RectTransform>().offsetMin = Vector2.zero;
-		gameObject.GetComponent<RectTransform>().offsetMax = Vector2.zero;
-		ToolTipChild tooltip = gameObject.GetComponentInChildren<ToolTipChild>();
+		UnityEngine.Object tipPrefab = Resources.Load("Prefabs/BattleScene/TipGold");
+		GameObject tip = UnityEngine.Object.Instantiate(tipPrefab) as GameObject;
+		tip.transform.SetParent(GameObject.Find("CanvasPopup").transform.FindChild("Panel"));
+		tip.transform.localScale = Vector3.one;
+		tip.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
+		tip.GetComponent<RectTransform>().offsetMin = Vector2.zero;
+		tip.GetComponent<RectTransform>().offsetMax = Vector2.zero;
+		ToolTipChild tooltip = tip.GetComponentInChildren<ToolTipChild>();
 		tooltip.initPos(pos);
-		gameObject.GetComponent<ManaFly>().move(tooltip.GetComponent<RectTransform>().anchoredPosition, new Vector2(4f, 93f), 0.3f);
-		gameObject.GetComponentInChildren<UnitDesc>().labelName.text = string.Empty;
+		tip.GetComponent<ManaFly>().move(tooltip.GetComponent<RectTransform>().anchoredPosition, new Vector2(4f, 93f), 0.3f);
+		tip.GetComponentInChildren<UnitDesc>().labelName.text = string.Empty;
 	}
 
 	public GameObject getCurrentUnit()
@@ -1456,26 +1456,26 @@ public class BattleGame : ADownload
 			{
 				animator.Play("Ball");
 			}
-			Spell component = objPool.GetComponent<Spell>();
-			component.isDone = false;
-			component.setLevel(level);
+			Spell spell = objPool.GetComponent<Spell>();
+			spell.isDone = false;
+			spell.setLevel(level);
 		}
 		else
 		{
-			Unit componentInChildren = objPool.GetComponentInChildren<Unit>();
-			componentInChildren.initData(team1);
-			componentInChildren.run = true;
+			Unit unit = objPool.GetComponentInChildren<Unit>();
+			unit.initData(team1);
+			unit.run = true;
 			if (team1)
 			{
-				this.lstUnit1.Add(componentInChildren);
+				this.lstUnit1.Add(unit);
 			}
 			else
 			{
-				this.lstUnit2.Add(componentInChildren);
+				this.lstUnit2.Add(unit);
 			}
-			componentInChildren.setLevel(level);
+			unit.setLevel(level);
 			objPool.SetActive(true);
-			return componentInChildren;
+			return unit;
 		}
 		objPool.SetActive(true);
 		return null;
@@ -1483,13 +1483,13 @@ public class BattleGame : ADownload
 
 	public void showFocus()
 	{
-		Unit componentInChildren = this.clone.GetComponent<Unit>();
+		Unit unit = this.clone.GetComponent<Unit>();
 		for (int i = 0; i < this.lstUnitFocus.Count; i++)
 		{
 			this.lstUnitFocus[i].focus = false;
 			this.lstUnitFocus[i].effectColor();
 		}
-		this.lstUnitFocus = this.getUnitsInbound(componentInChildren.team1, this.rangeObj.transform.position.x, this.rangeObj.transform.position.y, componentInChildren.rangeFocus, componentInChildren.unitTarget);
+		this.lstUnitFocus = this.getUnitsInbound(unit.team1, this.rangeObj.transform.position.x, this.rangeObj.transform.position.y, unit.rangeFocus, unit.unitTarget);
 		for (int j = 0; j < this.lstUnitFocus.Count; j++)
 		{
 			if (this.lstUnitFocus[j].health > 0f)
@@ -1607,13 +1607,13 @@ public class BattleGame : ADownload
 			this.pauseAll();
 			if (!this.timeBuy)
 			{
-				UnityEngine.Object @object = Resources.Load("Prefabs/BattleScene/PanelTimeUp");
-				GameObject gameObject = UnityEngine.Object.Instantiate(@object) as GameObject;
-				gameObject.transform.SetParent(GameObject.Find("CanvasPopup").transform);
-				gameObject.transform.localScale = Vector3.one;
-				gameObject.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
-				gameObject.GetComponent<RectTransform>().offsetMax = Vector2.zero;
-				gameObject.GetComponent<RectTransform>().offsetMin = Vector2.zero;
+				UnityEngine.Object panelPrefab = Resources.Load("Prefabs/BattleScene/PanelTimeUp");
+				GameObject panel = UnityEngine.Object.Instantiate(panelPrefab) as GameObject;
+				panel.transform.SetParent(GameObject.Find("CanvasPopup").transform);
+				panel.transform.localScale = Vector3.one;
+				panel.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
+				panel.GetComponent<RectTransform>().offsetMax = Vector2.zero;
+				panel.GetComponent<RectTransform>().offsetMin = Vector2.zero;
 			}
 			else
 			{
@@ -1677,68 +1677,68 @@ public class BattleGame : ADownload
 				// back with m-- keeps the next entry from being skipped.
 				for (int m = 0; m < this.lstAction.Count; m++)
 				{
-					GGActionGame gGActionGame = this.lstAction[m];
-					gGActionGame.tmpTime += Time.deltaTime;
-					if (gGActionGame.tmpTime >= gGActionGame.time)
+					GGActionGame action = this.lstAction[m];
+					action.tmpTime += Time.deltaTime;
+					if (action.tmpTime >= action.time)
 					{
-						if (gGActionGame is GGDamageTarget)
+						if (action is GGDamageTarget)
 						{
-							GGDamageTarget gGDamageTarget = (GGDamageTarget)gGActionGame;
+							GGDamageTarget damageTarget = (GGDamageTarget)action;
 							// The target may have left both team lists since the action was
 							// queued. Only units still listed take the hit and the effect.
-							if (this.lstUnit1.Contains(gGDamageTarget.data) || this.lstUnit2.Contains(gGDamageTarget.data))
+							if (this.lstUnit1.Contains(damageTarget.data) || this.lstUnit2.Contains(damageTarget.data))
 							{
-								gGDamageTarget.data.hit(gGDamageTarget.damage);
-								if (gGDamageTarget.effect.effectId == Effect.EffectType.RemovePoison)
+								damageTarget.data.hit(damageTarget.damage);
+								if (damageTarget.effect.effectId == Effect.EffectType.RemovePoison)
 								{
-									gGDamageTarget.data.removeEffect(Effect.EffectType.Poison);
+									damageTarget.data.removeEffect(Effect.EffectType.Poison);
 								}
-								else if (gGDamageTarget.effect.effectId == Effect.EffectType.Freeze)
+								else if (damageTarget.effect.effectId == Effect.EffectType.Freeze)
 								{
-									gGDamageTarget.data.addEffect(gGDamageTarget.effect);
+									damageTarget.data.addEffect(damageTarget.effect);
 								}
-								else if (gGDamageTarget.effect.effectId == Effect.EffectType.Rage)
+								else if (damageTarget.effect.effectId == Effect.EffectType.Rage)
 								{
-									gGDamageTarget.data.addEffect(gGDamageTarget.effect);
+									damageTarget.data.addEffect(damageTarget.effect);
 								}
-								else if (gGDamageTarget.effect.effectId == Effect.EffectType.Haste)
+								else if (damageTarget.effect.effectId == Effect.EffectType.Haste)
 								{
-									gGDamageTarget.data.addEffect(gGDamageTarget.effect);
+									damageTarget.data.addEffect(damageTarget.effect);
 								}
-								else if (gGDamageTarget.effect.effectId == Effect.EffectType.Immortal)
+								else if (damageTarget.effect.effectId == Effect.EffectType.Immortal)
 								{
-									gGDamageTarget.data.addEffect(gGDamageTarget.effect);
+									damageTarget.data.addEffect(damageTarget.effect);
 								}
-								else if (gGDamageTarget.effect.effectId == Effect.EffectType.Invisible)
+								else if (damageTarget.effect.effectId == Effect.EffectType.Invisible)
 								{
-									gGDamageTarget.data.setInvisible();
+									damageTarget.data.setInvisible();
 								}
 							}
 						}
-						else if (gGActionGame is GGDamageRadius)
+						else if (action is GGDamageRadius)
 						{
-							GGDamageRadius gGDamageRadius = (GGDamageRadius)gGActionGame;
-							Vector3 center = gGDamageRadius.pos;
-							if (gGDamageRadius.target != null)
+							GGDamageRadius damageRadius = (GGDamageRadius)action;
+							Vector3 center = damageRadius.pos;
+							if (damageRadius.target != null)
 							{
-								center = gGDamageRadius.target.transform.position;
+								center = damageRadius.target.transform.position;
 							}
-							List<Unit> unitsInbound = this.getUnitsInbound(!gGDamageRadius.team1, center.x, center.y, gGDamageRadius.damgeRadius, gGDamageRadius.unitTarget);
+							List<Unit> unitsInbound = this.getUnitsInbound(!damageRadius.team1, center.x, center.y, damageRadius.damgeRadius, damageRadius.unitTarget);
 							for (int n = 0; n < unitsInbound.Count; n++)
 							{
-								bool canTarget = this.checkTarget(gGDamageRadius.unitTarget, unitsInbound[n].unitType);
+								bool canTarget = this.checkTarget(damageRadius.unitTarget, unitsInbound[n].unitType);
 								// Building-targeting area damage also hits Ground units here,
 								// overriding checkTarget, to match getUnitsInbound.
-								if (gGDamageRadius.unitTarget == Unit.TargetUnit.Building && unitsInbound[n].unitType == Unit.TypeUnit.Ground)
+								if (damageRadius.unitTarget == Unit.TargetUnit.Building && unitsInbound[n].unitType == Unit.TypeUnit.Ground)
 								{
 									canTarget = true;
 								}
 								if (this.canAtk(unitsInbound[n]) && canTarget)
 								{
-									unitsInbound[n].hit(gGDamageRadius.damage);
-									if (gGDamageRadius.effect.effectId != Effect.EffectType.None)
+									unitsInbound[n].hit(damageRadius.damage);
+									if (damageRadius.effect.effectId != Effect.EffectType.None)
 									{
-										unitsInbound[n].addEffect(gGDamageRadius.effect);
+										unitsInbound[n].addEffect(damageRadius.effect);
 									}
 								}
 							}
