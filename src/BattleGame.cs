@@ -274,10 +274,10 @@ public class BattleGame : ADownload
 	}
 
 	/// <summary>
-	/// Returns the enemy HP still left as a percentage of the starting total, despite the name.
+	/// Returns the enemy HP still left as a percentage of the starting total.
 	/// Example: 300 of 1000 left gives 30. If totalHpEnemy is 0, this divides by zero.
 	/// </summary>
-	public float percentDestroyHp()
+	public float percentHpLeft()
 	{
 		float hpLeft = 0f;
 		for (int i = 0; i < this.lstUnit2.Count; i++)
@@ -1110,26 +1110,26 @@ public class BattleGame : ADownload
 	/// Returns true by default. Each rule below only ever turns it off for target/type pairs that
 	/// don't match.
 	/// </summary>
-	public bool checkTarget(Unit.TargetUnit unitAtk, Unit.TypeUnit unit)
+	public bool checkTarget(Unit.TargetUnit target, Unit.TypeUnit unitType)
 	{
 		bool result = true;
-		if (unitAtk == Unit.TargetUnit.Ground && unit == Unit.TypeUnit.Air)
+		if (target == Unit.TargetUnit.Ground && unitType == Unit.TypeUnit.Air)
 		{
 			result = false;
 		}
-		if (unitAtk == Unit.TargetUnit.Air && unit != Unit.TypeUnit.Air)
+		if (target == Unit.TargetUnit.Air && unitType != Unit.TypeUnit.Air)
 		{
 			result = false;
 		}
-		if (unitAtk == Unit.TargetUnit.Building && unit != Unit.TypeUnit.Building)
+		if (target == Unit.TargetUnit.Building && unitType != Unit.TypeUnit.Building)
 		{
 			result = false;
 		}
-		if (unitAtk == Unit.TargetUnit.Troop && (unit == Unit.TypeUnit.Building || unit == Unit.TypeUnit.Trap || unit == Unit.TypeUnit.Resource))
+		if (target == Unit.TargetUnit.Troop && (unitType == Unit.TypeUnit.Building || unitType == Unit.TypeUnit.Trap || unitType == Unit.TypeUnit.Resource))
 		{
 			result = false;
 		}
-		if (unitAtk == Unit.TargetUnit.TroopBuilding && unit == Unit.TypeUnit.Resource)
+		if (target == Unit.TargetUnit.TroopBuilding && unitType == Unit.TypeUnit.Resource)
 		{
 			result = false;
 		}
@@ -1753,7 +1753,7 @@ public class BattleGame : ADownload
 				{
 					// If point buying hasn't been used yet and enemy HP left is at most 20% of the
 					// starting total, the game pauses and offers to buy points instead of losing.
-					if (!this.goldBuy && this.percentDestroyHp() <= 20f)
+					if (!this.goldBuy && this.percentHpLeft() <= 20f)
 					{
 						this.endGame = true;
 						this.pauseAll();
