@@ -76,8 +76,7 @@ public class PopupUpLevelHero : ADownload
 	public int getGoldUp ()
 	{
 			// 100 gold per level: level 1 gives 100, level 3 gives 300.
-			int gold = 100 + 100 * (level - 1);
-			return gold;
+			return 100 + 100 * (level - 1);
 	}
 
 	public void init (int unitId)
