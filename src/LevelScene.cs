@@ -73,24 +73,24 @@ public class LevelScene : ADownload
 
         // Indices of locked units are collected here so they can be added after all unlocked ones
         // and appear at the end of the list.
-        List<int> unit = new List<int>();
+        List<int> lockedUnits = new List<int>();
         for (int i = 0; i < UserModel.lstUnitData.Count; i++)
         {
-            UnlockType try1 = UserModel.lstUnitData[i].unlock;
-            if (try1.mType == UnlockType.TYPE.LEVEL)
+            UnlockType unlock = UserModel.lstUnitData[i].unlock;
+            if (unlock.mType == UnlockType.TYPE.LEVEL)
             {
-                int level = try1.data;
+                int levelUnlock = unlock.data;
                 // Units unlocked by level stay locked until levelMap reaches their required level.
-                if (level > UserModel.levelMap)
+                if (levelUnlock > UserModel.levelMap)
                 {
-                    unit.Add(i);
+                    lockedUnits.Add(i);
 
                     
                 }
                 else
                 {
-                    var p = Resources.Load("Prefabs/LevelScene/UnitItem");
-                    GameObject tmp = (GameObject)Instantiate(p);
+                    var prefab = Resources.Load("Prefabs/LevelScene/UnitItem");
+                    GameObject tmp = (GameObject)Instantiate(prefab);
                     tmp.transform.parent = contentUnit.transform;
                     tmp.transform.localScale = Vector3.one;
                     tmp.GetComponent<UnitSelect>().init(UserModel.lstUnitData[i]);
@@ -101,19 +101,19 @@ public class LevelScene : ADownload
                 //INIT UNLOCK BY LEVEL
 
             }
-            else if (try1.mType == UnlockType.TYPE.DIAMON)
+            else if (unlock.mType == UnlockType.TYPE.DIAMON)
             {
                 //INIT UNLOCK BY DIAMOM
                 if (!UserModel.isUnlock(UserModel.lstUnitData[i].id))
                 {
-                    unit.Add(i);
+                    lockedUnits.Add(i);
                     
                 }
                 else
                 {
 
-                    var p = Resources.Load("Prefabs/LevelScene/UnitItem");
-                    GameObject tmp = (GameObject)Instantiate(p);
+                    var prefab = Resources.Load("Prefabs/LevelScene/UnitItem");
+                    GameObject tmp = (GameObject)Instantiate(prefab);
                     tmp.transform.parent = contentUnit.transform;
                     tmp.transform.localScale = Vector3.one;
                     tmp.GetComponent<UnitSelect>().init(UserModel.lstUnitData[i]);
@@ -123,14 +123,14 @@ public class LevelScene : ADownload
             }
         }
        
-        for (int i = 0; i < unit.Count; i++)
+        for (int i = 0; i < lockedUnits.Count; i++)
         {
             
-            var p = Resources.Load("Prefabs/LevelScene/UnitItem");
-            GameObject tmp = (GameObject)Instantiate(p);
+            var prefab = Resources.Load("Prefabs/LevelScene/UnitItem");
+            GameObject tmp = (GameObject)Instantiate(prefab);
             tmp.transform.parent = contentUnit.transform;
             tmp.transform.localScale = Vector3.one;
-            tmp.GetComponent<UnitSelect>().init(UserModel.lstUnitData[unit[i]]);
+            tmp.GetComponent<UnitSelect>().init(UserModel.lstUnitData[lockedUnits[i]]);
             tmp.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
 
         }
@@ -152,10 +152,10 @@ public class LevelScene : ADownload
             {
                 break;
             }
-            int level = UserModel.getLevel(i + 1);
+            int stateLevel = UserModel.getLevel(i + 1);
             // Each map item must be a child of content named "Level" plus its number.
-            GameObject item = ((Transform)content.FindChild("Level" + (i + 1))).gameObject;
-            if (level == 1)
+            GameObject item = content.FindChild("Level" + (i + 1)).gameObject;
+            if (stateLevel == 1)
             {
                 
                 item.SetActive(true);
