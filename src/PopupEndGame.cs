@@ -39,17 +39,17 @@ public class PopupEndGame : ADownload
 	/// shown as its label.
 	/// </summary>
 	public void addUnit(){
-		var d = GameObject.Find("Game").GetComponent<BattleGame> ().lstUnitUse;
+		var unitUse = GameObject.Find("Game").GetComponent<BattleGame> ().lstUnitUse;
 		
-		foreach (var key in d.Keys) {
-			var keyTmp = key;
-			int value = d[keyTmp];
-			var obj = Resources.Load ("Prefabs/BattleScene/UnitUse");
-			GameObject item = (GameObject)GameObject.Instantiate (obj);
+		foreach (var key in unitUse.Keys) {
+			var unitId = key;
+			int value = unitUse[unitId];
+			var prefab = Resources.Load ("Prefabs/BattleScene/UnitUse");
+			GameObject item = (GameObject)GameObject.Instantiate (prefab);
 			item.transform.SetParent(contentUse.transform);
 			item.transform.localScale = Vector3.one;
 			item.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
-			item.GetComponent<Image>().sprite = weldarel.util.Util.createSpriteIconHero(keyTmp);
+			item.GetComponent<Image>().sprite = weldarel.util.Util.createSpriteIconHero(unitId);
 			item.GetComponentInChildren<Text>().text = "" + value;
 		}
 	}
