@@ -111,8 +111,8 @@ public class InforBoard : ADownload {
 			labelStamina.text = string.Empty+UserModel.stamina;
 			if(UserModel.stamina < UserModel.MAX_STAMINA){
 				long lastTick = UserModel.getLastTick();
-				DateTime currentTick= new System.DateTime(lastTick);
-				long timePass =Util.calculatingTimePass(currentTick);
+				DateTime lastTime= new System.DateTime(lastTick);
+				long timePass =Util.calculatingTimePass(lastTime);
 				// Whole cooldown periods since the last tick become food. If they would push
 				// stamina past the maximum, MAX_STAMINA is passed instead of the period count.
 				int unitTime= ((int)timePass / UserModel.STAMINA_CD + UserModel.stamina > UserModel.MAX_STAMINA)? UserModel.MAX_STAMINA : ((int)timePass / UserModel.STAMINA_CD);
@@ -130,8 +130,8 @@ public class InforBoard : ADownload {
 		if(labelFreeGold!=null){
 			if(bonus==1){
 				long lastTick = UserModel.getLastTickFreeGold();
-				DateTime currentTick= new System.DateTime(lastTick);
-				long timePass =Util.calculatingTimePass(currentTick);
+				DateTime lastTime= new System.DateTime(lastTick);
+				long timePass =Util.calculatingTimePass(lastTime);
 				// Any whole FREE_GOLD_CD period since the last claim makes the bonus claimable
 				// again.
 				int unitTime=((int)timePass / UserModel.FREE_GOLD_CD);
