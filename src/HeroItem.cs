@@ -36,7 +36,7 @@ public class HeroItem : ADownload
 	}
 
 	public void levelUp(){
-		LevelScene level = GameObject.Find ("Script").GetComponent<LevelScene> ();
+		LevelScene levelScene = GameObject.Find ("Script").GetComponent<LevelScene> ();
 		
 	}
 
