@@ -111,12 +111,12 @@ public class ADownload : MonoBehaviour
             this.nextScene = nextScene;
             // Destroys every root object except the persistent managers, the loading canvas and
             // the main camera; children go with their roots.
-            GameObject[] gb = FindObjectsOfType(typeof(GameObject)) as GameObject[];
-            for (int i = 0; i < gb.Length; i++)
+            GameObject[] allObjects = FindObjectsOfType(typeof(GameObject)) as GameObject[];
+            for (int i = 0; i < allObjects.Length; i++)
             {
-                if (gb[i].name.Equals("UnbiasedTime") ||gb[i].name.Equals("GGSoundManager") || gb[i].name.Equals("CanvasLoading") || gb[i].tag.Equals("MainCamera")  || gb[i].transform.parent != null)
+                if (allObjects[i].name.Equals("UnbiasedTime") ||allObjects[i].name.Equals("GGSoundManager") || allObjects[i].name.Equals("CanvasLoading") || allObjects[i].tag.Equals("MainCamera")  || allObjects[i].transform.parent != null)
                     continue;
-                Destroy(gb[i]);
+                Destroy(allObjects[i]);
             }
 
             StartCoroutine(loadScene());
