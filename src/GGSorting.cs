@@ -24,13 +24,13 @@ public class GGSorting : MonoBehaviour
     }
     public void getAllRender(Transform trans)
     {
-        Renderer alpha = trans.GetComponent<Renderer>();
-        if (alpha != null)
+        Renderer own = trans.GetComponent<Renderer>();
+        if (own != null)
         {
-            if (alpha.sortingLayerName.Equals("Ground") || alpha.sortingLayerName.Equals("Air") || alpha.sortingLayerName.Equals("Effect"))
+            if (own.sortingLayerName.Equals("Ground") || own.sortingLayerName.Equals("Air") || own.sortingLayerName.Equals("Effect"))
             {
-                lstRender.Add(alpha);
-                sortLayer.Add(alpha.sortingOrder);
+                lstRender.Add(own);
+                sortLayer.Add(own.sortingOrder);
             }
             
         }
