@@ -68,7 +68,7 @@ public class ToolTipChild : ADownload {
 		float x_remaining_neg = toolTipX - wContent/2;
 		if (x_remaining > 0.0f) {
 			if (x_remaining > (wContent)/2 ) 
-				x_remaining = (float)-wContent/2;
+				x_remaining = -wContent/2;
 			else
 				x_remaining = -x_remaining;
 			anchor_diff_orig_drop = new Vector2(x_remaining, anchor_diff_orig_drop.y);	
@@ -79,7 +79,7 @@ public class ToolTipChild : ADownload {
 		if (x_remaining_neg < 0.0f) {
 			x_remaining_neg = -x_remaining_neg;
 			if (x_remaining_neg > (wContent)/2 )
-				x_remaining_neg = (float)wContent/2;
+				x_remaining_neg = wContent/2;
 			anchor_diff_orig_drop = new Vector2(x_remaining_neg, anchor_diff_orig_drop.y);	
 		}
 		this.GetComponent<RectTransform>().anchoredPosition = new Vector2(toolTipX, toolTipY);
