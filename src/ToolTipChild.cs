@@ -27,12 +27,12 @@ public class ToolTipChild : ADownload {
 		checkPos (transform.position, GetComponent<RectTransform>().anchoredPosition);
 	}
 	/// <summary>
-	/// vMe is the anchor in canvas units. worldPoint is used only to decide whether there is room
-	/// above.
+	/// canvasPoint is the anchor in canvas units. worldPoint is used only to decide whether there is
+	/// room above.
 	/// </summary>
-	private void checkPos(Vector3 worldPoint, Vector2 vMe) {
-		float toolTipX = vMe.x-0;
-		float toolTipY = vMe.y+0;
+	private void checkPos(Vector3 worldPoint, Vector2 canvasPoint) {
+		float toolTipX = canvasPoint.x-0;
+		float toolTipY = canvasPoint.y+0;
 		float wContent = rectContent.sizeDelta.x;
 		float hConten = rectContent.sizeDelta.y;
 		// Height and padding are divided by 100 into world units. For example, 200 high, padding
