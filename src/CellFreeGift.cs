@@ -62,10 +62,10 @@ public class CellFreeGift : MonoBehaviour
                     // While cooling down the action button is hidden, so onClick cannot fire from
                     // it.
                     txtBtn.transform.parent.gameObject.SetActive(false);
-                    long mtimePass = Util.calculatingTimePass(new DateTime(MiniModel.Instance.missionInvite.lastTicks));
-                    if (mtimePass > 0)
+                    long timePass = Util.calculatingTimePass(new DateTime(MiniModel.Instance.missionInvite.lastTicks));
+                    if (timePass > 0)
                     {
-                        MiniModel.Instance.missionInvite.minusTime(mtimePass);
+                        MiniModel.Instance.missionInvite.minusTime(timePass);
                         // lastTicks is only advanced when some time has passed, so fractions below
                         // the unit returned by calculatingTimePass are not lost.
                         MiniModel.Instance.missionInvite.lastTicks = UnbiasedTime.Instance.Now().Ticks;
@@ -85,10 +85,10 @@ public class CellFreeGift : MonoBehaviour
                 if (MiniModel.Instance.missionVideo.getTime() > 0)
                 {
                     txtBtn.transform.parent.gameObject.SetActive(false);
-                    long mtimePass = Util.calculatingTimePass(new DateTime(MiniModel.Instance.missionVideo.lastTicks));
-                    if (mtimePass > 0)
+                    long timePass = Util.calculatingTimePass(new DateTime(MiniModel.Instance.missionVideo.lastTicks));
+                    if (timePass > 0)
                     {
-                        MiniModel.Instance.missionVideo.minusTime(mtimePass);
+                        MiniModel.Instance.missionVideo.minusTime(timePass);
                         MiniModel.Instance.missionVideo.lastTicks = UnbiasedTime.Instance.Now().Ticks;
                     }
                     txtTime.text = Util.StringColor("Come back after ", "#4f3d2a") + Util.StringColor( Util.calculatingTimeDisplay(MiniModel.Instance.missionVideo.getTime(), "hh/mm", "h", "m", "s"), "#a3262e") + Util.StringColor(" to do this task again", "#4f3d2a");
