@@ -91,8 +91,7 @@ namespace weldarel.model
 				string text = Invited;
 				if (string.IsNullOrEmpty(text))
 					return 0;
-				string[] arr = text.Split(',');
-				return arr.Length;
+				return text.Split(',').Length;
 			}
 		}
 
