@@ -53,8 +53,7 @@ public class GGSoundManagerEditor : MonoBehaviour {
 				}
 			} else {
 				objFound.gameObject.SetActive(true);
-				AudioSource pAudio = objFound.gameObject.GetComponent<AudioSource>();
-				pAudio.Play();
+				objFound.gameObject.GetComponent<AudioSource>().Play();
 			}
 		}
 	}
