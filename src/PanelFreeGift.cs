@@ -105,8 +105,7 @@ public class PanelFreeGift : ADownload
             var dict = JSON.Parse(result.RawResult);
             string[] Ids = new string[] { };
             // "to" holds the invited user ids as one comma-separated string.
-            string sArray = dict["to"].Value;
-            Ids = sArray.Split(',');
+            Ids = dict["to"].Value.Split(',');
             Debug.Log("string Ids: " + Ids.Length);
 
             string mInvited = MiniModel.Instance.missionInvite.Invited;
