@@ -115,8 +115,8 @@ namespace weldarel.util
 			// Only friend ids are requested. The list keeps its old contents until this
 			// asynchronous response arrives.
 			FB.API("/me/friends?fields=id", HttpMethod.GET, delegate(IGraphResult graphResult) {
-				var N = JSON.Parse(graphResult.RawResult);
-				JSONArray arrayFBFriend = N["data"].AsArray;
+				var response = JSON.Parse(graphResult.RawResult);
+				JSONArray arrayFBFriend = response["data"].AsArray;
 				
 				// The list is cleared here, so the response replaces the friends rather than
 				// adding to them.
