@@ -63,17 +63,17 @@ public class PopupEndGame : ADownload
         objWin.SetActive(true);
 		addUnit();
         int levelCurrent = UserModel.getLevel(UserModel.currentLevel);
-        int star = 1;
+        int countStar = 1;
         if (timeGame >= 90) {
-            star = 3;
+            countStar = 3;
         }
         else if (timeGame >= 60) {
-            star = 2;
+            countStar = 2;
         }
-        UserModel.clearLevel(UserModel.currentLevel, star);
+        UserModel.clearLevel(UserModel.currentLevel, countStar);
         // A star's bonus is flagged as claimed on its first clear only. On repeat clears the bar
         // fill is set and that share is taken out of totalBonus.
-        if (star >= 1) {
+        if (countStar >= 1) {
             if (UserModel.getBonusStar(UserModel.currentLevel, 1) == 0) {
                 nextPercent = .66f;
                 nextBonus = 1 * 10;
@@ -85,7 +85,7 @@ public class PopupEndGame : ADownload
             }
         }
 
-        if (star >= 2) {
+        if (countStar >= 2) {
             if (UserModel.getBonusStar(UserModel.currentLevel, 2) == 0) {
                 nextPercent = .33f;
                 nextBonus = 1 * 5;
@@ -97,7 +97,7 @@ public class PopupEndGame : ADownload
             }
         }
 
-        if (star == 3) {
+        if (countStar == 3) {
             if (UserModel.getBonusStar(UserModel.currentLevel, 3) == 0) {
                 nextPercent = 0;
                 nextBonus = 0;
@@ -109,7 +109,7 @@ public class PopupEndGame : ADownload
             }
         }
         labelBonus.text = "" + totalBonus;
-        for (int i = 0; i < star; i++) {
+        for (int i = 0; i < countStar; i++) {
             // The method is called by name, so runStar0 to runStar2 must exist. Stars light up 0.5
             // s apart.
             Invoke("runStar" + i, i*0.5f);
