@@ -57,8 +57,8 @@ public class UserModel
 		stamina = PlayerPrefs.GetInt("Stamina", MAX_STAMINA);
 		lstUnitBlock = new List<int>();
 		lstUnitData = new List<UnitModel>();
-		TextAsset text = Resources.Load<TextAsset>("Database/Unit");
-		foreach (JSONNode e in JSON.Parse(text.text).AsArray)
+		TextAsset unitAsset = Resources.Load<TextAsset>("Database/Unit");
+		foreach (JSONNode e in JSON.Parse(unitAsset.text).AsArray)
 		{
 			JSONNode unlock = e["unlock"];
 			UnitModel unit = new UnitModel();
