@@ -41,8 +41,7 @@ public class PopupEndGame : ADownload
 	public void addUnit(){
 		var unitUse = GameObject.Find("Game").GetComponent<BattleGame> ().lstUnitUse;
 		
-		foreach (var key in unitUse.Keys) {
-			var unitId = key;
+		foreach (var unitId in unitUse.Keys) {
 			int value = unitUse[unitId];
 			var prefab = Resources.Load ("Prefabs/BattleScene/UnitUse");
 			GameObject item = (GameObject)GameObject.Instantiate (prefab);

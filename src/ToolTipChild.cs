@@ -31,8 +31,8 @@ public class ToolTipChild : ADownload {
 	/// room above.
 	/// </summary>
 	private void checkPos(Vector3 worldPoint, Vector2 canvasPoint) {
-		float toolTipX = canvasPoint.x-0;
-		float toolTipY = canvasPoint.y+0;
+		float toolTipX = canvasPoint.x;
+		float toolTipY = canvasPoint.y;
 		float wContent = rectContent.sizeDelta.x;
 		float hConten = rectContent.sizeDelta.y;
 		// Height and padding are divided by 100 into world units. For example, 200 high, padding
