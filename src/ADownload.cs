@@ -24,7 +24,7 @@ public class ADownload : MonoBehaviour
 	{
 	
 	}
-	public void toastMsg(string msg,float timeInSecond = 1)
+	public void toastMsg(string msg,float timeInSecond = ToastMsg.NORMAL_TIME)
 	{
 		// Reuses an existing toast with the same text by restarting its animation, so repeated
 		// taps do not stack copies.

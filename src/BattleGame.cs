@@ -444,7 +444,7 @@ public class BattleGame : ADownload
 	{
 		if (UserModel.lstUnit.Count == 0)
 		{
-			this.toastMsg("Please chose unit", 1f);
+			this.toastMsg("Please chose unit", ToastMsg.NORMAL_TIME);
 		}
 		else
 		{

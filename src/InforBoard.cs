@@ -24,7 +24,7 @@ public class InforBoard : ADownload {
 	public void ShowAd() {
 		
 		if(!Util.CheckForInternetConnection()){
-			toastMsg("Your device is not connected! Connect to a network and try again!",2f);
+			toastMsg("Your device is not connected! Connect to a network and try again!",ToastMsg.LONG_TIME);
 			return;
 		}
 		
@@ -38,7 +38,7 @@ public class InforBoard : ADownload {
 			UserModel.saveShowAd("TickLastAdVideo");
 		}
 		else {
-			toastMsg("Advertisement is not ready to be shown!",2f);
+			toastMsg("Advertisement is not ready to be shown!",ToastMsg.LONG_TIME);
 		}
 	}
 	

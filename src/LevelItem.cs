@@ -38,7 +38,7 @@ public class LevelItem : ADownload {
 			UserModel.currentLevel = level;
 			LoadScene ("TestScene");
 		}else {
-			toastMsg("Complete your current level first",1f);
+			toastMsg("Complete your current level first",ToastMsg.NORMAL_TIME);
 		}
 		
 	}

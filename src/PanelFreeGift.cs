@@ -66,7 +66,7 @@ public class PanelFreeGift : ADownload
                     // ready".
                     if (!Util.CheckForInternetConnection())
                     {
-                        toastMsg("Your device is not connected! Connect to a network and try again!",2);
+                        toastMsg("Your device is not connected! Connect to a network and try again!",ToastMsg.LONG_TIME);
                         break;
                     }
                     // "rewardedVideo" is the Unity Ads placement id; the reward is granted only in
@@ -77,7 +77,7 @@ public class PanelFreeGift : ADownload
                         Advertisement.Show("rewardedVideo", options);
                     }
                     else
-                        toastMsg("Advertisement is not ready to be shown!",2);
+                        toastMsg("Advertisement is not ready to be shown!",ToastMsg.LONG_TIME);
                 }
                 break;
         }
@@ -91,12 +91,12 @@ public class PanelFreeGift : ADownload
     {
         if (result.Cancelled)
         {
-            toastMsg("Invite Cancelled", 1);
+            toastMsg("Invite Cancelled", ToastMsg.NORMAL_TIME);
             return;
         }
         else if (!string.IsNullOrEmpty(result.Error))
         {
-            toastMsg("Invite Error " + result.Error, 1);
+            toastMsg("Invite Error " + result.Error, ToastMsg.NORMAL_TIME);
             return;
         }
         else
@@ -153,10 +153,10 @@ public class PanelFreeGift : ADownload
                 MiniModel.Instance.missionVideo.lastTicks = UnbiasedTime.Instance.Now().Ticks;
                 break;
             case ShowResult.Skipped:
-                toastMsg("The ad was skipped before reaching the end.",1);
+                toastMsg("The ad was skipped before reaching the end.",ToastMsg.NORMAL_TIME);
                 break;
             case ShowResult.Failed:
-                toastMsg("The ad failed to be shown.", 1);
+                toastMsg("The ad failed to be shown.", ToastMsg.NORMAL_TIME);
                 break;
         }
     }
